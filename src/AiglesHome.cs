@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public class AiglesHome : Zone
+{
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    private void OnEnable()
+    {
+        Zone.current = this;
+    }
+
+    /// <summary>
+    /// Accepts any trigger ID and does nothing with it.
+    /// </summary>
+    public override void Trigger(int triggerID)
+    {
+        // nothing for now
+    }
+}

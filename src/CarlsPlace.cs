@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public class CarlsPlace : Zone
+{
+    public const int _zoneID = 11;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    /// <summary>
+    /// Enabling this zone makes it Zone.current, replacing the previous zone.
+    /// </summary>
+    private void OnEnable()
+    {
+        Zone.current = this;
+    }
+
+    public override void Trigger(int triggerID)
+    {
+        // nothing for now
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using MiniJSON;
+
+public class HailToTheKingBabyEffect : SpellEffect
+{
+	void Start()
+	{
+		Cast();
+	}
+
+	void FixedUpdate()
+	{
+		Appear();
+	}
+
+	public void Cast()
+	{
+		timeRemaining = _minSpellEffectTime;
+		lastTick = DateTime.UtcNow;
+		timerStarted = true;
+		// Sound plays at the caster's position.
+		PlayCastSound(source.transform.position);
+	}
+}

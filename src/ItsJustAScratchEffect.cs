@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows for the minimum effect time and plays the cast sound at the caster.
+/// </summary>
+public class ItsJustAScratchEffect : SpellEffect
+{
+    void Start()
+    {
+        Cast();
+    }
+
+    void FixedUpdate()
+    {
+        Appear();
+    }
+
+    public void Cast()
+    {
+        // Short visual: the minimum time rather than the spell duration.
+        timeRemaining = _minSpellEffectTime;
+        lastTick = System.DateTime.UtcNow;
+        timerStarted = true;
+        PlayCastSound(source.transform.position);
+    }
+}

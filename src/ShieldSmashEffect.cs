@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Sound at the target only; the object is removed in Start.
+/// </summary>
+public class ShieldSmashEffect : SpellEffect
+{
+    void Start()
+    {
+        PlayCastSound(target.transform.position);
+        Destroy(gameObject);
+    }
+}
