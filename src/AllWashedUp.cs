@@ -72,7 +72,7 @@ public class AllWashedUp : Spell {
 
     public override void CastOnClient(bool heros) {
         // Spawned at the target's position. Needs target set, which CanCast ensures.
-        GameObject spellEffect = Instantiate(SpellTypes.current.GetSpellEffect(spellTypeID), new Vector2(target.transform.position.x, target.transform.position.y), Quaternion.identity);
+        GameObject spellEffect = GameObject.Instantiate(SpellTypes.current.GetSpellEffect(spellTypeID), new Vector2(target.transform.position.x, target.transform.position.y), Quaternion.identity);
         AllWashedUpEffect spellEffectScript = spellEffect.GetComponent<AllWashedUpEffect>();
         spellEffectScript.spell = this;
         spellEffectScript.heros = heros;

@@ -68,7 +68,7 @@ public class ArcBlast : Spell {
     }
 
     public override void CastOnClient(bool heros) {
-        GameObject spellEffect = Instantiate(SpellTypes.current.GetSpellEffect(spellTypeID), new Vector2(target.transform.position.x, target.transform.position.y), Quaternion.identity);
+        GameObject spellEffect = GameObject.Instantiate(SpellTypes.current.GetSpellEffect(spellTypeID), new Vector2(target.transform.position.x, target.transform.position.y), Quaternion.identity);
         ArcBlastEffect spellEffectScript = spellEffect.GetComponent<ArcBlastEffect>();
         spellEffectScript.spell = this;
         spellEffectScript.heros = heros;

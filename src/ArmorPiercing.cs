@@ -37,7 +37,7 @@ public class ArmorPiercing : Spell
         this.skillPointsNeeded = _skillPointsNeeded;
         this.spellDuration = _baseSpellDuration;
 
-        this.spellClasses = new int[] { (int)SpellClasses.Marksmanship };
+        this.spellClasses = new int[] { (int)SpellClasses.marksmanship };
     }
 
     public override bool CanCast(Hero hero)

@@ -37,7 +37,7 @@ public class BadToTheBone : Spell
 		
 		this.aoeRange = _baseAoERange;
 		
-		this.spellClasses = new int[]{(int)SpellClasses.DarkMagic, (int)SpellClasses.Charisma};
+		this.spellClasses = new int[]{(int)SpellClasses.darkMagic, (int)SpellClasses.charisma};
 	}
 	
 	public override bool CanCast(Hero hero){
@@ -88,7 +88,7 @@ public class BadToTheBone : Spell
 	public override float CalculateSpellDuration(){
 		Debug.LogWarning("Bad to the bone duration: "+ (this.spellDuration * (1+Hero.current.rallyingCryIncrease)).ToString());
 	
-		return Mathf.Floor(this.spellDuration * (1+Hero.current.rallyingCryIncrease));
+		return Mathf.Floor(this.spellDuration * (1+(float)Hero.current.rallyingCryIncrease));
 	}
 	
 	

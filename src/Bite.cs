@@ -26,7 +26,7 @@ public class Bite : Spell
         this.dotPhysical = true;
         this.description = _description;
 
-        this.spellClasses = new int[] { (int)SpellClasses.Melee };
+        this.spellClasses = new int[] { (int)SpellClasses.sword };
     }
 
     public override bool CanCast(Hero hero){

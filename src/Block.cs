@@ -22,7 +22,7 @@ public class Block : Spell{
 		this.description = _description;
 		this.skillPointsNeeded = _skillPointsNeeded;
 		
-		this.spellClasses = new int[]{(int)SpellClasses.Shield};
+		this.spellClasses = new int[]{(int)SpellClasses.shield};
 	}
 	
 	public override bool CanCast(Hero hero){

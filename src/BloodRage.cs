@@ -48,8 +48,8 @@ public class BloodRage : Spell {
         this.doTDuration = _baseDuration;
         this.speed = _speed;
         this.effectOnHit = true;
-        this.spellClasses = new int[] { (int)SpellClasses.Swords };
-        this.spellWeapons = new List<int> { (int)Item.WeaponType.Sword, (int)Item.WeaponType.Broad_Sword };
+        this.spellClasses = new int[] { (int)SpellClasses.sword };
+        this.spellWeapons = new List<int> { (int)Item.SubType.sword, (int)Item.SubType.broadsword };
     }
 
     public override bool CanCast(Hero hero)

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Ranged weapon skill. It shares the Throw cooldown ID with other Marksmanship weapon skills
+/// Ranged weapon skill. It shares the Shoot cooldown ID with other Marksmanship weapon skills
 /// instead of having its own.
 /// </summary>
 public class BoomStick : Spell {
@@ -23,7 +23,7 @@ public class BoomStick : Spell {
         this.name = "Boom Stick";
         this.playerToEnemy = true;
         this.spellTypeID = _spellTypeID;
-        this.cooldownID = (int)CooldownTypes.Throw;
+        this.cooldownID = Shoot._spellTypeID;
         this.meleeSelects = true;
 
         this.isMagic = false;
@@ -35,9 +35,9 @@ public class BoomStick : Spell {
 
         this.description = _description;
 
-        this.spellClasses = new int[] {(int)SpellClasses.Marksmanship, (int)SpellClasses.DarkMagic};
+        this.spellClasses = new int[] {(int)SpellClasses.marksmanship, (int)SpellClasses.darkMagic};
         this.spellWeapons = new List<int>
-        { (int)Item.WeaponType.Pistol, (int)Item.WeaponType.Rifle, (int)Item.WeaponType.Bow}; 
+        { (int)Item.SubType.pistol, (int)Item.SubType.rifle, (int)Item.SubType.bow}; 
     }
     
     public override bool CanCast(Hero hero)

@@ -28,7 +28,7 @@ public class CallForHelp : Spell{
 		
 		this.description = _description;
 		
-		this.spellClasses = new int[]{(int)SpellClasses.Charisma};
+		this.spellClasses = new int[]{(int)SpellClasses.charisma};
 		
 	}
 	

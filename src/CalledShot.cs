@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Same weapon rules and Throw cooldown ID as Boom Stick, with Charisma in place of Dark Magic.
+/// Same weapon rules and Shoot cooldown ID as Boom Stick, with Charisma in place of Dark Magic.
 /// </summary>
 public class CalledShot : Spell {
 
@@ -22,7 +22,7 @@ public class CalledShot : Spell {
         this.name = "Called Shot";
         this.playerToEnemy = true;
         this.spellTypeID = _spellTypeID;
-        this.cooldownID = (int)CooldownTypes.Throw;
+        this.cooldownID = Shoot._spellTypeID;
         this.meleeSelects = true;
 
         this.isMagic = false;
@@ -34,9 +34,9 @@ public class CalledShot : Spell {
 
         this.description = _description;
 
-        this.spellClasses = new int[] {(int)SpellClasses.Marksmanship, (int)SpellClasses.Charisma};
+        this.spellClasses = new int[] {(int)SpellClasses.marksmanship, (int)SpellClasses.charisma};
         this.spellWeapons = new List<int>
-        { (int)Item.WeaponType.Pistol, (int)Item.WeaponType.Rifle, (int)Item.WeaponType.Bow}; 
+        { (int)Item.SubType.pistol, (int)Item.SubType.rifle, (int)Item.SubType.bow}; 
     }
     
     public override bool CanCast(Hero hero)

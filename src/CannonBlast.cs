@@ -26,7 +26,7 @@ public class CannonBlast : Spell
 
         this.aoeRange = _baseAoERange;
 
-        this.spellClasses = new int[] { (int)SpellClasses.Marksmanship };
+        this.spellClasses = new int[] { (int)SpellClasses.marksmanship };
     }
 
     public override bool CanCast(Hero hero){return false;}

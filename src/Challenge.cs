@@ -31,7 +31,7 @@ public class Challenge : Spell {
 
         this.aoeRange = _baseAoERange;
 		
-		this.spellClasses = new int[]{(int)SpellClasses.Swords, (int)SpellClasses.Shield};
+		this.spellClasses = new int[]{(int)SpellClasses.sword, (int)SpellClasses.shield};
 	}
 	
 	public override bool CanCast(Hero hero){

@@ -28,7 +28,7 @@ public class Claw : Spell{
 		
 		this.description = _description;
 		
-		this.spellClasses = new int[]{(int)SpellClasses.Melee};
+		this.spellClasses = new int[]{(int)SpellClasses.sword};
 	}
 	
 	public override bool CanCast(Hero hero){

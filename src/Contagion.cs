@@ -44,12 +44,11 @@ public class Contagion : Spell
         this.spellDuration = _baseSpellDuration;
         this.doTDuration = _baseDotDuration;
 
-        this.spellClasses = new int[] { (int)SpellClasses.Melee };
+        this.spellClasses = new int[] { (int)SpellClasses.alchemy };
     }
 
     public override bool CanCast(Hero hero)
     {
-        // The gate reads Alchemy even though spellClasses lists Melee.
         if (hero.spAlchemy < _skillPointsNeeded)
         {
             UI.current.Alert("You need at least " + _skillPointsNeeded + " points in Alchemy" + 

@@ -37,7 +37,7 @@ public class DarkPurpose : Spell{
         this.skillPointsNeeded = _skillPointsNeeded;
         this.spellDuration = _baseSpellDuration;
 
-        this.spellClasses = new int[] { (int)SpellClasses.DarkMagic };
+        this.spellClasses = new int[] { (int)SpellClasses.darkMagic };
     }
 
     public override bool CanCast(Hero hero)

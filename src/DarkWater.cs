@@ -40,8 +40,8 @@ public class DarkWater : Spell {
         heals = false;
         description = _description;
         spellClasses = new int[] {
-            (int)SpellClasses.Water,
-            (int)SpellClasses.DarkMagic
+            (int)SpellClasses.water,
+            (int)SpellClasses.darkMagic
         };
     }
 
@@ -83,7 +83,7 @@ public class DarkWater : Spell {
     /// the effect is created.
     /// </summary>
     public override void CastOnClient(bool heros) {
-        DarkWaterEffect effect = Instantiate(
+        DarkWaterEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

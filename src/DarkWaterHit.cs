@@ -31,7 +31,7 @@ public class DarkWaterHit : Spell
     /// </summary>
     public override void CastOnClient(bool heros) {
         Debug.LogWarning("DarkWaterHit.CastOnClient being cast on client");
-        DarkWaterHitEffect effect = Instantiate(
+        DarkWaterHitEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

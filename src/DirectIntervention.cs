@@ -82,7 +82,7 @@ public class DirectIntervention : Spell {
     /// not use spellDuration.
     /// </summary>
     public override void CastOnClient(bool heros) {
-        DirectInterventionEffect effect = Instantiate(
+        DirectInterventionEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -45,7 +45,7 @@ public class Disappear : Spell
         description = _description;
         skillPointsNeeded = _skillPointsNeeded;
         spellClasses = new int[] {
-            (int)SpellClasses.Stealth
+            (int)SpellClasses.stealth
         };
     }
 
@@ -86,7 +86,7 @@ public class Disappear : Spell
     }
 
     public override void CastOnClient(bool heros) {
-        DisappearEffect effect = Instantiate(
+        DisappearEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -29,9 +29,9 @@ public class Dive : Spell {
         description = _description;
         skillPointsNeeded = _skillPointsNeeded;
         spellClasses = new int[1]{
-            (int)SpellClasses.Shields
+            (int)SpellClasses.shield
         };
-        spellWeapons = new List<int>() { (int)Items.ItemTypeID.Shield };
+        spellWeapons = new List<int>() { (int)Item.SubType.shield };
     }
 
     public override bool CanCast(Hero hero) {
@@ -84,7 +84,7 @@ public class Dive : Spell {
     }
 
     public override void CastOnClient(bool heros) {
-        DiveEffect effect = Instantiate(
+        DiveEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -35,8 +35,8 @@ public class DodgeABullet : Spell {
         heals = false;
         description = _description;
         spellClasses = new int[]{
-            (int)SpellClasses.CloseCombat,
-            (int)SpellClasses.Healing
+            (int)SpellClasses.closeCombat,
+            (int)SpellClasses.healing
         };
     }
 
@@ -86,7 +86,7 @@ public class DodgeABullet : Spell {
     }
 
     public override void CastOnClient(bool heros) {
-        DodgeABulletEffect effect = Instantiate(
+        DodgeABulletEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

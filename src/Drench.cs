@@ -28,7 +28,7 @@ public class Drench : Spell
         spellDuration = _baseSpellDuration;
         damage = _baseHitDmg;
         spellClasses = new int[]{
-           (int)SpellClasses.Water
+           (int)SpellClasses.water
         };
     }
 
@@ -70,7 +70,7 @@ public class Drench : Spell
     /// The effect spawns at the target, not the caster, so target must be non-null here.
     /// </summary>
     public override void CastOnClient (bool heros) {
-        DrenchEffect effect = Instantiate(
+        DrenchEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(target.transform.position.x, target.transform.position.y),
             Quaternion.identity

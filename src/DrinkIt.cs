@@ -29,8 +29,8 @@ public class DrinkIt : Spell
         description = _description;
         aoeRange = _baseAoERange;
         spellClasses = new int[]{
-            (int)SpellClasses.Alchemy,
-            (int)SpellClasses.Charisma
+            (int)SpellClasses.alchemy,
+            (int)SpellClasses.charisma
         };
     }
 
@@ -64,7 +64,7 @@ public class DrinkIt : Spell
     }
 
     public override void CastOnClient (bool heros) {
-        DrinkItEffect effect = Instantiate(
+        DrinkItEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -19,9 +19,9 @@ public class DrowningBlade : Spell {
         name = "Drowning Blade";
         playerToEnemy = true;
         spellTypeID = _spellTypeID;
-        // This shares the CastingLifeTap cooldown group with DualThreat, so casting one blocks the
+        // This shares its cooldown ID with DualThreat, so casting one blocks the
         // other.
-        cooldownID = (int)CooldownGroupIDs.CastingLifeTap;
+        cooldownID = DualThreat._spellTypeID;
         cooldownMax = _cooldownMax;
         meleeSelects = true;
         isMagic = false;
@@ -32,10 +32,10 @@ public class DrowningBlade : Spell {
         description = _description;
 
         spellClasses = new int[]{
-            (int)SpellClasses.Combat,
-            (int)SpellClasses.Water
+            (int)SpellClasses.sword,
+            (int)SpellClasses.water
         };
-        spellWeapons = new List<int>() { (int)Items.ItemTypeID.Sword1h, (int)Items.ItemTypeID.BroadSword };
+        spellWeapons = new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword };
     }
 
     public override bool CanCast(Hero hero) {
@@ -78,7 +78,7 @@ public class DrowningBlade : Spell {
     }
 
     public override void CastOnClient(bool heros) {
-        DrowningBladeEffect effect = Instantiate(
+        DrowningBladeEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -22,7 +22,7 @@ public class DualThreat : Spell {
         playerToEnemy = true;
         spellTypeID = _spellTypeID;
         // This shares the cooldown group with DrowningBlade.
-        cooldownID = (int)CooldownGroupIDs.CastingLifeTap;
+        cooldownID = _spellTypeID;
         cooldownMax = _cooldownMax;
         meleeSelects = true;
         isMagic = false;
@@ -33,13 +33,13 @@ public class DualThreat : Spell {
         description = _description;
         doTDuration = _baseDuration;
         spellClasses = new int[] {
-            (int)SpellClasses.Combat,
-            (int)SpellClasses.CloseCombat
+            (int)SpellClasses.sword,
+            (int)SpellClasses.closeCombat
         };
         spellWeapons = new List<int>() {
-            (int)Items.ItemTypeID.Sword1h,
-            (int)Items.ItemTypeID.BroadSword,
-            (int)Items.ItemTypeID.Dagger
+            (int)Item.SubType.sword,
+            (int)Item.SubType.broadsword,
+            (int)Item.SubType.dagger
         };
     }
 
@@ -51,8 +51,8 @@ public class DualThreat : Spell {
 
         // One weapon must come from each list, a sword or broadsword plus a dagger, in either
         // slot.
-        List<int> equippableWeapons = new List<int>() { (int)Items.ItemTypeID.Sword1h, (int)Items.ItemTypeID.BroadSword };
-        List<int> equippableWeapons2 = new List<int>() { (int)Items.ItemTypeID.Dagger };
+        List<int> equippableWeapons = new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword };
+        List<int> equippableWeapons2 = new List<int>() { (int)Item.SubType.dagger };
         if (!SpellWeaponEquippedBoth(equippableWeapons, equippableWeapons2)) {
             UI.current.Alert("Equipped sword and dagger required to cast " + name);
             return false;
@@ -87,7 +87,7 @@ public class DualThreat : Spell {
     }
 
     public override void CastOnClient (bool heros) {
-        DualThreatEffect effect = Instantiate(
+        DualThreatEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(source.transform.position.x, source.transform.position.y),
             Quaternion.identity

@@ -19,7 +19,7 @@ public class DualWieldBroadswords : Spell {
         // Eligibility depends on having 15 Combat points. The class lists only Combat.
         skillPointsNeeded = _skillPointsNeeded;
         spellClasses = new int[1] {
-            (int)SpellClasses.Combat,
+            (int)SpellClasses.sword,
         };
     }
 

@@ -48,7 +48,7 @@ public class Energize : Spell
         damage = _baseHitDmg;
         aoeRange = _baseAoERange;
         spellClasses = new int[]{
-            (int)SpellClasses.Lightning
+            (int)SpellClasses.lightning
         };
     }
 
@@ -87,7 +87,7 @@ public class Energize : Spell
     /// The effect spawns at the target's position, so target must not be null.
     /// </summary>
     public override void CastOnClient(bool heros) {
-        EnergizeEffect effect = Instantiate(
+        EnergizeEffect effect = GameObject.Instantiate(
             SpellTypes.current.GetSpellEffect(spellTypeID),
             new Vector2(target.transform.position.x, target.transform.position.y),
             Quaternion.identity

@@ -43,7 +43,7 @@ public class FlameThrower : Spell
         this.heals              = false;
         this.description        = _description;
         this.isWeaponSkill      = true;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Marksmanship, (int)Constants.SpellClasses.Fire };
+        this.spellClasses       = new int[] { (int)SpellClasses.marksmanship, (int)SpellClasses.fire };
         // Weapon type IDs for pistol, rifle and bow, matching the list GrapplingHook builds in its
         // CanCast.
         this.spellWeapons       = new List<int>(){16,17,15};

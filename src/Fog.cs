@@ -37,7 +37,7 @@ public class Fog : Spell
         this.aoeRange           = _baseAoERange;
         this.range              = _baseRange;
         this.spellDuration      = _baseSpellDuration;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Water };
+        this.spellClasses       = new int[] { (int)SpellClasses.water };
     }
     #endregion
 

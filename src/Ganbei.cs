@@ -41,7 +41,7 @@ public class Ganbei : Spell {
 
         this.spellDuration      = _baseSpellDuration;
 
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Alchemy };
+        this.spellClasses       = new int[] { (int)SpellClasses.alchemy };
     }
     #endregion
 

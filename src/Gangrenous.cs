@@ -31,7 +31,7 @@ public class Gangrenous : Spell
         this.damages            = true;
         this.heals              = false;
         this.description        = _description;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.CloseCombat,  (int)Constants.SpellClasses.DarkMagic };
+        this.spellClasses       = new int[] { (int)SpellClasses.closeCombat,  (int)SpellClasses.darkMagic };
     }
     #endregion
 

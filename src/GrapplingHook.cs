@@ -39,7 +39,7 @@ public class GrapplingHook : Spell
         this.damages                = true;
         this.heals                  = false;
         this.description            = _description;
-        this.spellClasses           = new int[] { (int)Constants.SpellClasses.CloseCombat, (int)Constants.SpellClasses.Marksmanship };
+        this.spellClasses           = new int[] { (int)SpellClasses.closeCombat, (int)SpellClasses.marksmanship };
     }
     #endregion
 

@@ -34,7 +34,7 @@ public class Gush : Spell
         // Initial value only. CalculateDamage recomputes damage from _baseHitDmg, so this value is
         // not accumulated.
         this.damage             = _baseHitDmg;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Water };
+        this.spellClasses       = new int[] { (int)SpellClasses.water };
     }
     #endregion
 

@@ -36,7 +36,7 @@ public class HailToTheKingBaby : Spell
 
         this.aoeRange           = _baseAoERange;
 
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Charisma };
+        this.spellClasses       = new int[] { (int)SpellClasses.charisma };
     }
     #endregion
 

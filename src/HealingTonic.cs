@@ -32,7 +32,7 @@ public class HealingTonic : Spell
         this.damages            = false;
         this.heals              = false;
         this.description        = _description;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Alchemy, (int)Constants.SpellClasses.Healing };
+        this.spellClasses       = new int[] { (int)SpellClasses.alchemy, (int)SpellClasses.healing };
     }
     #endregion
 

@@ -40,7 +40,7 @@ public class HeatShield : Spell
         this.damages            = false;
         this.heals              = false;
         this.description        = _description;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Shields, (int)Constants.SpellClasses.Fire };
+        this.spellClasses       = new int[] { (int)SpellClasses.shield, (int)SpellClasses.fire };
     }
     #endregion
 

@@ -1,4 +1,3 @@
-using Assets.Scripts.Inventory;
 using MiniJSON;
 using System;
 using System.Collections.Generic;
@@ -33,6 +32,14 @@ public class Hero : Inhabitant
     /// </summary>
     public const float _treasureDigCooldownMax = 2f;
     public const float _stealthSpeedModifer = 0.5f;
+    /// <summary>
+    /// Spell type ids of the long buffs that SpellBarAssignmentUIScript ends early when their spell
+    /// leaves the spell bar.
+    /// </summary>
+    public const int _darkPurposeC = DarkPurpose._spellTypeID;
+    public const int _revengeC = Revenge._spellTypeID;
+    public const int _darkShieldC = ShieldOfLight._spellTypeID;
+    public const int _lifeAfterDeathC = LifeAfterDeath._spellTypeID;
 
     public bool inScriptedEvent = false;
 

@@ -40,7 +40,7 @@ public class HitMeAlready : Spell
         this.description        = _description;
         this.aoeRange           = _baseAoERange;
 
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.CloseCombat, (int)Constants.SpellClasses.Charisma };
+        this.spellClasses       = new int[] { (int)SpellClasses.closeCombat, (int)SpellClasses.charisma };
     }
     #endregion
 

@@ -41,7 +41,7 @@ public class Hobble : Spell
         this.description        = _description;
         this.skillPointsNeeded  = _skillPointsNeeded;
         this.doTDuration        = _baseDuration;
-        this.spellClasses       = new int[] { (int)Constants.SpellClasses.Marksmanship };
+        this.spellClasses       = new int[] { (int)SpellClasses.marksmanship };
         // The same weapon IDs as FlameThrower: 16 pistol, 17 rifle, 15 bow.
         this.spellWeapons       = new List<int>(){16,17,15};    //Pistol/Rifle/Bow
     }

@@ -33,17 +33,17 @@ public class InstanceDifficultyUIScript : MonoBehaviour
     /// </summary>
     public void Solo()
     {
-        sender.Send((int)InstanceManagerScript.EnterInstanceCommand.New, 1);
+        sender.Send((int)InstanceManagerUIScript.EnterInstanceCommand.New, 1);
     }
 
     public void Coop()
     {
-        sender.Send((int)InstanceManagerScript.EnterInstanceCommand.New, 2);
+        sender.Send((int)InstanceManagerUIScript.EnterInstanceCommand.New, 2);
     }
 
     public void Group()
     {
-        sender.Send((int)InstanceManagerScript.EnterInstanceCommand.New, 3);
+        sender.Send((int)InstanceManagerUIScript.EnterInstanceCommand.New, 3);
     }
 
     public void Cancel()

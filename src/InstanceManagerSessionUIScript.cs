@@ -50,7 +50,7 @@ public class InstanceManagerSessionUIScript : MonoBehaviour
 
     public void Continue()
     {
-        Send((int)InstanceManagerScript.EnterInstanceCommand.ExistingAsLeader, 0);
+        Send((int)InstanceManagerUIScript.EnterInstanceCommand.ExistingAsLeader, 0);
     }
 
     public void StartNew()
@@ -74,7 +74,7 @@ public class InstanceManagerSessionUIScript : MonoBehaviour
         commandDict.Add("transportId", transportId);
         commandDict.Add("type", type);
 
-        if (type == (int)InstanceManagerScript.EnterInstanceCommand.New)         
+        if (type == (int)InstanceManagerUIScript.EnterInstanceCommand.New)         
         {
             commandDict.Add("endZone", zoneID);
             commandDict.Add("session", session);
@@ -82,12 +82,12 @@ public class InstanceManagerSessionUIScript : MonoBehaviour
 
         }
 
-        if (type == (int)InstanceManagerScript.EnterInstanceCommand.ExistingAsLeader)
+        if (type == (int)InstanceManagerUIScript.EnterInstanceCommand.ExistingAsLeader)
         {
             commandDict.Add("continueZone", zoneID);
         }
 
-        if (type == (int)InstanceManagerScript.EnterInstanceCommand.ExistingFromParty)
+        if (type == (int)InstanceManagerUIScript.EnterInstanceCommand.ExistingFromParty)
         {
             // Party members send the leader ID so the server can place them in the leader's
             // instance.

@@ -20,6 +20,15 @@ public class InstanceManagerUIScript : MonoBehaviour
     public int transportId;
     public GameObject transport; // The transport for which this Instance Manger is displayed.
     private const float _hideDistance = 10f;
+    /// <summary>
+    /// Sent as the int "type" of the ei command that enters an instance.
+    /// </summary>
+    public enum EnterInstanceCommand
+    {
+        New,
+        ExistingAsLeader,
+        ExistingFromParty
+    }
 
     void Awake()
     {

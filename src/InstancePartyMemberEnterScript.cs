@@ -128,7 +128,7 @@ public class InstancePartyMemberEnterScript : MonoBehaviour
         commandDict = new Dictionary<string, object>();
         commandDict.Add("command", "ei");
         commandDict.Add("transportId", transportId);
-        commandDict.Add("type", (int)InstanceManagerScript.EnterInstanceCommand.ExistingFromParty);
+        commandDict.Add("type", (int)InstanceManagerUIScript.EnterInstanceCommand.ExistingFromParty);
         commandDict.Add("leaderId", Party.current.GetLeaderID());
 
         string serializedArray = Json.Serialize(commandDict);

@@ -58,7 +58,7 @@ public class LightningStorm : Spell{
 			return (false);
 		}
 
-		if (!InRange (target)) { //range check
+		if (!InRange (target, true)) { //range check
 			return false;
 		}
 		return true;

@@ -40,7 +40,7 @@ public class Mock : Spell {
 			return (false);
 		}
 		// The range check uses the currently selected object, not the target field.
-		if (!InRange (Hero.current.selectedGameObject)) { //range check
+		if (!InRange (Hero.current.selectedGameObject, true)) { //range check
 			return false;
 		}
 		return true;

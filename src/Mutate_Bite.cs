@@ -65,7 +65,7 @@ public class Mutate_Bite : Spell {
 		// Out of range or with no target, the server gets an animation only and no damage is
 		// applied there, but the client effect still spawns.
 		if (target != null) { //DoT
-			if (InRange (target)) {
+			if (InRange (target, true)) {
 				SendTargetedCastToServer ();
 			} else {
 				SendAnimationOnlyToServer ();

@@ -66,7 +66,7 @@ public class Mutate_Claw : Spell {
 		// Only an in-range target gets a damaging server cast. Otherwise the server gets an
 		// animation only.
 		if (target != null) {
-			if (InRange (target)) {
+			if (InRange (target, true)) {
 				SendTargetedCastToServer ();
 			} else {
 				SendAnimationOnlyToServer ();

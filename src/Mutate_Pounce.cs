@@ -43,7 +43,7 @@ public class Mutate_Pounce : Spell {
 			return (false);
 		}
 		// The range check uses the selected object, while Cast uses the target field.
-		if (!InRange (Hero.current.selectedGameObject)) { //range check
+		if (!InRange (Hero.current.selectedGameObject, true)) { //range check
 			return false;
 		}
 		return true;

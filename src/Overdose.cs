@@ -34,7 +34,7 @@ public class Overdose : Spell {
 		if (!CommonChecks()) { //dot, heal, taunt, silence, cd, etc... checks
 			return (false);
 		}
-		if (!InRange (Hero.current.selectedGameObject)) { //range check
+		if (!InRange (Hero.current.selectedGameObject, true)) { //range check
 			return false;
 		}
 		return true;

@@ -51,7 +51,7 @@ public class Phoenix : Spell {
 			return (false);
 		}
 		// The range check uses the selected object, not the target field.
-		if (!InRange (Hero.current.selectedGameObject)) { //range check
+		if (!InRange (Hero.current.selectedGameObject, true)) { //range check
 			return false;
 		}
 		return true;

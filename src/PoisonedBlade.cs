@@ -32,8 +32,8 @@ public class PoisonedBlade : Spell {
         heals = false;
         description = _description;
         doTDuration = _baseDoTDuration;
-        spellClasses = new int[] { GameManager.Cla_L1_Melee, GameManager.Cla_L1_Alchemy };
-        spellWeapons = new List<int>() { GameManager.ItemID_Sword, GameManager.ItemID_Broadsword };
+        spellClasses = new int[] { (int)SpellClasses.sword, (int)SpellClasses.alchemy };
+        spellWeapons = new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword };
     }
 
     public override bool CanCast(Hero hero) {

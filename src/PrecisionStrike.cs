@@ -35,8 +35,8 @@ public class PrecisionStrike : Spell {
         description = _description;
         skillPointsNeeded = _skillPointsNeeded;
         doTDuration = _baseDuration;
-        spellClasses = new int[] { GameManager.Cla_L1_Melee };
-        spellWeapons = new List<int>() { GameManager.ItemID_Sword, GameManager.ItemID_Broadsword };
+        spellClasses = new int[] { (int)SpellClasses.sword };
+        spellWeapons = new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword };
     }
 
     public override bool CanCast(Hero hero) {

@@ -27,7 +27,7 @@ public class PressAdvantage : Spell {
         skillPointsNeeded = _skillPointsNeeded;
         spellDuration = _baseSpellDuration;
         isWeaponSkill = false;
-        spellClasses = new int[] { GameManager.Cla_L2_CloseCombat };
+        spellClasses = new int[] { (int)SpellClasses.closeCombat };
     }
 
     public override bool CanCast(Hero hero) {

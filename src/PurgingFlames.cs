@@ -33,7 +33,7 @@ public class PurgingFlames : Spell {
         description = _description;
         doTDuration = _baseDuration;
         aoeWithoutTarget = true;
-        spellClasses = new int[] { GameManager.Cla_L2_Fire, GameManager.Cla_L2_Healing };
+        spellClasses = new int[] { (int)SpellClasses.fire, (int)SpellClasses.healing };
     }
 
     public override bool CanCast(Hero hero) {

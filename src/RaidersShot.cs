@@ -30,16 +30,16 @@ public class RaidersShot : Spell {
         damages = true;
         heals = false;
         description = _description;
-        spellClasses = new int[] { GameManager.Cla_L1_Melee, GameManager.Cla_L1_Marksmanship };
-        spellWeapons = new List<int>() { GameManager.ItemID_Sword, GameManager.ItemID_Broadsword, GameManager.ItemID_Pistol, GameManager.ItemID_Rifle, GameManager.ItemID_Bow };
+        spellClasses = new int[] { (int)SpellClasses.sword, (int)SpellClasses.marksmanship };
+        spellWeapons = new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword, (int)Item.SubType.pistol, (int)Item.SubType.rifle, (int)Item.SubType.bow };
     }
 
     public override bool CanCast(Hero hero) {
         if (hero.spSword < _swordPointsNeed || hero.spMarksmanship < _marksmanshipPointsNeeded) { UI.current.Alert("You need at least 5 points in Swords and Marksmanship to cast" + name); return false; }
         // One weapon from each list must be equipped: a blade, plus a pistol, rifle or bow.
         if (!SpellWeaponEquippedBoth(
-            new List<int>() { GameManager.ItemID_Sword, GameManager.ItemID_Broadsword },
-            new List<int>() { GameManager.ItemID_Pistol, GameManager.ItemID_Rifle, GameManager.ItemID_Bow })) {
+            new List<int>() { (int)Item.SubType.sword, (int)Item.SubType.broadsword },
+            new List<int>() { (int)Item.SubType.pistol, (int)Item.SubType.rifle, (int)Item.SubType.bow })) {
             UI.current.Alert("Equipped sword and pistol, rifle, or bow required to cast " + name);
             return false;
         }            

@@ -25,7 +25,7 @@ public class Reclamation : Spell {
         heals = false;
         description = _description;
         skillPointsNeeded = _skillPointsNeeded;
-        spellClasses = new int[] { GameManager.Cla_L2_DarkMagic };
+        spellClasses = new int[] { (int)SpellClasses.darkMagic };
     }
 
     public override bool CanCast(Hero hero) {

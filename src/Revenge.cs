@@ -32,13 +32,13 @@ public class Revenge : Spell {
         dotPhysical = true;
         description = _description;
         spellDuration = _baseSpellDuration;
-        spellClasses = new int[] { GameManager.Cla_L1_Shield, GameManager.Cla_L2_DarkMagic };
+        spellClasses = new int[] { (int)SpellClasses.shield, (int)SpellClasses.darkMagic };
     }
 
     public override bool CanCast(Hero hero) {
         if (hero.spShield < _shieldPointsNeeded || hero.spDarkMagic < _darkMagicPointsNeed) { UI.current.Alert("You need at least 5 points in Shields and Dark Magic to cast " + name); return false; }
         // The shield list is built on each check because spellWeapons is not set for this spell.
-        List<int> shields = new List<int>() { GameManager.ItemID_Shield };
+        List<int> shields = new List<int>() { (int)Item.SubType.shield };
         if (!SpellWeaponEquippedAny(shields)) { UI.current.Alert("Equipped shield required to cast " + name); return false; }
         if (!CommonChecks()) { return false; }
         return true;

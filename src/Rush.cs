@@ -34,8 +34,8 @@ public class Rush : Spell {
         damages = true;
         description = _description;
         skillPointsNeeded = _skillPointsNeeded;
-        spellClasses = new int[] { GameManager.Cla_L2_CloseCombat };
-        spellWeapons = new List<int>() { GameManager.ItemID_Dagger };
+        spellClasses = new int[] { (int)SpellClasses.closeCombat };
+        spellWeapons = new List<int>() { (int)Item.SubType.dagger };
     }
 
     public override bool CanCast(Hero hero) {

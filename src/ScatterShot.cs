@@ -48,9 +48,9 @@ public class ScatterShot : Spell
 
         spellClasses = new int[]{ 3 };
         spellWeapons = new List<int> ();
-        spellWeapons.Add ((int)WeaponController.WeaponType.Pistol);
-        spellWeapons.Add ((int)WeaponController.WeaponType.Rifle);
-        spellWeapons.Add ((int)WeaponController.WeaponType.Bow);
+        spellWeapons.Add ((int)Item.SubType.pistol);
+        spellWeapons.Add ((int)Item.SubType.rifle);
+        spellWeapons.Add ((int)Item.SubType.bow);
     }
 
     public override bool CanCast (Hero hero)

@@ -44,8 +44,8 @@ public class Scythe : Spell
         doTDuration = _baseDuration;
         spellClasses = new int[]{ 0, 8 };
         spellWeapons = new List<int> ();
-        spellWeapons.Add ((int)WeaponController.WeaponType.Sword);
-        spellWeapons.Add ((int)WeaponController.WeaponType.BroadSword);
+        spellWeapons.Add ((int)Item.SubType.sword);
+        spellWeapons.Add ((int)Item.SubType.broadsword);
     }
 
     public override bool CanCast (Hero hero)

@@ -54,12 +54,12 @@ public class ShieldLaunch : Spell
         }
 
         List<int> rangedWeapon = new List<int> ();
-        rangedWeapon.Add ((int)WeaponController.WeaponType.Pistol);
-        rangedWeapon.Add ((int)WeaponController.WeaponType.Rifle);
-        rangedWeapon.Add ((int)WeaponController.WeaponType.Bow);
+        rangedWeapon.Add ((int)Item.SubType.pistol);
+        rangedWeapon.Add ((int)Item.SubType.rifle);
+        rangedWeapon.Add ((int)Item.SubType.bow);
 
         List<int> shields = new List<int> ();
-        shields.Add ((int)WeaponController.WeaponType.Shield);
+        shields.Add ((int)Item.SubType.shield);
 
         // Both lists must be matched: one ranged weapon and one shield.
         if (SpellWeaponEquippedBoth (rangedWeapon, shields) == false) {

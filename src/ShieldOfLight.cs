@@ -55,7 +55,7 @@ public class ShieldOfLight : Spell
         }
 
         List<int> shields = new List<int> ();
-        shields.Add ((int)WeaponController.WeaponType.Shield);
+        shields.Add ((int)Item.SubType.shield);
 
         if (SpellWeaponEquippedAny (shields) == false) {
             UI.current.Alert ("Equipped shield required to cast " + name);

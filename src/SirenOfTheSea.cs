@@ -24,7 +24,7 @@ public class SirenOfTheSea : Spell {
         this.description = _description;
         this.skillPointsNeeded = _skillPointsNeeded;
         this.range = _baseRange;
-        this.spellClasses = new int[] {(int)SpellType.WaterBoon};
+        this.spellClasses = new int[] {(int)SpellClasses.water};
     }
 
     public override bool CanCast (Hero hero) {

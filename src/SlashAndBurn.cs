@@ -23,7 +23,7 @@ public class SlashAndBurn : Spell {
         this.playerToEnemy = true;
         this.spellTypeID = _spellTypeID;
         // Cooldown is keyed to Slice, not to this ability's own ID.
-        this.cooldownID = (int)SpellType.Slice;
+        this.cooldownID = Slice._spellTypeID;
         this.cooldownMax = _cooldownMax;
         this.meleeSelects = true;
         this.isMagic = false;
@@ -33,8 +33,8 @@ public class SlashAndBurn : Spell {
         this.heals = false;
         this.description = _description;
         this.doTDuration = _baseDoTDuration;
-        this.spellClasses = new int[] {(int)SpellType.SwordBoon, (int)SpellType.FireBoon};
-        this.spellWeapons = new List<int> {(int)ClientRequestType.EquipArmsPrimary, (int)ClientRequestType.EquipArmsSecondary};
+        this.spellClasses = new int[] {(int)SpellClasses.sword, (int)SpellClasses.fire};
+        this.spellWeapons = new List<int> {(int)Item.SubType.sword, (int)Item.SubType.broadsword};
     }
 
     public override bool CanCast (Hero hero) {

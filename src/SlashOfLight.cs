@@ -22,7 +22,7 @@ public class SlashOfLight : Spell {
         this.name = "Slash Of Light";
         this.playerToEnemy = true;
         this.spellTypeID = _spellTypeID;
-        this.cooldownID = (int)SpellType.Slice;
+        this.cooldownID = Slice._spellTypeID;
         this.cooldownMax = _cooldownMax;
         this.meleeSelects = true;
         this.isMagic = false;
@@ -33,8 +33,8 @@ public class SlashOfLight : Spell {
         this.heals = false;
         this.description = _description;
         this.doTDuration = _baseDuration;
-        this.spellClasses = new int[] {(int)SpellType.SwordBoon, (int)SpellType.HealingBoon};
-        this.spellWeapons = new List<int> {(int)ClientRequestType.EquipArmsPrimary, (int)ClientRequestType.EquipArmsSecondary};
+        this.spellClasses = new int[] {(int)SpellClasses.sword, (int)SpellClasses.healing};
+        this.spellWeapons = new List<int> {(int)Item.SubType.sword, (int)Item.SubType.broadsword};
     }
 
     public override bool CanCast (Hero hero) {

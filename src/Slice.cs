@@ -29,8 +29,8 @@ public class Slice : Spell {
         this.description = _description;
         this.skillPointsNeeded = _skillPointsNeeded;
         this.doTDuration = _baseDuration;
-        this.spellClasses = new int[] {(int)SpellType.CloseCombatBoon};
-        this.spellWeapons = new List<int> {(int)ClientRequestType.EquipArmsDagger};
+        this.spellClasses = new int[] {(int)SpellClasses.closeCombat};
+        this.spellWeapons = new List<int> {(int)Item.SubType.dagger};
     }
 
     public override bool CanCast (Hero hero) {

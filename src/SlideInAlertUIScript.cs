@@ -175,16 +175,16 @@ public class SlideInAlertUIScript : MonoBehaviour {
 		switch(i.addRemoveMethod) {
 			// Bought and sold set no clip, so the sound depends on the clip already on the
 			// AudioSource.
-			case Item._bought:
+			case Item._purchased:
 				title.text = "Purchased Item";
 				break;
 
-			case Item._claimed:
+			case Item._treasureClaim:
 				title.text = "Claimed Item";
 				audioSource.clip = genericSound;
 				break;
 
-			case Item._awarded:
+			case Item._questReward:
 				title.text = "Awarded Item";
 				audioSource.clip = genericSound;
 				break;
@@ -194,12 +194,12 @@ public class SlideInAlertUIScript : MonoBehaviour {
 				audioSource.clip = genericSound;
 				break;
 
-			case Item._give:
+			case Item._convoAward:
 				title.text = "Give Item";
 				audioSource.clip = genericSound;
 				break;
 
-			case Item._gifted:
+			case Item._traded:
 				title.text = "Receive Traded Item";
 				audioSource.clip = genericSound;
 				break;
@@ -213,7 +213,7 @@ public class SlideInAlertUIScript : MonoBehaviour {
 				audioSource.clip = genericSound;
 				break;
 
-			case Item._trashed:
+			case Item._destroyed:
 				title.text = "Destroyed Item";
 				audioSource.clip = genericSound;
 				break;

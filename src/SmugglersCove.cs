@@ -1,4 +1,3 @@
-using BrireRix;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -23,7 +23,7 @@ public class Sneak : Spell {
         this.isPhysical = true;
         this.description = _description;
         this.skillPointsNeeded = _skillPointsNeeded;
-        this.spellClasses = new int[] {(int)SpellType.StealthBoon};
+        this.spellClasses = new int[] {(int)SpellClasses.stealth};
     }
 
     public override bool CanCast (Hero hero) {

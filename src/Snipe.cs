@@ -30,11 +30,11 @@ public class Snipe : Spell {
         this.description = _description;
         this.skillPointsNeeded = _skillPointsNeeded;
         this.doTDuration = _baseDuration;
-        this.spellClasses = new int[] {(int)SpellType.MarksmanshipBoon};
+        this.spellClasses = new int[] {(int)SpellClasses.marksmanship};
         this.spellWeapons = new List<int> {
-            (int)ClientRequestType.EquipArmsBow, 
-            (int)ClientRequestType.EquipArmsGun, 
-            (int)ClientRequestType.EquipArmsPistol
+            (int)Item.SubType.bow, 
+            (int)Item.SubType.rifle, 
+            (int)Item.SubType.pistol
         };
     }
 

@@ -36,7 +36,7 @@ public class SwiftRetribution : Spell {
 			heals 				= false;
 			description 		= _description;
 			spellClasses		= new int[] {1, 2};
-			spellWeapons 		= new List<int> { (int)ItemTypes.dagger };
+			spellWeapons 		= new List<int> { (int)Item.SubType.dagger };
 		}
 	#endregion
 
@@ -48,7 +48,7 @@ public class SwiftRetribution : Spell {
 				UI.current.Alert("You need at least " + _shieldPointsNeeded.ToString() + " points in Shields and Close Combat to cast " + name);
 				return false;
 			}
-			if (!SpellWeaponEquippedBoth(new List<int> { (int)ItemTypes.shield }, new List<int> { (int)ItemTypes.dagger })) {
+			if (!SpellWeaponEquippedBoth(new List<int> { (int)Item.SubType.shield }, new List<int> { (int)Item.SubType.dagger })) {
 				UI.current.Alert("Equipped shield and dagger required to cast " + name);
 				return false;
 			} else if (!CommonChecks()) {

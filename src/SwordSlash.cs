@@ -36,8 +36,8 @@ public class SwordSlash : Spell {
 			skillPointsNeeded = 1;
 			doTDuration = _baseDuration;
 			spellClasses = new int[]{0};
-			spellWeapons = new List<int> { (int)ItemTypes.sword, 
-                                           (int)ItemTypes.broadsword };
+			spellWeapons = new List<int> { (int)Item.SubType.sword, 
+                                           (int)Item.SubType.broadsword };
 		}
 	#endregion
 

@@ -43,9 +43,9 @@ public class TranquilizerDart : Spell {
 			description 	= _description;
 			doTDuration		= _poisonDuration;
 			spellClasses = new int[]{3,4};
-			spellWeapons = new List<int> { (int)ItemTypes.pistol, 
-                                           (int)ItemTypes.rifle,
-                                           (int)ItemTypes.bow };
+			spellWeapons = new List<int> { (int)Item.SubType.pistol, 
+                                           (int)Item.SubType.rifle,
+                                           (int)Item.SubType.bow };
 		}
 	#endregion
 

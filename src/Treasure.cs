@@ -134,7 +134,7 @@ public class Treasure
 
         if (mapComplete)
         {
-            UI.current.SlideInAlert((int)UI.alertTypes.Treasure, "Treasure Map Complete", name);
+            UI.current.SlideInAlert((int)ClientMessage.MessageSubType.treasure, "Treasure Map Complete", name);
         }
 
     }

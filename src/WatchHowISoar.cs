@@ -91,7 +91,7 @@ public class WatchHowISoar : Spell
     {
         // Floored to whole seconds. For example, base 10 with rallyingCryIncrease 0.25 gives
         // floor(12.5) = 12.
-        return Mathf.Floor(spellDuration * (1 + Hero.current.rallyingCryIncrease));
+        return Mathf.Floor(spellDuration * (1 + (float)Hero.current.rallyingCryIncrease));
     }
 
     /// <summary>

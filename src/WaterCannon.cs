@@ -56,7 +56,7 @@ public class WaterCannon : Spell
 
         if (!CommonChecks()) return false;
         // Range is measured to the hero's current selection.
-        if (!InRange(Hero.current.selectedGameObject)) return false;
+        if (!InRange(Hero.current.selectedGameObject, true)) return false;
 
         return true;
     }

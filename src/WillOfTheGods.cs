@@ -53,7 +53,7 @@ public class WillOfTheGods : Spell
 
         // Range is checked before the alive test. The target must carry an Inhabitant component
         // for the next check.
-        if (!InRange(target)) return false;
+        if (!InRange(target, true)) return false;
 
         // Character alive?
         if (target.GetComponent<Inhabitant>().alive)

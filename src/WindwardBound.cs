@@ -1,5 +1,4 @@
 using System;
-using BrireRix;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
