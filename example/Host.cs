@@ -15,9 +15,12 @@ public static class Host
     /// <summary>Frames still to run before the next typed line is taken (set by "wait").</summary>
     public static int waitFrames;
 
+    static bool started;
+
     public static void Start()
     {
-        SceneManager.sceneLoaded += (scene, mode) => Scenes.Build(scene.name);
+        if (!started) SceneManager.sceneLoaded += (scene, mode) => Scenes.Build(scene.name);
+        started = true;
         SceneManager.LoadScene("Login");
         Frame();
         Frame();
@@ -123,7 +126,7 @@ public static class Host
             string text = c switch { Text t => t.text, TMP_Text t => t.text, TMP_InputField t => t.text, InputField t => t.text, _ => null };
             if (!string.IsNullOrEmpty(text)) lines.Add(Path(c.transform) + ": " + text.Replace("\n", " | "));
         }
-        return string.Join("\n", lines);
+        return string.Join("\n", lines) + "\n";
     }
 
     static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;

@@ -10,12 +10,25 @@ public static class Scenes
         {
             case "Login": Login(); break;
             case "CreateAccount": CreateAccount(); break;
+            case "Servers": Servers(); break;
+            case "ServerLogin": Add<WindsLogin>("WindsLogin"); break;
+            case "QuickResume": Add<QuickResumeUIScript>("Canvas"); Add<QuickResumeScript>("QuickResume"); break;
             default: Debug.LogWarning("The host builds no scene named " + scene); break;
         }
     }
 
     /// <summary>A root object carrying one script; its engine-typed fields are filled as the scene's would be.</summary>
     static T Add<T>(string name) where T : Component => new GameObject(name).AddComponent<T>();
+
+    /// <summary>Prefabs are assets, not scene objects: they sit under an inactive holder, so only their clones run.</summary>
+    static GameObject prefabs;
+    static GameObject Prefab(string name)
+    {
+        if (prefabs == null) { prefabs = new GameObject("Prefabs"); prefabs.SetActive(false); }
+        GameObject prefab = new GameObject(name);
+        prefab.transform.SetParent(prefabs.transform);
+        return prefab;
+    }
 
     static void Login()
     {
@@ -33,6 +46,16 @@ public static class Scenes
         options.resolutionDropdown.captionText.transform.SetParent(options.resolutionDropdown.transform);
         options.qualityDropdown.captionText = new GameObject("Label").AddComponent<UnityEngine.UI.Text>();
         options.qualityDropdown.captionText.transform.SetParent(options.qualityDropdown.transform);
+        canvas.SetActive(true);
+    }
+
+    static void Servers()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        ServersScreenUIScript servers = canvas.AddComponent<ServersScreenUIScript>();
+        servers.serverPanelPrefab = Prefab("ServerPanel");
+        servers.serverPanelPrefab.AddComponent<ServerPanelScript>();
         canvas.SetActive(true);
     }
 

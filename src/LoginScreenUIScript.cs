@@ -360,6 +360,7 @@ public class LoginScreenUIScript : MonoBehaviour
             Debug.Log("Login failed: " + dict["message"]);
             this.messageText.text = "Login failed: " + dict["message"];
             //login to global account unsuccessful
+            quickResume = false;
         }
     }
 

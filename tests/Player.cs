@@ -12,6 +12,9 @@ public static class Player
     {
         PlayerPrefs.file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
         prefs?.Invoke(PlayerPrefs.file);
+        // What an earlier test left running is unloaded first.
+        do { UnityEngine.SceneManagement.SceneManager.LoadScene("(none)"); Host.Frame(); }
+        while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "(none)");
         Host.Start();
     }
 
@@ -25,4 +28,12 @@ public static class Player
     }
 
     public static string Sees => Host.Show();
+
+    /// <summary>Runs frames at about real pace until the player sees that text (network replies take real time).</summary>
+    public static string WaitFor(string text)
+    {
+        for (int i = 0; i < 500 && !Sees.Contains(text); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        Assert.True(Sees.Contains(text), "not seen: " + text + "\n" + Sees);
+        return Sees;
+    }
 }
