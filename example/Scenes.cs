@@ -2,7 +2,7 @@
 using System;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Build(string scene)
     {
