@@ -55,10 +55,12 @@ public static class Host
         return true;
     }
 
-    /// <summary>The active script of that class, as the scene holds it.</summary>
+    /// <summary>The active script of that class, as the scene holds it; "slot2/CharacterSlotScript" names the object too.</summary>
     public static MonoBehaviour Script(string type)
     {
-        MonoBehaviour s = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(m => m.GetType().Name == type);
+        string[] parts = type.Split('/');
+        MonoBehaviour s = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
+            .FirstOrDefault(m => m.GetType().Name == parts[^1] && (parts.Length == 1 || m.name == parts[0]));
         return s ?? throw new ArgumentException("no active " + type);
     }
 

@@ -13,7 +13,9 @@ public static partial class Scenes
             case "Servers": Servers(); break;
             case "ServerLogin": Add<WindsLogin>("WindsLogin"); break;
             case "QuickResume": Add<QuickResumeUIScript>("Canvas"); Add<QuickResumeScript>("QuickResume"); break;
-            default: Debug.LogWarning("The host builds no scene named " + scene); break;
+            case "CharacterSelect": CharacterSelect(); break;
+            case "CreateCharacter": CreateCharacter(); break;
+            default: if (!ZoneScene(scene)) Debug.LogWarning("The host builds no scene named " + scene); break;
         }
     }
 

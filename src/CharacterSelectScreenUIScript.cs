@@ -89,9 +89,11 @@ public class CharacterSelectScreenUIScript : MonoBehaviour {
     void CreateList() {
         int slotNumber = 0;
 
-        // The outer loop repeats the whole inner pass once per character, so each slot is written
-        // that many times with the same values.
-        foreach (KeyValuePair<string, object> o in responseDict) {
+        // Every slot is cleared first, so a slot the new list does not fill offers creation again.
+        foreach (CharacterSlotScript slot in slots) {
+            slot.ClearSlotData();
+            slot.EnterCreateMode();
+        }
 
             int i = 0;
             foreach (KeyValuePair<string, object> kvp in responseDict) {
@@ -125,8 +127,6 @@ public class CharacterSelectScreenUIScript : MonoBehaviour {
                     NewButton.legsModelID = _boxersModelID;
                 }
 
-                // A male character with no chest entry keeps whatever chest model the slot already
-                // had.
                 if (CharInfoDict.ContainsKey("chest") == false && (string)CharInfoDict["sex"] == "f") {
                     NewButton.chestModelID = _braModelID;
                 } else if(CharInfoDict.ContainsKey("chest")) {
@@ -150,18 +150,15 @@ public class CharacterSelectScreenUIScript : MonoBehaviour {
                 }
 
 				if (CharInfoDict.ContainsKey("secondary")) {
-                    NewButton.primaryWeaponModelID = (int)(long)CharInfoDict["secondary"];
+                    NewButton.secondaryWeaponModelID = (int)(long)CharInfoDict["secondary"];
                 }
 
-                // slotNumber is never incremented, so every slot receives 1.
                 NewButton.slotNumber = slotNumber + 1;
                 NewButton.Setup();
 
                 i++;
+                slotNumber++;
             }
-
-            
-        }
 
     }
 

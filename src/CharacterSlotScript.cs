@@ -277,10 +277,10 @@ public class CharacterSlotScript : MonoBehaviour
     }
 
     /// <summary>
-    /// The gear and appearance ids are not reset here; only identity, level, race and sex fields
-    /// are cleared.
+    /// The appearance ids are not reset here, since every character in the list carries its own;
+    /// gear ids are, since the list leaves out gear a character does not wear.
     /// </summary>
-    private void ClearSlotData()
+    public void ClearSlotData()
     {
         Debug.Log("Clearing Slot " + this.slotNumber);
         this.LoadBlanks();
@@ -291,6 +291,13 @@ public class CharacterSlotScript : MonoBehaviour
         this.level = 0;
         this.raceID = 0;
         this.sex = null;
+        this.headModelID = 0;
+        this.chestModelID = 0;
+        this.handsModelID = 0;
+        this.legsModelID = 0;
+        this.feetModelID = 0;
+        this.primaryWeaponModelID = 0;
+        this.secondaryWeaponModelID = 0;
         this.description.text = "Slot Available";
     }
 }

@@ -1221,7 +1221,7 @@ public class CreateCharacterUIScript : MonoBehaviour {
         else
         {
             errorText.color = Color.red;
-            errorText.text = nameInput.text + " is taken, you much choose a different name. Sorry.";
+            errorText.text = nameInput.text + " is taken, you must choose a different name. Sorry.";
         }
     }
 }

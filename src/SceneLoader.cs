@@ -83,8 +83,8 @@ public class SceneLoader : MonoBehaviour
         else
         {
             // Keeps the stored player position in step with where the hero appears in this scene.
-            Hero.playerData["x"] = sceneChangedX;
-            Hero.playerData["y"] = sceneChangedY;
+            Hero.playerData["x"] = (double)sceneChangedX;
+            Hero.playerData["y"] = (double)sceneChangedY;
 
             Hero clone = Instantiate(hero, new Vector2 ((float)sceneChangedX, (float)sceneChangedY), Quaternion.identity).GetComponent<Hero>();
         }

@@ -652,6 +652,10 @@ public class UI : MonoBehaviour
 
     public void CharacerSelect()
     {
+        // The zone's secure reader stops and queued updates wait, so that entering a zone again
+        // loads the hero afresh.
+        Communicator.current.sslRun = false;
+        Communicator.current.processUpdates = false;
         SceneManager.LoadScene("ServerLogin");
     }
 

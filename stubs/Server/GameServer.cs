@@ -41,6 +41,8 @@ public partial class GameServer
         this.updatePort = ((IPEndPoint)updateListener.LocalEndpoint).Port;
         Accept(commandListener, s => new Session(this, s).Commands());
         Accept(updateListener, Updates);
+        PopulateWorld();
+        new Thread(() => { while (true) { Thread.Sleep(100); Tick(); } }) { IsBackground = true }.Start();
     }
 
 
@@ -65,7 +67,7 @@ public partial class GameServer
     });
 
     /// <summary>One client's command connection.</summary>
-    partial class Session
+    public partial class Session
     {
         readonly GameServer game;
         readonly SslStream stream;
@@ -82,6 +84,8 @@ public partial class GameServer
             byte[] frame = Encoding.UTF8.GetBytes((reply as string ?? Json.Serialize(reply)) + "<EOF>");
             lock (writeLock) { stream.Write(frame); stream.Flush(); }
         }
+
+        public void Close() { stream.Close(); updates?.BaseStream.Close(); }
 
         public void Commands()
         {
@@ -127,6 +131,8 @@ public partial class GameServer
             bool stored = c.TryGetValue("storedPassword", out object s) && s is true;
             account = game.accounts.Find(Text(c, "username"), Text(c, "password"), stored);
             if (account == null) { Send(new Dictionary<string, object> { ["login"] = false, ["error"] = "Invalid e-mail address or password" }); return; }
+            // One session an account: signing in again ends the one before.
+            lock (game.sessions) foreach (Session old in game.sessions.Where(o => o != this && o.account == account).ToList()) old.Close();
             updateToken = Guid.NewGuid().ToString("N");
             Send(new Dictionary<string, object> { ["login"] = true, ["updateToken"] = updateToken, ["error"] = "" });
         }

@@ -20,20 +20,31 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            foreach (Behaviour b in Running()) if (!b.started) { b.started = true; Send(b, "Start"); }
+            StartPending();
             foreach (Behaviour b in Running()) Send(b, "FixedUpdate");
             Physics2D.Step();
+            StartPending();
             foreach (Behaviour b in Running()) Send(b, "Update");
             StepCoroutines(false);
             foreach (Behaviour b in Running()) Send(b, "LateUpdate");
+            foreach (Behaviour b in Running()) Send(b, "OnGUI");
             StepCoroutines(true);
             foreach (var d in pendingDestroys.Where(d => d.at <= Time.time).ToArray()) { pendingDestroys.Remove(d); DestroyNow(d.obj); }
             coroutines.RemoveAll(c => c.done || c.stopped);
             if (pendingScene != null) SceneManager.Load();
         }
 
-        static List<Behaviour> Running() => live.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>()
+        /// <summary>The enabled behaviours of active objects that have had their Start.</summary>
+        static List<Behaviour> Running() => Awake().Where(b => b.started).ToList();
+
+        static IEnumerable<Behaviour> Awake() => live.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Behaviour>()
             .Where(b => b.awoken && b.enabled && !b.destroyed).ToList();
+
+        /// <summary>Start runs once, before a behaviour's first FixedUpdate or Update.</summary>
+        static void StartPending()
+        {
+            foreach (Behaviour b in Awake()) if (!b.started && !b.destroyed) { b.started = true; Send(b, "Start"); }
+        }
 
         internal static MethodInfo FindMethod(Type type, string name)
         {

@@ -1,0 +1,272 @@
+// The host's part of the zone scenes: each zone that ZoneTypes.GetZone names, with the scripts, panels and prefabs its scene holds.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public static partial class Scenes
+{
+    /// <summary>Builds the zone scene of that name; false when no zone script's _zoneID maps to it.</summary>
+    static bool ZoneScene(string scene)
+    {
+        Type zoneType = typeof(Zone).Assembly.GetTypes().FirstOrDefault(t => t.IsSubclassOf(typeof(Zone))
+            && t.GetField("_zoneID") is FieldInfo f && ZoneTypes.GetZone((int)f.GetValue(null)) == scene);
+        if (zoneType == null) return false;
+        GameObject flyAway = Prefab<FlyAwayMessageScript>("FlyAwayMessage");
+        flyAway.GetComponent<FlyAwayMessageScript>().source = Instead(flyAway.GetComponent<FlyAwayMessageScript>().source);
+
+        CameraScript camera = Add<CameraScript>("Main Camera");
+        // Hero.LoadPlayer points the camera at the hero.
+        camera.target = Instead(camera.target);
+        Canvas();
+        Add<SelectScript>("SelectScript");
+        Add<TestMode>("TestMode");
+        ActivePlayers players = Add<ActivePlayers>("ActivePlayers");
+        players.playerPrefab = Instead(players.playerPrefab, Resident("Player", typeof(Player), flyAway));
+        Add<ActiveNPCs>("ActiveNPCs");
+        NPCTypes npcs = Add<NPCTypes>("NPCTypes");
+        foreach (FieldInfo f in typeof(NPCTypes).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            f.SetValue(npcs, Instead((GameObject)f.GetValue(npcs), NPCPrefab(f.Name, flyAway)));
+        SpellTypes spells = Add<SpellTypes>("SpellTypes");
+        foreach (FieldInfo f in typeof(SpellTypes).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            f.SetValue(spells, Instead((GameObject)f.GetValue(spells), Effect(f.Name, EffectType(f.Name))));
+        // Each effect prefab tells the spell bar and the hit messages its spell's name.
+        foreach (int id in Enumerable.Range(1, 10010))
+            if (spells.GetSpellEffect(id)?.GetComponent<SpellInfoScript>() is SpellInfoScript info && Spell.Get(id) is Spell spell)
+            {
+                info.spellID = id;
+                info.spellBarText = info.name = spell.name;
+            }
+
+        GameObject manager = new GameObject("ZoneManager");
+        Zone zone = (Zone)manager.AddComponent(zoneType);
+        zone.zoneID = (int)zoneType.GetField("_zoneID").GetValue(null);
+        manager.AddComponent<ZoneManager>().zoneScript = zone;
+        ZoneObjects(zone, npcs);
+
+        SceneLoader loader = Add<SceneLoader>("SceneLoader");
+        GameObject hero = Resident("Hero", typeof(Hero), flyAway);
+        hero.AddComponent<PlayerMobility>().speed = 5f;
+        hero.AddComponent<Rigidbody2D>();
+        // Nothing is selected until the player picks a target.
+        hero.GetComponent<Hero>().selectedGameObject = Instead(hero.GetComponent<Hero>().selectedGameObject);
+        // SceneLoader's clone of the hero is shown at once.
+        hero.SetActive(true);
+        loader.hero = Instead(loader.hero, hero);
+        return true;
+    }
+
+    /// <summary>The zone script's own objects: its ships, its waves, what its triggers reveal.</summary>
+    static void ZoneObjects(Zone zone, NPCTypes npcs)
+    {
+        foreach (FieldInfo f in zone.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+        {
+            object value = f.GetValue(zone);
+            if (f.FieldType == typeof(Ship)) f.SetValue(zone, new GameObject(f.Name).AddComponent<Ship>());
+            else if (f.FieldType == typeof(NPC)) f.SetValue(zone, ((GameObject)typeof(NPCTypes).GetField(f.Name).GetValue(npcs)).GetComponent<NPC>());
+            else if (f.Name == "wavePrefab")
+            {
+                GameObject wave = Prefab<WaveScript>("Wave");
+                wave.AddComponent<SpriteRenderer>();
+                wave.AddComponent<BoxCollider2D>().isTrigger = true;
+                wave.AddComponent<Rigidbody2D>();
+                f.SetValue(zone, Instead((GameObject)value, wave));
+            }
+            // Filled in by the captain when she appears.
+            else if (f.Name == "captainLilandra") f.SetValue(zone, Instead((GameObject)value));
+            // Shown by the zone's triggers.
+            else if (f.Name is "ladyDuboisTreasure" or "windwardBoundEntrance" or "smuggledCargo" or "windwardBoundWaypointBeacon") ((GameObject)value).SetActive(false);
+        }
+    }
+
+    /// <summary>The canvas with UI and each panel carrying its script; windows start closed, the HUD shows.</summary>
+    static void Canvas()
+    {
+        GameObject canvas = new GameObject("Canvas");
+        canvas.SetActive(false);
+        UI ui = canvas.AddComponent<UI>();
+        ui.canvas = Instead(ui.canvas, canvas);
+        ui.waypointBeacon = Instead(ui.waypointBeacon);
+        ui.waypointBeaconPrefab = Prefab<SpriteRenderer>(ui.waypointBeaconPrefab);
+        ui.slideInAlertPrefab = Prefab<SlideInAlertUIScript>(ui.slideInAlertPrefab);
+        ui.partyInvitePrompt = Prefab<PartyInvitationPromptScript>(ui.partyInvitePrompt);
+        Child<HeroStatsPanelScript>(canvas, "HeroStatsPanel");
+        SpellBar(ui, "mouse", ui.mouseSpellBar.AddComponent<SpellBarMouseUIScript>());
+        SpellBar(ui, "touch", ui.touchSpellBar.AddComponent<SpellBarTouchUIScript>());
+
+        Panel<MainMenuUIScript>(ui.mainMenu);
+        Panel<SpellBarAssignmentUIScript>(ui.spellAssignmentMapper);
+        Panel<SpellChooseUIScript>(ui.spellChoserPanel);
+        SkillPointsPanelScript skills = Panel<SkillPointsPanelScript>(ui.skillPointsPanel);
+        foreach (FieldInfo f in typeof(SkillPointsPanelScript).GetFields().Where(f => f.FieldType == typeof(SkillPointsSelectScript)))
+            f.SetValue(skills, Child<SkillPointsSelectScript>(ui.skillPointsPanel, f.Name));
+        Panel<TargetStatsPanelScript>(ui.targetPanel);
+        Panel<DeveloperToolsUIScript>(ui.developerMenu);
+        Panel<TransportUIScript>(ui.transportPanel);
+        PlayerSearchScript search = Panel<PlayerSearchScript>(ui.playersPanel);
+        search.searchResult = Prefab<PlayerSearchResultScript>(search.searchResult);
+        Panel<PartyManagerScript>(ui.partyManager);
+        InstanceManagerUIScript instances = Panel<InstanceManagerUIScript>(ui.instanceManager);
+        foreach (GameObject session in new[] { instances.session1, instances.session2, instances.session3 }) session.AddComponent<InstanceManagerSessionUIScript>();
+        Panel<InstancePartyMemberEnterScript>(ui.instancePartyMemberJoin);
+        Panel<InstanceDifficultyUIScript>(ui.instanceDifficultyUI);
+        CurrentZoneScript currentZone = Panel<CurrentZoneScript>(ui.currentInstancePanel);
+        currentZone.zoneGoal = Prefab<ZoneGoalScript>(currentZone.zoneGoal);
+        Panel<DeathPanelScript>(ui.deathPanel);
+        OptionsPanelUIScript options = Panel<OptionsPanelUIScript>(ui.optionsPanel);
+        options.touchSBSizeSlider.minValue = 0.2f;
+        options.zoomSlider.minValue = 5f;
+        options.zoomSlider.maxValue = 20f;
+        options.resolutionDropdown.captionText = Child<Text>(options.resolutionDropdown.gameObject, "Label");
+        options.qualityDropdown.captionText = Child<Text>(options.qualityDropdown.gameObject, "Label");
+        InventoryPanelScript inventory = Panel<InventoryPanelScript>(ui.inventoryPanel);
+        inventory.intemPanel = Prefab<ItemEntryUIScript>(inventory.intemPanel);
+        Panel<CharacterScreenUIScript>(ui.characterPanel);
+        ItemChooserUIScript chooser = Panel<ItemChooserUIScript>(ui.itemChooser);
+        chooser.intemPanel = Prefab<ItemEntryUIScript>(chooser.intemPanel);
+        StoreUISCript store = Panel<StoreUISCript>(ui.storePanel);
+        store.intemPanel = Prefab<ItemEntryUIScript>(store.intemPanel);
+        BankPanelUIScript bank = Panel<BankPanelUIScript>(ui.bankPanel);
+        bank.intemPanel = Prefab<ItemEntryUIScript>(bank.intemPanel);
+        ConversationUIScript conversation = Panel<ConversationUIScript>(ui.conversationPanel);
+        conversation.followUpPrefab = Prefab<FollowUpButtonScript>(conversation.followUpPrefab);
+        QuestUIScript quests = Panel<QuestUIScript>(ui.questPanel);
+        quests.questButtonPrefab = Prefab<QuestButtonUIScript>(quests.questButtonPrefab);
+        quests.questButtonPrefab.AddComponent<Button>();
+        quests.goalButtonPrefab = Prefab<QuestGoalButtonUIScript>(quests.goalButtonPrefab);
+        quests.goalButtonPrefab.AddComponent<Button>();
+        Panel<IntroScreenUIScript>(ui.introScreenPanel).gameObject.AddComponent<AudioSource>();
+        Panel<TreasureDigUIScript>(ui.treasureDigPanel);
+        TreasureUIScript treasure = Panel<TreasureUIScript>(ui.treasurePanel);
+        treasure.treasureButtonPrefab = Prefab<TreasureButtonUIScript>(treasure.treasureButtonPrefab);
+        treasure.treasureButtonPrefab.AddComponent<Button>();
+
+        Party party = Child<Party>(canvas, "Party");
+        foreach (GameObject panel in new[] { party.leaderPanel, party.memberPanel0, party.memberPanel1, party.memberPanel2, party.memberPanel3 })
+            Panel<PartyMemberStatsUIScript>(panel);
+        foreach (GameObject preview in new[] { party.leaderPreviewPrefab, party.preview0Prefab, party.preview1Prefab, party.preview2Prefab, party.preview3Prefab })
+            Panel<PartyMemberPreviewUIScript>(preview);
+        // Everything on a canvas is laid out by RectTransforms.
+        foreach (Transform t in canvas.GetComponentsInChildren<Transform>(true).Concat(prefabs.GetComponentsInChildren<Transform>(true))) t.gameObject.AddComponent<RectTransform>();
+        canvas.SetActive(true);
+    }
+
+    /// <summary>One spell bar's six buttons: the same objects for UI's fields and the bar's, each bound to its slot.</summary>
+    static void SpellBar(UI ui, string kind, MonoBehaviour bar)
+    {
+        for (int n = 1; n <= 6; n++)
+        {
+            GameObject button = (GameObject)bar.GetType().GetField("button" + n).GetValue(bar);
+            button.AddComponent<SpellButtonUIScript>().spellButton = n;
+            FieldInfo f = typeof(UI).GetField(kind + "SpellBarButton" + n);
+            f.SetValue(ui, Instead((GameObject)f.GetValue(ui), button));
+            ((GameObject)typeof(UI).GetField(kind + "SpellBarButton" + n + "HotKeyIcon").GetValue(ui)).AddComponent<Image>();
+        }
+    }
+
+    /// <summary>A hero, player or NPC: body sprite and animator with one sprite per part animator, voice, collider, hidden markers.</summary>
+    static GameObject Resident(string name, Type type, GameObject flyAway)
+    {
+        GameObject o = Prefab(name);
+        // Players and NPCs are set up before they are shown (ActivePlayers, ActiveNPCs).
+        o.SetActive(false);
+        o.AddComponent<SpriteRenderer>();
+        Animator body = o.AddComponent<Animator>();
+        AudioSource voice = o.AddComponent<AudioSource>();
+        o.AddComponent<BoxCollider2D>();
+        Inhabitant inhabitant = (Inhabitant)o.AddComponent(type);
+        inhabitant.anim = Instead(inhabitant.anim, body);
+        inhabitant.audioSource = Instead(inhabitant.audioSource, voice);
+        inhabitant.flyAwayMessagePrefab = Instead(inhabitant.flyAwayMessagePrefab, flyAway);
+        inhabitant.nameText.transform.SetParent(inhabitant.namePanel.transform, false);
+        inhabitant.speechBubbleText.transform.SetParent(inhabitant.speechBubble.transform, false);
+        inhabitant.dreadImage.transform.SetParent(inhabitant.dreadIndicator.transform, false);
+        foreach (Animator part in o.GetComponentsInChildren<Animator>(true).Where(a => a != body)) part.gameObject.AddComponent<SpriteRenderer>();
+        // Sorting layers are named "Major.Sub"; the scripts move the major part and keep the sub.
+        foreach (SpriteRenderer r in o.GetComponentsInChildren<SpriteRenderer>(true)) r.sortingLayerName = "Midground.PlayerFore";
+        foreach (FieldInfo f in type.GetFields().Where(f => f.FieldType == typeof(GameObject) && f.Name != "namePanel" && f.Name != "facingArrow"))
+            if (f.GetValue(inhabitant) is GameObject marker && marker.transform.parent == o.transform) marker.SetActive(false);
+        return o;
+    }
+
+    /// <summary>The NPC prefab behind one NPCTypes field: its own class where it has one, and what it is to the hero.</summary>
+    static GameObject NPCPrefab(string name, GameObject flyAway)
+    {
+        Type type = name switch
+        {
+            "interactiveCrate1" => typeof(Crate),
+            "treasureMapPiece1" or "spyGlass" => typeof(NonAnimatedItem),
+            "liHead" => typeof(LiiHead),
+            "liAssassin" => typeof(LiiAssassin),
+            "windwardPirateCannon" => typeof(WindwardBoundCannon),
+            _ => typeof(NPC).Assembly.GetType(char.ToUpper(name[0]) + name.Substring(1).TrimEnd("0123456789".ToCharArray())) is Type t && t.IsSubclassOf(typeof(NPC)) ? t : typeof(NPC)
+        };
+        GameObject o = Resident(name, type, flyAway);
+        NPC npc = o.GetComponent<NPC>();
+        npc.npcInteractionUI.AddComponent<NPCInteractionUIScript>();
+        npc.isWorldObject = npc is NonAnimatedItem;
+        npc.isEnemy = !npc.isWorldObject && (type != typeof(NPC) || name.StartsWith("pirate") || name is "roguePirateShip" or "sirenOfTheSea");
+        npc.isNPC = !npc.isWorldObject && !npc.isEnemy;
+        if (npc is Crate) o.GetComponent<BoxCollider2D>().isTrigger = true;
+        return o;
+    }
+
+    /// <summary>The effect class a SpellTypes field's prefab carries: the field's name with "Effect", but for two.</summary>
+    static Type EffectType(string field) => field switch
+    {
+        "slash" => typeof(SwordSlashEffect),
+        "hitPhoenix" => typeof(PhoenixHitEffect),
+        _ => typeof(SpellEffect).Assembly.GetTypes().FirstOrDefault(t => t.IsSubclassOf(typeof(SpellEffect)) && string.Equals(t.Name.Replace("_", ""), field + "Effect", StringComparison.OrdinalIgnoreCase))
+    };
+
+    /// <summary>A spell's effect prefab: sprite, animator, spell-bar icon and info, and its effect script (passive spells have none).</summary>
+    static GameObject Effect(string name, Type type)
+    {
+        GameObject o = Prefab(name);
+        o.AddComponent<SpriteRenderer>().sortingLayerName = "Midground.Spell";
+        Animator animator = o.AddComponent<Animator>();
+        o.AddComponent<Image>();
+        o.AddComponent<SpellInfoScript>();
+        if (type == null) return o;
+        SpellEffect effect = (SpellEffect)o.AddComponent(type);
+        effect.animator = Instead(effect.animator, animator);
+        effect.source = Instead(effect.source);
+        effect.target = Instead(effect.target);
+        Type hit = type.Assembly.GetType(type.Name.Replace("Effect", "HitEffect"));
+        effect.hitEffect = Instead(effect.hitEffect, hit == null ? null : Effect(name + "Hit", hit));
+        return o;
+    }
+
+    /// <summary>A window that starts closed, carrying its script.</summary>
+    static T Panel<T>(GameObject panel) where T : Component
+    {
+        panel.SetActive(false);
+        return panel.AddComponent<T>();
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject o = new GameObject(name);
+        o.transform.SetParent(parent.transform, false);
+        return o.AddComponent<T>();
+    }
+
+    static GameObject Prefab<T>(string name) where T : Component
+    {
+        GameObject o = Prefab(name);
+        o.AddComponent<T>();
+        return o;
+    }
+
+    /// <summary>A prefab in place of the blank object the engine put in that field.</summary>
+    static GameObject Prefab<T>(GameObject blank) where T : Component => Instead(blank, Prefab<T>(blank.name));
+
+    /// <summary>Drops the blank object the engine filled a field with, for what the scene holds there (nothing, at first, for what the game fills in).</summary>
+    static T Instead<T>(T blank, T value = null) where T : Object
+    {
+        Object.DestroyImmediate(blank is Component c ? c.gameObject : blank);
+        return value;
+    }
+}
