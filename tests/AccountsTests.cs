@@ -5,6 +5,7 @@ public class AccountsTests
 {
     static void TypeCredentials(UserAccount a, string password)
     {
+        Servers.Web();
         Player.Start();
         Player.Type("set LoginScreenUIScript.usernameInput " + a.username, "set LoginScreenUIScript.passwordInput " + password);
     }
@@ -15,6 +16,7 @@ public class AccountsTests
     public void CreateAnAccount()
     {
         UserAccount taken = Servers.NewAccount();
+        Servers.Web();
         Player.Start();
         Player.Type("call LoginScreenUIScript.CreateAccount");
         WaitFor("CreateAccount");

@@ -12,6 +12,7 @@ public class CharactersTests
     static UserAccount LogIn()
     {
         UserAccount a = Servers.NewAccount();
+        Servers.Web();
         Player.Start();
         Player.Type("set LoginScreenUIScript.usernameInput " + a.username, "set LoginScreenUIScript.passwordInput secret1", "call LoginScreenUIScript.Login");
         Player.WaitFor("statusText: Online");
@@ -57,6 +58,7 @@ public class CharactersTests
     public void RefusedServerLoginGoesToServersWithTheServersError()
     {
         UserAccount a = Servers.NewAccount();
+        Servers.Web();
         Player.Start();
         Player.Type("set LoginScreenUIScript.usernameInput " + a.username, "set LoginScreenUIScript.passwordInput secret1", "call LoginScreenUIScript.Login");
         Player.WaitFor("statusText: Online");

@@ -6,10 +6,14 @@ public static class Servers
     public static readonly Accounts Accounts = new Accounts();
     public static readonly GameServer Game = new GameServer(Accounts);
 
-    static Servers()
+    static bool web;
+
+    static Servers() => Game.Start();
+
+    /// <summary>The accounts service listens on 443 only for the tests that go through it.</summary>
+    public static void Web()
     {
-        Game.Start();
-        Accounts.Start().Wait();
+        lock (Accounts) if (!web) { Accounts.Start().Wait(); web = true; }
     }
 
     /// <summary>An account of the test's own, made on the service as the create-account call would.</summary>

@@ -161,7 +161,7 @@ public partial class GameServer
 
     bool NameFree(string name) => name.Trim() != "" && !characters.Values.Any(c => string.Equals((string)c["inhabitantName"], name.Trim(), StringComparison.OrdinalIgnoreCase));
 
-    Dictionary<string, object> Create(UserAccount a, Dictionary<string, object> c)
+    public Dictionary<string, object> Create(UserAccount a, Dictionary<string, object> c)
     {
         string name = Text(c, "name").Trim();
         if (name == "") return new Dictionary<string, object> { ["success"] = false, ["reason"] = "Your character's name cannot be blank" };

@@ -73,6 +73,7 @@ public partial class GameServer
                     Send(new Dictionary<string, object> { ["inpcs"] = npcs });
                     break;
                 case "su": updating = true; break;
+                case "zl": break;
                 case "respawn":
                     // Every respawn point of the stand-in is the start of the home zone.
                     lock (character) character["hp"] = character["maxHp"];
@@ -86,6 +87,9 @@ public partial class GameServer
                         account.lastCharacterID = id;
                     }
                     Send(new Dictionary<string, object> { ["setup"] = character != null });
+                    break;
+                default:
+                    if (!Items(command, c) && !Quests(command, c) && !Travel(command, c) && !Skills(command, c)) Console.WriteLine("Game server: no command " + command);
                     break;
             }
             return true;
@@ -238,6 +242,9 @@ public partial class GameServer
             npcs.Add(new Npc { id = ++id, zone = zone, type = 1, name = "Townsman", x0 = 2.0, y0 = 0.0 });
             npcs.Add(new Npc { id = ++id, zone = zone, type = 15, name = "Rogue Pirate", enemy = true, x0 = 6.0, y0 = 2.0 });
         }
+        PopulateItems();
+        PopulateQuests();
+        PopulateTravel();
         foreach (Npc n in npcs) { n.x = n.x0; n.y = n.y0; }
     }
 

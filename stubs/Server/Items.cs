@@ -1,0 +1,16 @@
+// Stand-in for the game server's items: inventory and equipment, vendors' goods, the bank.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class GameServer
+{
+    /// <summary>Adds this part's NPCs to the world.</summary>
+    void PopulateItems() { }
+
+    public partial class Session
+    {
+        /// <summary>Answers this part's commands; false for a command that is not its own.</summary>
+        bool Items(string command, Dictionary<string, object> c) => false;
+    }
+}
