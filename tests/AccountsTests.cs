@@ -82,6 +82,20 @@ public class AccountsTests
     }
 
     [Fact]
+    public void QuickResumeEntersTheZoneLastPlayed()
+    {
+        UserAccount a = Servers.NewAccount();
+        string name = World.Enter(a);
+        Player.Type("call UI.LogOff");
+        TypeCredentials(a, "secret1");
+        Player.Type("key enter");
+        WaitFor("QuickResume");
+        Assert.Equal(a.lastCharacterID, Account.currentCharacterID);
+        Assert.Equal(4, LoginScreenUIScript.resumeZoneID);
+        Assert.StartsWith("scene: SmugglersCove\n", Player.WaitFor("heroName: " + name));
+    }
+
+    [Fact]
     public void ResetPassword()
     {
         UserAccount a = Servers.NewAccount();

@@ -18,7 +18,8 @@ public static class World
     public static string Enter(UserAccount a = null)
     {
         a ??= Servers.NewAccount();
-        string name = Servers.Game.CharacterCount(a) == 0 ? NewCharacter(a) : null;
+        string name = Servers.Game.CharacterCount(a) == 0 ? NewCharacter(a)
+            : (string)Servers.Game.characters[a.lastCharacterID]["inhabitantName"];
         Player.Start();
         Account.username = a.username;
         Account.password = a.password;
