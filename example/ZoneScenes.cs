@@ -107,7 +107,9 @@ public static partial class Scenes
         Panel<TransportUIScript>(ui.transportPanel);
         PlayerSearchScript search = Panel<PlayerSearchScript>(ui.playersPanel);
         search.searchResult = Prefab<PlayerSearchResultScript>(search.searchResult);
-        Panel<PartyManagerScript>(ui.partyManager);
+        PartyManagerScript manager = Panel<PartyManagerScript>(ui.partyManager);
+        GameObject[] rows = { manager.partyMember1, manager.partyMember2, manager.partyMember3, manager.partyMember4, manager.partyLeaderPanel };
+        for (int i = 0; i < rows.Length; i++) rows[i].AddComponent<PartyManagerMemberScript>().partyMemberNumber = i;
         InstanceManagerUIScript instances = Panel<InstanceManagerUIScript>(ui.instanceManager);
         foreach (GameObject session in new[] { instances.session1, instances.session2, instances.session3 }) session.AddComponent<InstanceManagerSessionUIScript>();
         Panel<InstancePartyMemberEnterScript>(ui.instancePartyMemberJoin);

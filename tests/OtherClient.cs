@@ -14,6 +14,8 @@ public sealed class OtherClient : IDisposable
     readonly BinaryWriter updateWriter;
     public readonly long id;
     public readonly string name;
+    /// <summary>What the server told this client on the update channel.</summary>
+    public readonly System.Collections.Concurrent.ConcurrentQueue<Dictionary<string, object>> heard = new System.Collections.Concurrent.ConcurrentQueue<Dictionary<string, object>>();
 
     public OtherClient(UserAccount a)
     {
@@ -25,7 +27,9 @@ public sealed class OtherClient : IDisposable
         updates = Connect(Servers.Game.updatePort);
         updateWriter = new BinaryWriter(updates);
         updateWriter.Write(Json.Serialize(new Dictionary<string, object> { ["characterID"] = id, ["updateToken"] = login["updateToken"] }));
-        new BinaryReader(updates).ReadString();
+        var reader = new BinaryReader(updates);
+        reader.ReadString();
+        new System.Threading.Thread(() => { try { while (true) heard.Enqueue((Dictionary<string, object>)Json.Deserialize(reader.ReadString())); } catch (Exception) { } }) { IsBackground = true }.Start();
         Write(new Dictionary<string, object> { ["command"] = "su" });
     }
 
@@ -36,7 +40,7 @@ public sealed class OtherClient : IDisposable
         return ssl;
     }
 
-    void Write(Dictionary<string, object> command) => commands.Write(Encoding.UTF8.GetBytes(Json.Serialize(command) + "<EOF>"));
+    public void Write(Dictionary<string, object> command) => commands.Write(Encoding.UTF8.GetBytes(Json.Serialize(command) + "<EOF>"));
 
     string Ask(Dictionary<string, object> command)
     {
@@ -49,6 +53,14 @@ public sealed class OtherClient : IDisposable
 
     public void Move(double x, double y) =>
         updateWriter.Write(Json.Serialize(new Dictionary<string, object> { ["command"] = "u", ["x"] = x, ["y"] = y, ["z"] = 4 }));
+
+    /// <summary>The last message of that key the server sent this client, waiting up to five seconds for one.</summary>
+    public object Heard(string key)
+    {
+        for (int i = 0; i < 500; i++, System.Threading.Thread.Sleep(10))
+            if (heard.LastOrDefault(m => m.ContainsKey(key)) is Dictionary<string, object> m) return m[key];
+        return null;
+    }
 
     public void Dispose() { commands.Dispose(); updates.Dispose(); }
 }

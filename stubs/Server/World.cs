@@ -89,7 +89,7 @@ public partial class GameServer
                     Send(new Dictionary<string, object> { ["setup"] = character != null });
                     break;
                 default:
-                    if (!Items(command, c) && !Quests(command, c) && !Travel(command, c) && !Skills(command, c)) Console.WriteLine("Game server: no command " + command);
+                    if (!Items(command, c) && !Quests(command, c) && !Travel(command, c) && !Skills(command, c) && !Party(command, c)) Console.WriteLine("Game server: no command " + command);
                     break;
             }
             return true;
