@@ -8,9 +8,12 @@ using Xunit;
 /// <summary>Drives the start as the player does: typed lines and frames, with PlayerPrefs in a file of the test's own.</summary>
 public static class Player
 {
+    /// <summary>The tests' PlayerPrefs files, in a folder of this run's own.</summary>
+    static readonly string Prefs = System.IO.Directory.CreateTempSubdirectory("prefs-").FullName;
+
     public static void Start(Action<string> prefs = null)
     {
-        PlayerPrefs.file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+        PlayerPrefs.file = System.IO.Path.Combine(Prefs, Guid.NewGuid() + ".json");
         prefs?.Invoke(PlayerPrefs.file);
         // What an earlier test left running is unloaded first.
         do { UnityEngine.SceneManagement.SceneManager.LoadScene("(none)"); Host.Frame(); }

@@ -8,12 +8,12 @@ public class WorldTests
     public void EnterTheWorld()
     {
         string name = World.Enter();
-        string screen = Player.WaitFor("Rogue Pirate");
+        Player.WaitFor("Rogue Pirate");
+        string screen = Player.WaitFor("Townsman");
         Assert.StartsWith("scene: SmugglersCove\n", screen);
         Assert.Contains("HeroStatsPanel/heroName: " + name, screen);
         Assert.Contains("HeroStatsPanel/heroLevel: Level: 1", screen);
         Assert.Contains("HeroStatsPanel/hpAmount: 100 / 100", screen);
-        Assert.Contains("Townsman", screen);
 
         // The rogue pirate paces, as the server's "n" updates say.
         Inhabitant pirate = Object.FindObjectsOfType<Inhabitant>().First(n => n.inhabitantName == "Rogue Pirate");
