@@ -85,12 +85,34 @@ public static class Host
 
     static void Call(string target, string[] args)
     {
+        if (!target.Contains('.')) { Click(target, string.Join(" ", args)); return; }
         string[] parts = target.Split('.');
         MonoBehaviour script = Script(parts[0]);
         MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == args.Length)
             ?? throw new ArgumentException("no public " + target + " taking " + args.Length);
-        object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+        object[] values = m.GetParameters().Select((p, i) => p.ParameterType == typeof(InputAction.CallbackContext) ? Performed(args[i])
+            : Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         m.Invoke(script, values);
+    }
+
+    /// <summary>What a PlayerInput event hands the method wired to it: its action's context, performed with that value.</summary>
+    static InputAction.CallbackContext Performed(string value)
+    {
+        InputAction action = new InputAction("PlayerInput");
+        InputAction.CallbackContext context = default;
+        action.performed += c => context = c;
+        action.Enable();
+        action.Perform(ActionValue(value));
+        return context;
+    }
+
+    /// <summary>A click on the active button whose path ends with that name; with a text, the one in the row that shows it.</summary>
+    static void Click(string name, string text)
+    {
+        Button button = UnityEngine.Object.FindObjectsOfType<Button>().FirstOrDefault(b => ("/" + Path(b.transform)).EndsWith("/" + name)
+            && (text == "" || b.transform.parent.GetComponentsInChildren<Component>().Any(c => c is Text t && t.text.Contains(text) || c is TMP_Text m && m.text.Contains(text))))
+            ?? throw new ArgumentException("no active button " + name + " " + text);
+        button.OnPointerClick(null);
     }
 
     static InputAction Action(string name)

@@ -48,6 +48,7 @@ public static partial class Scenes
         options.resolutionDropdown.captionText.transform.SetParent(options.resolutionDropdown.transform);
         options.qualityDropdown.captionText = new GameObject("Label").AddComponent<UnityEngine.UI.Text>();
         options.qualityDropdown.captionText.transform.SetParent(options.qualityDropdown.transform);
+        Options(options);
         canvas.SetActive(true);
     }
 

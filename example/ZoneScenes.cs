@@ -76,9 +76,42 @@ public static partial class Scenes
             }
             // Filled in by the captain when she appears.
             else if (f.Name == "captainLilandra") f.SetValue(zone, Instead((GameObject)value));
+            // The spot where Lady Dubois' treasure (map 1) is dug up, shown by trigger 4 once the map is whole.
+            else if (f.Name == "ladyDuboisTreasure")
+            {
+                GameObject spot = (GameObject)value;
+                spot.transform.position = new Vector3(-4f, 2f, 0f);
+                spot.AddComponent<BoxCollider2D>().isTrigger = true;
+                TreasureLandscapeScript dig = spot.AddComponent<TreasureLandscapeScript>();
+                dig.treasureID = 1;
+                dig.interactionUI.SetActive(false);
+                spot.SetActive(false);
+            }
             // Shown by the zone's triggers.
-            else if (f.Name is "ladyDuboisTreasure" or "windwardBoundEntrance" or "smuggledCargo" or "windwardBoundWaypointBeacon") ((GameObject)value).SetActive(false);
+            else if (f.Name is "windwardBoundEntrance" or "smuggledCargo" or "windwardBoundWaypointBeacon") ((GameObject)value).SetActive(false);
         }
+        // The zone's transports, with the prompt each one's trigger shows.
+        if (zone is SmugglersCove cove)
+        {
+            Transport(new GameObject("CoastDock"), 1, "Sail out to Smugglers' Cove Coast", 0f, -4f);
+            Transport(cove.quickTripHomeEntrance.gameObject, 3, "Take the quick trip home to Adari Home", 0f, 4f);
+        }
+        else if (zone is SmugglersCoveCoast coast)
+        {
+            Transport(new GameObject("CoveDock"), 2, "Sail back to Smugglers' Cove", 0f, -4f);
+            Transport(coast.windwardBoundEntrance, 4, "Sail on to Windward Bound", 0f, 4f);
+        }
+    }
+
+    /// <summary>A transport: a trigger collider the hero walks into, with a sprite for the prompt's distance check.</summary>
+    static void Transport(GameObject o, int id, string prompt, float x, float y)
+    {
+        o.transform.position = new Vector3(x, y, 0f);
+        o.AddComponent<SpriteRenderer>();
+        (o.GetComponent<BoxCollider2D>() ?? o.AddComponent<BoxCollider2D>()).isTrigger = true;
+        TransportUITrigger trigger = o.AddComponent<TransportUITrigger>();
+        trigger.transportId = id;
+        trigger.toZone = prompt;
     }
 
     /// <summary>The canvas with UI and each panel carrying its script; windows start closed, the HUD shows.</summary>
@@ -97,11 +130,30 @@ public static partial class Scenes
         SpellBar(ui, "touch", ui.touchSpellBar.AddComponent<SpellBarTouchUIScript>());
 
         Panel<MainMenuUIScript>(ui.mainMenu);
-        Panel<SpellBarAssignmentUIScript>(ui.spellAssignmentMapper);
-        Panel<SpellChooseUIScript>(ui.spellChoserPanel);
+        SpellBarAssignmentUIScript assignment = Panel<SpellBarAssignmentUIScript>(ui.spellAssignmentMapper);
+        // Each slot's button is named for its slot and opens the spell chooser for it.
+        for (int n = 1; n <= 6; n++)
+        {
+            Button slot = Child<Button>(ui.spellAssignmentMapper, n.ToString());
+            slot.onClick.AddListener(() => assignment.SelectFromSpellChooser(slot));
+        }
+        SpellChooseUIScript spellChooser = Panel<SpellChooseUIScript>(ui.spellChoserPanel);
+        SpellNames(spellChooser);
+        // The school toggles are one group, All on at first; each one filters the list.
+        ToggleGroup schools = ui.spellChoserPanel.AddComponent<ToggleGroup>();
+        Toggle[] toggles = typeof(SpellChooseUIScript).GetFields().Where(f => f.FieldType == typeof(Toggle)).Select(f => (Toggle)f.GetValue(spellChooser)).ToArray();
+        foreach (Toggle t in toggles) t.group = schools;
+        spellChooser.allToggle.isOn = true;
+        foreach (Toggle t in toggles) t.onValueChanged.AddListener(_ => spellChooser.Filter(t));
         SkillPointsPanelScript skills = Panel<SkillPointsPanelScript>(ui.skillPointsPanel);
+        SpellNames(skills);
         foreach (FieldInfo f in typeof(SkillPointsPanelScript).GetFields().Where(f => f.FieldType == typeof(SkillPointsSelectScript)))
-            f.SetValue(skills, Child<SkillPointsSelectScript>(ui.skillPointsPanel, f.Name));
+        {
+            SkillPointsSelectScript school = Child<SkillPointsSelectScript>(ui.skillPointsPanel, f.Name);
+            // The school's label: "closeCombat" reads "Close Combat".
+            school.spellClassString = string.Concat(f.Name.Select((ch, i) => i == 0 ? char.ToUpper(ch).ToString() : char.IsUpper(ch) ? " " + ch : ch.ToString()));
+            f.SetValue(skills, school);
+        }
         Panel<TargetStatsPanelScript>(ui.targetPanel);
         Panel<DeveloperToolsUIScript>(ui.developerMenu);
         Panel<TransportUIScript>(ui.transportPanel);
@@ -123,6 +175,14 @@ public static partial class Scenes
         options.zoomSlider.maxValue = 20f;
         options.resolutionDropdown.captionText = Child<Text>(options.resolutionDropdown.gameObject, "Label");
         options.qualityDropdown.captionText = Child<Text>(options.qualityDropdown.gameObject, "Label");
+        Options(options);
+        // In game the panel also reaches the names, the camera and the touch spell bar, whose slider is the panel's.
+        options.npcNameToggle.onValueChanged.AddListener(_ => options.ToggleNPCNames());
+        options.enemyNameToggle.onValueChanged.AddListener(_ => options.ToggleEnemyNames());
+        options.playerNameToggle.onValueChanged.AddListener(_ => options.TogglePlayerNames());
+        options.zoomSlider.onValueChanged.AddListener(_ => CameraScript.current.SetZoomFromSlider(options.zoomSlider));
+        ui.touchSBSizeSlider = Instead(ui.touchSBSizeSlider, options.touchSBSizeSlider);
+        options.touchSBSizeSlider.onValueChanged.AddListener(_ => ui.SetTouchSBFromSlider());
         InventoryPanelScript inventory = Panel<InventoryPanelScript>(ui.inventoryPanel);
         inventory.intemPanel = Prefab<ItemEntryUIScript>(inventory.intemPanel);
         Panel<CharacterScreenUIScript>(ui.characterPanel);
@@ -139,7 +199,11 @@ public static partial class Scenes
         quests.questButtonPrefab.AddComponent<Button>();
         quests.goalButtonPrefab = Prefab<QuestGoalButtonUIScript>(quests.goalButtonPrefab);
         quests.goalButtonPrefab.AddComponent<Button>();
-        Panel<IntroScreenUIScript>(ui.introScreenPanel).gameObject.AddComponent<AudioSource>();
+        IntroScreenUIScript intro = Panel<IntroScreenUIScript>(ui.introScreenPanel);
+        intro.gameObject.AddComponent<AudioSource>();
+        // Begin shows once the story has scrolled by, and closes the screen.
+        intro.beginButton.gameObject.SetActive(false);
+        intro.beginButton.onClick.AddListener(intro.Close);
         Panel<TreasureDigUIScript>(ui.treasureDigPanel);
         TreasureUIScript treasure = Panel<TreasureUIScript>(ui.treasurePanel);
         treasure.treasureButtonPrefab = Prefab<TreasureButtonUIScript>(treasure.treasureButtonPrefab);
@@ -153,6 +217,30 @@ public static partial class Scenes
         // Everything on a canvas is laid out by RectTransforms.
         foreach (Transform t in canvas.GetComponentsInChildren<Transform>(true).Concat(prefabs.GetComponentsInChildren<Transform>(true))) t.gameObject.AddComponent<RectTransform>();
         canvas.SetActive(true);
+    }
+
+    /// <summary>Each spell entry of a list carries its spell's name, as the scene's entries do.</summary>
+    static void SpellNames(MonoBehaviour panel)
+    {
+        foreach (FieldInfo f in panel.GetType().GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            if (typeof(Spell).Assembly.GetType(char.ToUpper(f.Name[0]) + f.Name.Substring(1)) is Type t && t.IsSubclassOf(typeof(Spell)))
+                Child<Text>((GameObject)f.GetValue(panel), "name").text = ((Spell)Activator.CreateInstance(t)).name;
+    }
+
+    /// <summary>The options panel's controls as its prefab wires them: each pair of toggles is a group, and each control calls the panel.</summary>
+    static void Options(OptionsPanelUIScript options)
+    {
+        foreach (Toggle[] pair in new[] { new[] { options.touchToggle, options.keyboardMouseToggle }, new[] { options.fullscreenToggle, options.windowedToggle } })
+        {
+            ToggleGroup group = pair[0].gameObject.AddComponent<ToggleGroup>();
+            foreach (Toggle t in pair) t.group = group;
+        }
+        // Mouse and keyboard, full screen and every name are on until the player changes them.
+        foreach (Toggle t in new[] { options.keyboardMouseToggle, options.fullscreenToggle, options.npcNameToggle, options.enemyNameToggle, options.playerNameToggle }) t.isOn = true;
+        options.touchToggle.onValueChanged.AddListener(_ => options.ToggleControls());
+        options.fullscreenToggle.onValueChanged.AddListener(_ => options.ToggleFullScreen());
+        options.resolutionDropdown.onValueChanged.AddListener(_ => options.SelectResolution(options.resolutionDropdown.captionText));
+        options.qualityDropdown.onValueChanged.AddListener(_ => options.SelectGraphicsQuality(options.qualityDropdown.captionText));
     }
 
     /// <summary>One spell bar's six buttons: the same objects for UI's fields and the bar's, each bound to its slot.</summary>
@@ -212,6 +300,9 @@ public static partial class Scenes
         npc.isEnemy = !npc.isWorldObject && (type != typeof(NPC) || name.StartsWith("pirate") || name is "roguePirateShip" or "sirenOfTheSea");
         npc.isNPC = !npc.isWorldObject && !npc.isEnemy;
         if (npc is Crate) o.GetComponent<BoxCollider2D>().isTrigger = true;
+        // The towns' merchant and banker: their interaction panels' Store and Bank buttons.
+        if (name == "adariMale2") o.AddComponent<VendorScript>();
+        if (name == "adariFemale2") o.AddComponent<BankTellerScript>();
         return o;
     }
 

@@ -342,10 +342,10 @@ public class ActiveNPCs : MonoBehaviour
     }
 
     /// <summary>
-    /// Applies the saved name-visibility preference to a newly created NPC or enemy; objects that
-    /// are neither keep their panel state.
+    /// Applies the saved name-visibility preference to an NPC or enemy, when it is created and
+    /// whenever it shows again; objects that are neither keep their panel state.
     /// </summary>
-    private void SetupNPCNamePanel(NPC npc) {
+    public void SetupNPCNamePanel(NPC npc) {
         if (npc.isNPC) {
             if (npc.namePanel != null) {
             // CONNECTED TO THE SHOW/HIDE NPC NAMES

@@ -262,6 +262,12 @@ public class DeveloperToolsUIScript : MonoBehaviour
             Debug.Log("DeveloperToolsUISCript->SendCharacterReset Exception: " + e);
         }
 
+        // The readers stop and the communicator goes before the channel ends, as in Hero.LogOff, so
+        // no reader is left on the ended channel and the Login scene starts a fresh communicator.
+        Communicator.current.sslRun = false;
+        Communicator.current.updateRun = false;
+        Destroy(Communicator.current.gameObject);
+
         //CommandComm's Run method can sometimes be too slow to act on reset
         //before the scene transition and throw off the skills active on player reconnect
         CommandComm.End();

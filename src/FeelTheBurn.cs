@@ -20,7 +20,7 @@ public class FeelTheBurn : Spell {
 	public const string _description = @"Rallying Cry: Feel the burn! Increasing fire damage dealt by 20% and reduces fire damaged received by 20% for self & allies within 15 meters.";
 
 	public FeelTheBurn () : base () {
-		name = "Thrilling Heroics!";
+		name = "Feel The Burn!";
 		playerToEnemy = false;
 		playerToSelf = true;
 		playerToPlayer = false;

@@ -3488,7 +3488,7 @@ public class Hero : Inhabitant
                 if (q.id == questID)
                 {
                     q.Complete();
-                    return;
+                    break;
                 }
             }
         }
@@ -4786,6 +4786,10 @@ public class Hero : Inhabitant
                         break;
                     case "spHealing": 
                         spHealing = (int)(long)entry.Value;
+                        spReset = true;
+                        break;
+                    case "spLightning": 
+                        spLightning = (int)(long)entry.Value;
                         spReset = true;
                         break;
                     case "spDarkMagic": 

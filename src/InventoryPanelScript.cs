@@ -183,6 +183,7 @@ public class InventoryPanelScript : MonoBehaviour
         ItemEntryUIScript itemScript = entry.GetComponent<ItemEntryUIScript>();
 
         itemScript.item = i;
+        itemScript.sender = this;
         itemScript.Setup();
 
         // Each entry's info button captures its own item, so the detail pane shows the entry that

@@ -107,8 +107,7 @@ public class Item
     public long transactionID {get;set;}
 
     /// <summary>
-    /// Defaults to one and is not set by PopulateFromDictionary; GetStats shows it only for
-    /// stackable items.
+    /// Defaults to one; GetStats shows it only for stackable items.
     /// </summary>
     public int quantity = 1;
 
@@ -706,10 +705,9 @@ public class Item
             }
             rowsFilled ++;
         }
-        // The "+" sign shows only when dodge is also above zero; it depends on dodge, not on hp.
         if(hp >  0)
         {
-            if(dodge > 0)
+            if(hp > 0)
             {
                 if(rowsFilled < rows)
                 {
@@ -961,6 +959,22 @@ public class Item
             else if(attribute.Key == "unique")
             {
                 unique = (bool)attribute.Value;
+            }
+            else if(attribute.Key == "block")
+            {
+                block = (float)(double)attribute.Value;
+            }
+            else if(attribute.Key == "quantity")
+            {
+                quantity = (int)(long)attribute.Value;
+            }
+            else if(attribute.Key == "characterBound")
+            {
+                characterBound = (bool)attribute.Value;
+            }
+            else if(attribute.Key == "accountBound")
+            {
+                accountBound = (bool)attribute.Value;
             }
             else if(attribute.Key == "method")
             {

@@ -42,7 +42,7 @@ public class Mutate_Bite : Spell {
 	//check if spell can be cast
 	public override bool CanCast(Hero hero) {
 		if (hero.spAlchemy < _skillPointsNeeded) { //sp check
-			UI.current.Alert("You need at least "+_skillPointsNeeded+" point in Alchemy to cast Mutate Claw");
+			UI.current.Alert("You need at least "+_skillPointsNeeded+" point in Alchemy to cast Mutate Bite");
 			return (false);
 		}
 		if (!CommonChecks()) {

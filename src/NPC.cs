@@ -231,8 +231,8 @@ public class NPC : Inhabitant
         }
         else
         {
-            if (namePanel != null)
-                namePanel.SetActive(true);
+            // The name shows again only as the player's name options allow.
+            ActiveNPCs.current.SetupNPCNamePanel(this);
             if (facingArrow != null)
                 facingArrow.SetActive(true);
             if (audioSource != null)
@@ -409,8 +409,7 @@ public class NPC : Inhabitant
         {
             GetComponent<SpriteRenderer>().enabled = true;
             
-            if(namePanel != null)
-                namePanel.SetActive(true);
+            ActiveNPCs.current.SetupNPCNamePanel(this);
             if (facingArrow != null)
                 facingArrow.SetActive(true);
         }

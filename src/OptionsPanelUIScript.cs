@@ -88,6 +88,9 @@ public class OptionsPanelUIScript : MonoBehaviour
             }
         }
         //touch controls
+        // At the login screen no game UI has read the saved choice yet.
+        if(atLoginScreen && PlayerPrefs.GetInt("touchcontrols")==1)
+            UI.touchControls=true;
         if(UI.touchControls==true)
         {
             touchToggle.isOn=true;
@@ -360,8 +363,7 @@ public class OptionsPanelUIScript : MonoBehaviour
 
     private void SetupNamePanelMenu()
     {
-        // NPC names default to shown when no preference is saved. The player and enemy toggles are
-        // not restored here.
+        // NPC, enemy and player names default to shown when no preference is saved.
         if(PlayerPrefs.HasKey("showNPCNames"))
         {
             if(PlayerPrefs.GetInt("showNPCNames")==1)
@@ -377,6 +379,8 @@ public class OptionsPanelUIScript : MonoBehaviour
         {
             npcNameToggle.isOn=true;
         }
+        enemyNameToggle.isOn=(!PlayerPrefs.HasKey("showEnemyNames")) || (PlayerPrefs.GetInt("showEnemyNames")==1);
+        playerNameToggle.isOn=(!PlayerPrefs.HasKey("showPlayerNames")) || (PlayerPrefs.GetInt("showPlayerNames")==1);
     }
 
     

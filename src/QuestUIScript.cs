@@ -204,9 +204,9 @@ public class QuestUIScript : MonoBehaviour
         }
 
         questText.text = quest.description;
-        // The drop button is only ever turned on here, so a completed quest leaves it as it was
-        // before.
-        if(!quest.completed)
+        // The drop button is only ever turned on here, so a completed quest or a story quest leaves
+        // it as it was before.
+        if(!quest.completed && quest.typeID != Quest._storyQuest)
             dropQuestButton.interactable = true;
         //clear out exiting goals if not empty
         foreach (Transform child in goalScrollContent.transform)

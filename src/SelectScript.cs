@@ -177,7 +177,7 @@ public class SelectScript : MonoBehaviour
         lastScrollTime = DateTime.UtcNow;
             // With no target, or a non-enemy target, there is no reference distance to step from,
             // so cycling starts over at the nearest enemy.
-            if (Hero.current.selectedGameObject == null || !Hero.current.selectedGameObject.GetComponent<NPC>().isEnemy) {
+            if (Hero.current.selectedGameObject == null || !Hero.current.selectedGameObject.GetComponent<Inhabitant>().isEnemy) {
                 SelectNearestEnemy();
                 return;
             }
@@ -230,7 +230,7 @@ public class SelectScript : MonoBehaviour
         lastScrollTime = DateTime.UtcNow;
             // Same as the near direction, but with no enemy target the cycle starts at the
             // farthest enemy in range.
-            if (Hero.current.selectedGameObject == null || !Hero.current.selectedGameObject.GetComponent<NPC>().isEnemy) {
+            if (Hero.current.selectedGameObject == null || !Hero.current.selectedGameObject.GetComponent<Inhabitant>().isEnemy) {
                 SelectFurthestEnemy();
                 return;
             }
@@ -568,8 +568,8 @@ public class SelectScript : MonoBehaviour
         }
         
         IEnumerable<GameObject> targetables = from x in partyList
-            where (x.GetComponent<NPC>().isEnemy == false && !x.GetComponent<NPC>().ignoreTargeting && x.GetComponent<NPC>().measuredDistance <= _selectDistance) 
-                orderby x.GetComponent<NPC>().measuredDistance
+            where (x.GetComponent<Inhabitant>().isEnemy == false && !x.GetComponent<Inhabitant>().ignoreTargeting && x.GetComponent<Inhabitant>().measuredDistance <= _selectDistance) 
+                orderby x.GetComponent<Inhabitant>().measuredDistance
                 select x;
 
         if (Hero.current.selectedGameObject != null) {
@@ -595,7 +595,7 @@ public class SelectScript : MonoBehaviour
         }
         
         IEnumerable<GameObject> targetables = from x in partyList
-            where (x.GetComponent<NPC>().isEnemy == false && !x.GetComponent<NPC>().ignoreTargeting && x.GetComponent<NPC>().measuredDistance <= _selectDistance) 
+            where (x.GetComponent<Inhabitant>().isEnemy == false && !x.GetComponent<Inhabitant>().ignoreTargeting && x.GetComponent<Inhabitant>().measuredDistance <= _selectDistance) 
                 orderby x.GetComponent<Inhabitant>().measuredDistance descending
                 select x;
 

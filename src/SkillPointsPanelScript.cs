@@ -681,9 +681,9 @@ public class SkillPointsPanelScript : MonoBehaviour
 			text += "\nShoot: " + Shoot.SpellInfoDamage(skillPoints) + " Damage";
 		}
 		if (skillPoints >= 5) {
-			text += "\nQuick Draw: " + Hobble.SpellInfoDamage(skillPoints) + " Damage";
+			text += "\nHobble: " + Hobble.SpellInfoDamage(skillPoints) + " Damage";
 		}
-		if (skillPoints >= 10) {
+		if (skillPoints >= 15) {
 			text += "\nScatter Shot: " + ScatterShot.SpellInfoDamage(skillPoints) + " Damage";
 		}
 		allSpellsText.text = text;

@@ -149,7 +149,8 @@ public class SpellChooseUIScript : MonoBehaviour
 
     /// <summary>
     /// Filter code read by PopulateSpells. 0 passes every group; 1 shield, 2 close combat, 3
-    /// marksmanship, 4 alchemy, 5 fire, 6 water, 8 dark magic, 9 healing, 10 stealth, 11 charisma.
+    /// marksmanship, 4 alchemy, 5 fire, 6 water, 8 dark magic, 9 healing, 10 stealth, 11 charisma,
+    /// 12 sword.
     /// </summary>
     public int typeFilter;
     /// <summary>
@@ -309,7 +310,7 @@ public class SpellChooseUIScript : MonoBehaviour
             }
             else if (swordsToggle.isOn)
             {
-                typeFilter = 0;
+                typeFilter = 12;
             }
             else if (shieldsToggle.isOn)
             {
@@ -371,7 +372,7 @@ public class SpellChooseUIScript : MonoBehaviour
         //Single Skills
 
         //Sword
-        if (typeFilter == 0 || typeFilter == 0)
+        if (typeFilter == 0 || typeFilter == 12)
         {
             if (hero.spSword >= 1)
             {
@@ -917,7 +918,7 @@ public class SpellChooseUIScript : MonoBehaviour
         //Cross Skills
 
         //Sword/Shield
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 1)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 1)
         {
             if (hero.spSword >= 5 && hero.spShield >= 5)
             {
@@ -933,7 +934,7 @@ public class SpellChooseUIScript : MonoBehaviour
             challenge.SetActive(false);
         }
         //Sword/Close Combat
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 2)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 2)
         {
             if (hero.spSword >= 5 && hero.spCloseCombat >= 5)
             {
@@ -949,7 +950,7 @@ public class SpellChooseUIScript : MonoBehaviour
             dualThreat.SetActive(false);
         }
         //Sword/Marksmanship
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 3)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 3)
         {
             if (hero.spSword >= 5 && hero.spMarksmanship >= 5)
             {
@@ -965,7 +966,7 @@ public class SpellChooseUIScript : MonoBehaviour
             raidersShot.SetActive(false);
         }
         //Sword/Alchemy
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 4)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 4)
         {
             if (hero.spSword >= 5 && hero.spAlchemy >= 5)
             {
@@ -981,7 +982,7 @@ public class SpellChooseUIScript : MonoBehaviour
             poisonedBlade.SetActive(false);
         }
         //Sword/Fire
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 5)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 5)
         {
             if (hero.spSword >= 5 && hero.spFire >= 5)
             {
@@ -997,7 +998,7 @@ public class SpellChooseUIScript : MonoBehaviour
             slashAndBurn.SetActive(false);
         }
         //Sword/Water
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 6)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 6)
         {
             if (hero.spSword >= 5 && hero.spWater >= 5)
             {
@@ -1013,7 +1014,7 @@ public class SpellChooseUIScript : MonoBehaviour
             drowningBlade.SetActive(false);
         }
         //Sword/Healing
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 9)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 9)
         {
             if (hero.spSword >= 5 && hero.spHealing >= 5)
             {
@@ -1029,7 +1030,7 @@ public class SpellChooseUIScript : MonoBehaviour
             slashOfLight.SetActive(false);
         }
         //Sword/Dark Magic
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 8)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 8)
         {
             if (hero.spSword >= 5 && hero.spDarkMagic >= 5)
             {
@@ -1045,7 +1046,7 @@ public class SpellChooseUIScript : MonoBehaviour
             scythe.SetActive(false);
         }
         //Sword/Charisma
-        if (typeFilter == 0 || typeFilter == 0 || typeFilter == 11)
+        if (typeFilter == 0 || typeFilter == 12 || typeFilter == 11)
         {
             if (hero.spSword >= 5 && hero.spCharisma >= 5)
             {

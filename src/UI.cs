@@ -286,11 +286,11 @@ public class UI : MonoBehaviour
         anyPhysicalGamePads = false;
         anyOnScreenGamePads = false;
 
-        //Android or iOS
+        //Android or iOS, or touch chosen in the options
         RuntimePlatform platform = Application.platform;
         // touchControls is only ever set to true here and is never reset to false. Once true, it
         // stays true for later calls.
-        if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
+        if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer || PlayerPrefs.GetInt("touchcontrols") == 1)
         {
             touchControls = true;
         }

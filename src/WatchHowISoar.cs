@@ -42,7 +42,7 @@ public class WatchHowISoar : Spell
         // Does hero have the appropriate skill points
         if (hero.spCharisma < 10)
         {
-            UI.current.Alert("You need at least 1 point in Charisma to cast Fire When Ready!");
+            UI.current.Alert("You need at least 10 points in Charisma to cast Watch How I Soar!");
             return false;
         }
 

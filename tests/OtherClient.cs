@@ -17,8 +17,14 @@ public sealed class OtherClient : IDisposable
     /// <summary>What the server told this client on the update channel.</summary>
     public readonly System.Collections.Concurrent.ConcurrentQueue<Dictionary<string, object>> heard = new System.Collections.Concurrent.ConcurrentQueue<Dictionary<string, object>>();
 
+    static readonly List<OtherClient> open = new List<OtherClient>();
+
+    /// <summary>Every other player signs off, so that the next test's world holds only its own.</summary>
+    public static void CloseAll() { foreach (OtherClient c in open.ToArray()) c.Dispose(); }
+
     public OtherClient(UserAccount a)
     {
+        open.Add(this);
         name = World.NewCharacter(a);
         commands = Connect(Servers.Game.commandPort);
         var login = (Dictionary<string, object>)Json.Deserialize(Ask(new Dictionary<string, object> { ["command"] = "authenticate", ["username"] = a.username, ["password"] = a.password, ["storedPassword"] = false }));
@@ -62,5 +68,5 @@ public sealed class OtherClient : IDisposable
         return null;
     }
 
-    public void Dispose() { commands.Dispose(); updates.Dispose(); }
+    public void Dispose() { open.Remove(this); commands.Dispose(); updates?.Dispose(); }
 }

@@ -15,7 +15,9 @@ public static class Player
     {
         PlayerPrefs.file = System.IO.Path.Combine(Prefs, Guid.NewGuid() + ".json");
         prefs?.Invoke(PlayerPrefs.file);
-        // What an earlier test left running is unloaded first.
+        // What an earlier test left running is unloaded first: its hero logs off.
+        if (Hero.current) try { Hero.current.LogOff(); } catch (NullReferenceException) { }
+        OtherClient.CloseAll();
         do { UnityEngine.SceneManagement.SceneManager.LoadScene("(none)"); Host.Frame(); }
         while (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "(none)");
         Host.Start();

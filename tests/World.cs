@@ -18,6 +18,8 @@ public static class World
     public static string Enter(UserAccount a = null)
     {
         a ??= Servers.NewAccount();
+        // Each test finds the zone's NPCs as the world starts: whole, alive, at peace.
+        foreach (GameServer.Npc npc in Servers.Game.NpcsIn(GameServer.StartZone)) lock (npc) { npc.hp = npc.maxHp; npc.alive = true; npc.foe = null; }
         string name = Servers.Game.CharacterCount(a) == 0 ? NewCharacter(a)
             : (string)Servers.Game.characters[a.lastCharacterID]["inhabitantName"];
         Player.Start();

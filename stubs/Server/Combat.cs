@@ -27,8 +27,15 @@ public partial class GameServer
         if (npc != null) Hit(npc, spell, caster);
     }
 
+    /// <summary>A spell on an enemy: it dodges by its chance, else loses hit points and may die. Either way it turns on the caster.</summary>
     void Hit(Npc npc, long spell, Session caster)
     {
+        if (Random.Shared.NextDouble() < npc.dodgeChance)
+        {
+            lock (npc) npc.foe = caster;
+            Tell(npc.zone, FlyAway(3, npc.id, "Dodged", false));
+            return;
+        }
         bool died;
         lock (npc)
         {
@@ -40,16 +47,24 @@ public partial class GameServer
         Tell(npc.zone, new Dictionary<string, object> { ["sh"] = new Dictionary<string, object> { ["spt"] = spell, ["tt"] = "n", ["tid"] = npc.id, ["a"] = SpellDamage } });
         if (!died) return;
         Tell(npc.zone, new Dictionary<string, object> { ["dn"] = npc.id });
+        caster.Update(new Dictionary<string, object> { ["m"] = new Dictionary<string, object> { ["t"] = 3L, ["st"] = 1L, ["ti"] = "Victory", ["m"] = "You defeated " + npc.name } });
+        caster.Killed(npc);
         // The dead rise again after a while, whole.
         Task.Delay(TimeSpan.FromSeconds(30)).ContinueWith(_ => { lock (npc) { npc.hp = npc.maxHp; npc.alive = true; npc.foe = null; } });
     }
+
+    /// <summary>A server message ("m") of type 2: a text that flies up over a hero or player (1) or an enemy (3); a block also sounds.</summary>
+    static Dictionary<string, object> FlyAway(long inhabitantType, long id, string text, bool block) => new Dictionary<string, object>
+    {
+        ["m"] = new Dictionary<string, object> { ["t"] = 2L, ["m"] = text, ["inht"] = inhabitantType, ["inhid"] = id, ["bl"] = block }
+    };
 
     void Tell(long zone, Dictionary<string, object> message)
     {
         foreach (Session s in InWorld().Where(s => s.Zone == zone)) s.Update(message);
     }
 
-    /// <summary>An enemy that was struck claws back at its foe every two seconds while the foe stands within three metres.</summary>
+    /// <summary>An enemy that was struck claws back at its foe every two seconds while the foe stands within three metres; the foe dodges or blocks by its chances.</summary>
     void Fight(Npc npc)
     {
         Session foe = npc.foe;
@@ -59,8 +74,18 @@ public partial class GameServer
         if (Math.Sqrt(dx * dx + dy * dy) > 3 || !foe.Alive) return;
         npc.lastStrike = DateTime.UtcNow;
         Tell(npc.zone, new Dictionary<string, object> { ["sc"] = new Dictionary<string, object> { ["st"] = "n", ["sid"] = npc.id, ["spt"] = Claw, ["tt"] = "p", ["tid"] = foe.Id, ["d"] = 1.0, ["ar"] = 1.0 } });
+        double dodge, block;
+        lock (foe.character) { dodge = (double)foe.character["dodgeChance"]; block = (double)foe.character["blockChance"]; }
+        string avoided = Random.Shared.NextDouble() < dodge ? "Dodged" : Random.Shared.NextDouble() < block ? "Blocked" : null;
+        if (avoided != null)
+        {
+            Tell(npc.zone, FlyAway(1, foe.Id, avoided, avoided == "Blocked"));
+            return;
+        }
         lock (foe.character) foe.character["hp"] = Math.Max(0.0, (double)foe.character["hp"] - ClawDamage);
         Tell(npc.zone, new Dictionary<string, object> { ["sh"] = new Dictionary<string, object> { ["spt"] = Claw, ["tt"] = "p", ["tid"] = foe.Id, ["a"] = ClawDamage } });
-        if (!foe.Alive) npc.foe = null;
+        if (foe.Alive) return;
+        npc.foe = null;
+        foe.Update(new Dictionary<string, object> { ["m"] = new Dictionary<string, object> { ["t"] = 1L, ["m"] = "You were slain by " + npc.name } });
     }
 }

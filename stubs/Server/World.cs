@@ -29,11 +29,12 @@ public partial class GameServer
             ["partyLeader"] = id, ["partyMember0"] = 0L, ["partyMember1"] = 0L, ["partyMember2"] = 0L, ["partyMember3"] = 0L,
             ["inventoryUsed"] = 0L, ["inventorySlots"] = 20L, ["bankUsed"] = 0L, ["bankSlots"] = 20L, ["gold"] = 0L,
             ["partyDict"] = new Dictionary<string, object>(), ["zoneGoals"] = new Dictionary<string, object>(), ["zoneTriggers"] = new Dictionary<string, object>(),
-            ["fullInventory"] = new Dictionary<string, object>(), ["quests"] = new Dictionary<string, object>(), ["treasure"] = new Dictionary<string, object>(),
+            ["fullInventory"] = new Dictionary<string, object>(), ["quests"] = new Dictionary<string, object> { [BottleQuest.ToString()] = NewQuest(BottleQuest) }, ["treasure"] = new Dictionary<string, object>(),
         };
         foreach (string k in SkillPoints.Concat(Standings)) r[k] = 0L;
         for (int i = 1; i <= 6; i++) r["sb" + i + "SpellId"] = 0L;
         foreach (string k in Cooldowns) r[k + "Cooldown"] = 0.0;
+        Outfit(r);
         return r;
     }
 
@@ -65,6 +66,7 @@ public partial class GameServer
                     var record = new Dictionary<string, object>(character);
                     record["zoneName"] = ZoneNames.TryGetValue(Zone, out string zoneName) ? zoneName : "";
                     record["zoneDescription"] = "";
+                    record["zoneTriggers"] = TriggersHere();
                     Send(record);
                     break;
                 case "gin":
@@ -72,7 +74,10 @@ public partial class GameServer
                     foreach (Npc npc in game.NpcsIn(Zone)) { Forget("n" + npc.id); npcs[npc.id.ToString()] = Changes("n" + npc.id, npc.State()); }
                     Send(new Dictionary<string, object> { ["inpcs"] = npcs });
                     break;
-                case "su": updating = true; break;
+                case "su":
+                    // The hero's state came with gc: "s" tells only what changes from here on.
+                    Changes("s", HeroState());
+                    updating = true; Arrived(); break;
                 case "zl": break;
                 case "respawn":
                     // Every respawn point of the stand-in is the start of the home zone.
@@ -105,7 +110,11 @@ public partial class GameServer
             {
                 known.TryGetValue(key, out var last);
                 known[key] = state;
-                return last == null ? state : state.Where(p => !last.TryGetValue(p.Key, out object v) || !Equals(v, p.Value)).ToDictionary(p => p.Key, p => p.Value);
+                if (last == null) return state;
+                var changed = state.Where(p => !last.TryGetValue(p.Key, out object v) || !Equals(v, p.Value)).ToDictionary(p => p.Key, p => p.Value);
+                // The client reads "y" together with "x": a position goes as a pair.
+                if (changed.ContainsKey("x") || changed.ContainsKey("y")) { changed["x"] = state["x"]; changed["y"] = state["y"]; }
+                return changed;
             }
         }
 
@@ -123,6 +132,8 @@ public partial class GameServer
             }
             lock (character)
             {
+                // A move sent from the zone the hero has just left is late: it no longer places the hero.
+                if (u.TryGetValue("z", out object z) && Convert.ToInt64(z) != Zone) return;
                 if (u.TryGetValue("x", out object x)) character["x"] = Convert.ToDouble(x);
                 if (u.TryGetValue("y", out object y)) character["y"] = Convert.ToDouble(y);
                 if (u.TryGetValue("f", out object f)) character["f"] = Convert.ToInt64(f);
@@ -146,11 +157,18 @@ public partial class GameServer
         public Dictionary<string, object> HeroState()
         {
             lock (character)
-                return new Dictionary<string, object>
+            {
+                var state = new Dictionary<string, object>
                 {
                     ["n"] = character["inhabitantName"], ["l"] = character["level"], ["mh"] = character["maxHp"], ["h"] = character["hp"],
-                    ["a"] = (double)character["hp"] > 0, ["xp"] = character["xp"], ["gold"] = character["gold"]
+                    ["a"] = (double)character["hp"] > 0, ["xp"] = character["xp"], ["gold"] = character["gold"],
+                    ["hpIncrease"] = character["hpIncrease"], ["cooldownReduction"] = character["cooldownReduction"],
+                    ["blockChance"] = character["blockChance"], ["dodgeChance"] = character["dodgeChance"]
                 };
+                // The skill points, beside what they give above.
+                foreach (string k in SkillPoints) state[k] = character[k];
+                return state;
+            }
         }
 
         /// <summary>The other players of this zone no longer see this hero.</summary>
@@ -172,6 +190,8 @@ public partial class GameServer
     {
         s.LeaveZone("zl");
         s.updating = false;
+        // The client builds the new zone's players anew.
+        lock (sessions) foreach (Session o in sessions.Where(o => o.character != null)) s.Forget("p" + o.Id);
         lock (s.character) { s.character["zoneId"] = zone; s.character["x"] = x; s.character["y"] = y; }
         s.Send(new Dictionary<string, object> { ["zc"] = new Dictionary<string, object> { ["s"] = true, ["zi"] = zone, ["x"] = x, ["y"] = y } });
     }
@@ -216,6 +236,8 @@ public partial class GameServer
         public double x0, y0, x, y, hp = 100.0, maxHp = 100.0;
         public bool enemy, alive = true;
         public int level = 1;
+        /// <summary>The chance that a spell misses it.</summary>
+        public double dodgeChance;
         /// <summary>The hero it fights back, and when it last struck.</summary>
         public Session foe;
         public DateTime lastStrike;
