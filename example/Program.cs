@@ -14,7 +14,7 @@ public static class Program
         {
             if (Host.waitFrames == 0 && lines.TryTake(out string line))
             {
-                if (!Host.Do(line)) return;
+                if (!Host.Do(line)) UnityEngine.Application.Quit();
                 continue;
             }
             if (Host.waitFrames > 0) Host.waitFrames--;

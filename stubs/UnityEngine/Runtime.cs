@@ -43,7 +43,13 @@ namespace UnityEngine
         public static int width => 1920;
         public static int height => 1080;
         public static Rect safeArea => new Rect(0, 0, 1920, 1080);
-        public static bool fullScreen = true;
+        static bool? full;
+        /// <summary>The player starts in the window mode it was last given, which the engine keeps in PlayerPrefs.</summary>
+        public static bool fullScreen
+        {
+            get => full ??= PlayerPrefs.GetInt("Screenmanager Fullscreen mode", 0) != (int)FullScreenMode.Windowed;
+            set => full = value;
+        }
         public static Resolution currentResolution => new Resolution { width = 1920, height = 1080, refreshRateRatio = new RefreshRate { value = 60 } };
         public static Resolution[] resolutions => new[] { currentResolution };
         public static void SetResolution(int width, int height, FullScreenMode mode, int refreshRate)
@@ -67,8 +73,9 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 3;
-        public static int GetQualityLevel() => level;
+        // The player starts at the level it was last given, which the engine keeps in PlayerPrefs.
+        static int? level;
+        public static int GetQualityLevel() => level ??= PlayerPrefs.GetInt("UnityGraphicsQuality", 3);
         public static void SetQualityLevel(int index) => level = index;
     }
 
