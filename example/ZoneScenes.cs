@@ -95,6 +95,16 @@ public static partial class Scenes
         {
             Transport(new GameObject("CoastDock"), 1, "Sail out to Smugglers' Cove Coast", 0f, -4f);
             Transport(cove.quickTripHomeEntrance.gameObject, 3, "Take the quick trip home to Adari Home", 0f, 4f);
+            // The Sand Dungeon's entrance, a leveled instance: the leader gets the instance manager, a member the join prompt.
+            GameObject dungeon = new GameObject("SandDungeonEntrance");
+            Transport(dungeon, 5, "Sand Dungeon", -5f, 0f);
+            dungeon.GetComponent<TransportUITrigger>().instance = dungeon.GetComponent<TransportUITrigger>().leveledInstance = true;
+        }
+        // The Sand Dungeon is played in copies: the instanced zone's id, under which the server numbers each copy (30001, 30002...).
+        else if (zone is SandDungeon sand)
+        {
+            sand.instanced = sand.leveled = true;
+            sand.instancedZoneID = 30000;
         }
         else if (zone is SmugglersCoveCoast coast)
         {

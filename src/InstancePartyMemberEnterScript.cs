@@ -28,9 +28,9 @@ public class InstancePartyMemberEnterScript : MonoBehaviour
         current = this;
     }
 
-    void Start()
+    void OnEnable()
     {
-        // Enter stays off until Process confirms the leader entered through this transport.
+        // Enter stays off, on every prompt, until Process confirms the leader entered through this transport.
         enterButton.interactable = false;
     }
 

@@ -131,6 +131,7 @@ public class CombatTests
         UserAccount a = Servers.NewAccount();
         var record = Character(a);
         record["x"] = -12.0;
+        record["y"] = 3.0;
         record["sb1SpellId"] = 26L;
         record["sb2SpellId"] = 48L;
         record["sb3SpellId"] = 238L;

@@ -28,7 +28,7 @@ public partial class GameServer
 
     public int Population { get { lock (sessions) return sessions.Count(s => s.character != null); } }
     public int CharacterCount(UserAccount a) => owners.Values.Count(o => o == a);
-    public long ZoneOf(long id) => characters.TryGetValue(id, out var c) ? (long)c["zoneId"] : 0;
+    public long ZoneOf(long id) => characters.TryGetValue(id, out var c) ? SceneZone((long)c["zoneId"]) : 0;
 
     /// <summary>Listens on localhost; port 0 takes a free one.</summary>
     public void Start(int commandPort = 0, int updatePort = 0)
@@ -149,7 +149,7 @@ public partial class GameServer
             var c = characters[pair.Key];
             var entry = new Dictionary<string, object>
             {
-                ["name"] = c["inhabitantName"], ["level"] = c["level"], ["zoneid"] = c["zoneId"], ["raceid"] = c["raceId"], ["sex"] = c["sex"],
+                ["name"] = c["inhabitantName"], ["level"] = c["level"], ["zoneid"] = SceneZone((long)c["zoneId"]), ["raceid"] = c["raceId"], ["sex"] = c["sex"],
                 ["skinToneID"] = c["skinToneID"], ["eyeColorID"] = c["eyeColorID"], ["hairStyleID"] = c["hairStyleID"], ["hairColorID"] = c["hairColorID"]
             };
             foreach (string slot in new[] { "legs", "chest", "head", "hands", "feet", "primary", "secondary" })

@@ -8,8 +8,8 @@ public partial class GameServer
     /// <summary>The zone trigger that shows a new character its race's intro.</summary>
     const long IntroTrigger = 1;
 
-    /// <summary>A transport: the zone it stands in, where it lands a hero, and the level it asks of one.</summary>
-    class Transport { public long zone, toZone, level = 1; public double x, y; }
+    /// <summary>A transport: the zone it stands in, where it lands a hero, the level it asks of one, and whether it is an instance's entrance.</summary>
+    class Transport { public long zone, toZone, level = 1; public double x, y; public bool instance; }
 
     readonly Dictionary<long, Transport> transports = new Dictionary<long, Transport>();
 
@@ -21,6 +21,8 @@ public partial class GameServer
         // The quick trip home is for seasoned heroes only.
         transports[3] = new Transport { zone = StartZone, toZone = 2, x = 0.0, y = 0.0, level = 5 };
         transports[4] = new Transport { zone = 12, toZone = 5, x = 0.0, y = 0.0 };
+        // The Sand Dungeon's entrance: each leader enters a copy of its own ("ei"), not the dungeon itself.
+        transports[5] = new Transport { zone = StartZone, toZone = 3, x = 0.0, y = 0.0, instance = true };
     }
 
     /// <summary>A zone trigger the character has reached: kept in its record and told to its client when it stands in that zone; false if it was reached before.</summary>
@@ -66,8 +68,8 @@ public partial class GameServer
             switch (command)
             {
                 case "tc":
-                    // Taken only in the zone the transport stands in, by a hero of its level.
-                    if (game.transports.TryGetValue(Long(c, "transportId"), out Transport t) && t.zone == Zone && (long)character["level"] >= t.level)
+                    // Taken only in the zone the transport stands in, by a hero of its level; an instance's entrance takes "ei".
+                    if (game.transports.TryGetValue(Long(c, "transportId"), out Transport t) && !t.instance && t.zone == Zone && (long)character["level"] >= t.level)
                         game.ChangeZone(this, t.toZone, t.x, t.y);
                     else Refuse();
                     return true;

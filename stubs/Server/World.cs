@@ -64,7 +64,7 @@ public partial class GameServer
             {
                 case "gc":
                     var record = new Dictionary<string, object>(character);
-                    record["zoneName"] = ZoneNames.TryGetValue(Zone, out string zoneName) ? zoneName : "";
+                    record["zoneName"] = ZoneNames.TryGetValue(SceneZone(Zone), out string zoneName) ? zoneName : "";
                     record["zoneDescription"] = "";
                     record["zoneTriggers"] = TriggersHere();
                     Send(record);
@@ -94,7 +94,7 @@ public partial class GameServer
                     Send(new Dictionary<string, object> { ["setup"] = character != null });
                     break;
                 default:
-                    if (!Items(command, c) && !Quests(command, c) && !Travel(command, c) && !Skills(command, c) && !Party(command, c)) Console.WriteLine("Game server: no command " + command);
+                    if (!Items(command, c) && !Quests(command, c) && !Travel(command, c) && !Skills(command, c) && !Party(command, c) && !Instances(command, c)) Console.WriteLine("Game server: no command " + command);
                     break;
             }
             return true;
@@ -193,7 +193,7 @@ public partial class GameServer
         // The client builds the new zone's players anew.
         lock (sessions) foreach (Session o in sessions.Where(o => o.character != null)) s.Forget("p" + o.Id);
         lock (s.character) { s.character["zoneId"] = zone; s.character["x"] = x; s.character["y"] = y; }
-        s.Send(new Dictionary<string, object> { ["zc"] = new Dictionary<string, object> { ["s"] = true, ["zi"] = zone, ["x"] = x, ["y"] = y } });
+        s.Send(new Dictionary<string, object> { ["zc"] = new Dictionary<string, object> { ["s"] = true, ["zi"] = SceneZone(zone), ["x"] = x, ["y"] = y } });
     }
 
     static readonly Dictionary<long, string> ZoneNames = new Dictionary<long, string>
@@ -208,7 +208,9 @@ public partial class GameServer
     void Tick()
     {
         List<Session> world = InWorld();
-        foreach (Npc npc in npcs) { npc.Move(); Fight(npc); }
+        Npc[] all;
+        lock (npcs) all = npcs.ToArray();
+        foreach (Npc npc in all) { npc.Move(); Fight(npc); }
         foreach (Session s in world)
         {
             try
@@ -253,7 +255,7 @@ public partial class GameServer
     }
 
     readonly List<Npc> npcs = new List<Npc>();
-    public IEnumerable<Npc> NpcsIn(long zone) => npcs.Where(n => n.zone == zone);
+    public IEnumerable<Npc> NpcsIn(long zone) { lock (npcs) return npcs.Where(n => n.zone == zone).ToList(); }
 
     /// <summary>Each zone holds a friendly townsman and an enemy rogue pirate.</summary>
     void PopulateWorld()
