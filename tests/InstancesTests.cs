@@ -47,9 +47,10 @@ public class InstancesTests
         Assert.Equal(4, Hero.current.zoneId);
         Assert.Equal(4L, ServerZone);
         // (Where the manager did not open at once, a step out and back opens it.)
-        Player.Type("action Player.Move 1 0", "wait 20", "action Player.Move -1 0");
-        Player.WaitFor("session2/description: Session 2) Difficulty: Co-op Expires:");
+        Player.Type("call UI.CancelInstanceManager", "action Player.Move 1 0", "wait 20", "action Player.Move -1 0");
+        Player.WaitFor("Instance Manger: Sand Dungeon");
         Player.Type("release Player.Move");
+        Player.WaitFor("session2/description: Session 2) Difficulty: Co-op Expires:");
         Player.Type("call session2/InstanceManagerSessionUIScript.Continue");
         Player.WaitFor("scene: SandDungeon");
         Player.WaitFor("Rogue Pirate");
