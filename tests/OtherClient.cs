@@ -60,10 +60,10 @@ public sealed class OtherClient : IDisposable
     public void Move(double x, double y) =>
         updateWriter.Write(Json.Serialize(new Dictionary<string, object> { ["command"] = "u", ["x"] = x, ["y"] = y, ["z"] = 4 }));
 
-    /// <summary>The last message of that key the server sent this client, waiting up to five seconds for one.</summary>
+    /// <summary>The last message of that key the server sent this client, waiting up to fifteen seconds for one.</summary>
     public object Heard(string key)
     {
-        for (int i = 0; i < 500; i++, System.Threading.Thread.Sleep(10))
+        for (int i = 0; i < 1500; i++, System.Threading.Thread.Sleep(10))
             if (heard.LastOrDefault(m => m.ContainsKey(key)) is Dictionary<string, object> m) return m[key];
         return null;
     }

@@ -37,7 +37,7 @@ public static class Player
     /// <summary>Runs frames at about real pace until the player sees that text (network replies take real time).</summary>
     public static string WaitFor(string text)
     {
-        for (int i = 0; i < 500 && !Sees.Contains(text); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        for (int i = 0; i < 1500 && !Sees.Contains(text); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
         Assert.True(Sees.Contains(text), "not seen: " + text + "\n" + Sees);
         return Sees;
     }

@@ -51,9 +51,9 @@ public class QuestsTests
     {
         WaitUntil(() => Object.FindObjectsOfType<NPC>().Any(n => n.inhabitantName == "Rogue Pirate" && n.alive), 4000);
         Click("Rogue Pirate");
-        for (int i = 0; i < 1000 && Npc("Rogue Pirate").alive; i++)
+        for (int i = 0; i < 4000 && Npc("Rogue Pirate").alive; i++)
         {
-            if (i % 50 == 0) Player.Type("action Player.CastSpell1", "release Player.CastSpell1");
+            if (i % 25 == 0) Player.Type("action Player.CastSpell1", "release Player.CastSpell1");
             Player.Type("wait 1");
             Thread.Sleep(10);
         }

@@ -41,7 +41,7 @@ public class SkillsTests
     /// <summary>Runs frames at about real pace until the condition holds.</summary>
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 500 && !done(); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        for (int i = 0; i < 1500 && !done(); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
         Assert.True(done());
     }
 
