@@ -49,8 +49,9 @@ public partial class GameServer
         Tell(npc.zone, new Dictionary<string, object> { ["dn"] = npc.id });
         caster.Update(new Dictionary<string, object> { ["m"] = new Dictionary<string, object> { ["t"] = 3L, ["st"] = 1L, ["ti"] = "Victory", ["m"] = "You defeated " + npc.name } });
         caster.Killed(npc);
-        // The dead rise again after a while, whole.
-        Task.Delay(TimeSpan.FromSeconds(30)).ContinueWith(_ => { lock (npc) { npc.hp = npc.maxHp; npc.alive = true; npc.foe = null; } });
+        // The dead rise again after a while, whole: this death's rising, unless it rose another way since.
+        DateTime death = npc.diedAt = DateTime.UtcNow;
+        Task.Delay(TimeSpan.FromSeconds(30)).ContinueWith(_ => { lock (npc) if (!npc.alive && npc.diedAt == death) { npc.hp = npc.maxHp; npc.alive = true; npc.foe = null; } });
     }
 
     /// <summary>A server message ("m") of type 2: a text that flies up over a hero or player (1) or an enemy (3); a block also sounds.</summary>

@@ -242,7 +242,7 @@ public partial class GameServer
         public double dodgeChance;
         /// <summary>The hero it fights back, and when it last struck.</summary>
         public Session foe;
-        public DateTime lastStrike;
+        public DateTime lastStrike, diedAt;
 
         /// <summary>Enemies pace to and fro beside where they stand.</summary>
         public void Move() { if (enemy && alive) x = x0 + Math.Round(Math.Sin(DateTime.UtcNow.Ticks / 1e7), 2); }
