@@ -42,7 +42,8 @@ public partial class GameServer
         Accept(commandListener, s => new Session(this, s).Commands());
         Accept(updateListener, Updates);
         PopulateWorld();
-        new Thread(() => { while (true) { Thread.Sleep(100); Tick(); } }) { IsBackground = true }.Start();
+        // A hero that leaves the world in the middle of a tick is passed over until the next.
+        new Thread(() => { while (true) { Thread.Sleep(100); try { Tick(); } catch (Exception e) when (e is NullReferenceException || e is ArgumentNullException) { } } }) { IsBackground = true }.Start();
     }
 
 

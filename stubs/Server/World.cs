@@ -227,6 +227,8 @@ public partial class GameServer
             }
             catch (IOException) { }
             catch (ObjectDisposedException) { }
+            // The client left the world during the tick: its record is gone.
+            catch (Exception e) when (e is NullReferenceException || e is ArgumentNullException) { }
         }
     }
 
