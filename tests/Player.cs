@@ -34,6 +34,15 @@ public static class Player
 
     public static string Sees => Host.Show();
 
+    /// <summary>A touch on the NPC of that name where the camera shows it.</summary>
+    public static void Touch(string name)
+    {
+        UnityEngine.Camera camera = CameraScript.current.camera;
+        UnityEngine.Vector3 d = System.Linq.Enumerable.First(UnityEngine.Object.FindObjectsOfType<NPC>(), n => n.inhabitantName == name).transform.position - camera.transform.position;
+        float pixels = UnityEngine.Screen.height / (2 * camera.orthographicSize);
+        Type($"action Player.PrimaryFingerPosition {UnityEngine.Screen.width / 2 + d.x * pixels} {UnityEngine.Screen.height / 2 + d.y * pixels}", "action Player.TouchSelect", "wait 1");
+    }
+
     /// <summary>Runs frames at about real pace until the player sees that text (network replies take real time).</summary>
     public static string WaitFor(string text)
     {

@@ -9,13 +9,7 @@ public class QuestsTests
     static NPC Npc(string name) => Object.FindObjectsOfType<NPC>().First(n => n.inhabitantName == name);
 
     /// <summary>A click (a touch) on that NPC where the camera shows it.</summary>
-    static void Click(string name)
-    {
-        Camera camera = CameraScript.current.camera;
-        Vector3 d = Npc(name).transform.position - camera.transform.position;
-        float pixels = Screen.height / (2 * camera.orthographicSize);
-        Player.Type($"action Player.PrimaryFingerPosition {Screen.width / 2 + d.x * pixels} {Screen.height / 2 + d.y * pixels}", "action Player.TouchSelect", "wait 1");
-    }
+    static void Click(string name) => Player.Touch(name);
 
     /// <summary>Runs frames at about real pace until the condition holds.</summary>
     static void WaitUntil(System.Func<bool> done, int frames = 1000)

@@ -29,14 +29,6 @@ public class SkillsTests
         return record;
     }
 
-    /// <summary>A touch on that NPC where the camera shows it.</summary>
-    static void Touch(string name)
-    {
-        Camera camera = CameraScript.current.camera;
-        Vector3 d = Object.FindObjectsOfType<NPC>().First(n => n.inhabitantName == name).transform.position - camera.transform.position;
-        float pixels = Screen.height / (2 * camera.orthographicSize);
-        Player.Type($"action Player.PrimaryFingerPosition {Screen.width / 2 + d.x * pixels} {Screen.height / 2 + d.y * pixels}", "action Player.TouchSelect", "wait 1");
-    }
 
     /// <summary>Runs frames at about real pace until the condition holds.</summary>
     static void Until(Func<bool> done)
@@ -127,7 +119,7 @@ public class SkillsTests
         Assert.Contains("characterPanel/characterNameText: " + Hero.current.inhabitantName, screen);
 
         Player.Type("call UI.ToggleCharacterPanel");
-        Touch("Townsman");
+        Player.Touch("Townsman");
         Player.Type("wait 2");
         screen = Player.Sees;
         Assert.Matches("Canvas/targetPanel/targetName: Townsman [0-9]+\n", screen);
@@ -166,12 +158,7 @@ public class SkillsTests
         Assert.Contains("resolutionDropdown/Label: 1920x1080 @ 60Hz", Player.Sees);
         // Into the world from that start, as World.Enter goes, without opening the options first.
         UI.touchControls = false;
-        Account.username = a.username;
-        Account.password = a.password;
-        SocketLogin.windsserver = Servers.Game.host;
-        SocketLogin.windsserverport = Servers.Game.commandPort;
-        SocketLogin.windsupdateport = Servers.Game.updatePort;
-        SceneManager.LoadScene("ServerLogin");
+        World.SignIn(a);
         Player.WaitFor("slot1/buttonText: Select");
         Player.Type("call slot1/CharacterSlotScript.SelectCreate");
         Player.WaitFor("touchSpellBar/button1/spellText: Empty");

@@ -14,6 +14,18 @@ public static class World
         return name;
     }
 
+    /// <summary>Signs in to the game server as ServerPanelScript.Login does after the accounts service's login: on to the character list.</summary>
+    public static void SignIn(UserAccount a)
+    {
+        Account.username = a.username;
+        Account.password = a.password;
+        Account.storedPassword = false;
+        SocketLogin.windsserver = Servers.Game.host;
+        SocketLogin.windsserverport = Servers.Game.commandPort;
+        SocketLogin.windsupdateport = Servers.Game.updatePort;
+        SceneManager.LoadScene("ServerLogin");
+    }
+
     /// <summary>Picks the game server (as ServerPanelScript.Login does), then enters the world with the account's character in slot 1 (a new one if it has none).</summary>
     public static string Enter(UserAccount a = null)
     {
@@ -23,13 +35,7 @@ public static class World
         string name = Servers.Game.CharacterCount(a) == 0 ? NewCharacter(a)
             : (string)Servers.Game.characters[a.lastCharacterID]["inhabitantName"];
         Player.Start();
-        Account.username = a.username;
-        Account.password = a.password;
-        Account.storedPassword = false;
-        SocketLogin.windsserver = Servers.Game.host;
-        SocketLogin.windsserverport = Servers.Game.commandPort;
-        SocketLogin.windsupdateport = Servers.Game.updatePort;
-        SceneManager.LoadScene("ServerLogin");
+        SignIn(a);
         Player.WaitFor("slot1/description: " + name);
         Player.Type("call slot1/CharacterSlotScript.SelectCreate");
         Player.WaitFor("Level: 1");
