@@ -65,7 +65,22 @@ public static partial class Scenes
         {
             object value = f.GetValue(zone);
             if (f.FieldType == typeof(Ship)) f.SetValue(zone, new GameObject(f.Name).AddComponent<Ship>());
-            else if (f.FieldType == typeof(NPC)) f.SetValue(zone, ((GameObject)typeof(NPCTypes).GetField(f.Name).GetValue(npcs)).GetComponent<NPC>());
+            // Glenda's spyglass stands on her deck, where the server's Windward Bound looks for it; its quest marker shows until the attack begins.
+            else if (f.FieldType == typeof(NPC))
+            {
+                NPC npc = Object.Instantiate((GameObject)typeof(NPCTypes).GetField(f.Name).GetValue(npcs), new Vector3(0f, 2f, 0f), Quaternion.identity).GetComponent<NPC>();
+                npc.forceShowHasQuest = true;
+                npc.gameObject.SetActive(true);
+                f.SetValue(zone, npc);
+            }
+            // The zone's own music, silent until it fades in.
+            else if (zone is WindwardBound windward && f.Name == "music")
+            {
+                windward.music.clip = Resources.Load<AudioClip>(f.Name);
+                windward.music.volume = 0f;
+                windward.maxVolume = 0.5f;
+                windward.fade = 0.25f;
+            }
             else if (f.Name == "wavePrefab")
             {
                 GameObject wave = Prefab<WaveScript>("Wave");
@@ -110,6 +125,16 @@ public static partial class Scenes
         {
             Transport(new GameObject("CoveDock"), 2, "Sail back to Smugglers' Cove", 0f, -4f);
             Transport(coast.windwardBoundEntrance, 4, "Sail on to Windward Bound", 0f, 4f);
+        }
+        // Glenda's gangplank at the docks: the hero who boards her fires the zone's trigger 1.
+        else if (zone is CapitalCityDocks)
+        {
+            GameObject gangplank = new GameObject("GlendaGangplank");
+            gangplank.transform.position = new Vector3(0f, 4f, 0f);
+            gangplank.AddComponent<BoxCollider2D>().isTrigger = true;
+            ZoneWorldTriggerScript board = gangplank.AddComponent<ZoneWorldTriggerScript>();
+            board.triggerforHero = true;
+            board.triggerID = 1;
         }
     }
 

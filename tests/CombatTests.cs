@@ -75,7 +75,7 @@ public class CombatTests
     static void Heal(GameServer.Npc pirate) { lock (pirate) { pirate.hp = pirate.maxHp; pirate.alive = true; pirate.foe = null; pirate.dodgeChance = 0; } }
 
     /// <summary>Runs frames at about real pace until that holds (cooldowns count real time).</summary>
-    static void Until(Func<bool> condition, string what)
+    internal static void Until(Func<bool> condition, string what)
     {
         for (int i = 0; i < 3000 && !condition(); i++) { Host.Frame(); Thread.Sleep(10); }
         Assert.True(condition(), what + "\n" + Player.Sees);

@@ -161,6 +161,11 @@ public class QuestsTests
         Player.Type("call UI.ToggleTreasurePanel", "call TreasureButtonUIScript.ShowTreasure", "call TreasureUIScript.SetWaypoint");
         Assert.Contains("treasureText: Lady Dubois' Treasure | Map Pieces: 2 / 2 | Location: Smugglers' Cove | Depth Dug: 0", Player.Sees);
         Assert.Equal((-4f, 2f), (Hero.current.waypoint.x, Hero.current.waypoint.y));
+        Assert.Equal(new Vector3(-4f, 2f, 0f), UI.current.waypointBeacon.transform.position);
+        Assert.True(Hero.current.waypointIndicator.activeSelf);
+        Player.Type("call TreasureUIScript.ClearWaypoints", "wait 1");
+        Assert.True(UI.current.waypointBeacon == null);
+        Assert.False(Hero.current.waypointIndicator.activeSelf);
         Player.Type("call UI.ToggleTreasurePanel");
         WaitUntil(() => Object.FindObjectOfType<TreasureLandscapeScript>() != null);
 

@@ -101,6 +101,63 @@ public class TravelTests
         Assert.False(coast.smugglersCoveWaypointBeacon.activeSelf);
     }
 
+    /// <summary>On to a zone by the transport that the hero walks to that way.</summary>
+    static void Sail(string prompt, string way, string scene)
+    {
+        Player.Type("action Player.Move " + way);
+        Player.WaitFor(prompt);
+        Player.Type("call TransportUIScript.Transport", "release Player.Move");
+        Player.WaitFor("scene: " + scene);
+        Player.WaitFor("Townsman");
+    }
+
+    [Fact]
+    public void WindwardBoundEvents()
+    {
+        UserAccount a = Servers.NewAccount();
+        string name = Arrive(a);
+        // The coast's trigger 2 opens the way on.
+        Servers.Game.ZoneTrigger(Id(name), 12, 2);
+        Sail("Sail out to Smugglers' Cove Coast", "0 -1", "SmugglersCoveCoast");
+        Sail("Sail on to Windward Bound", "0 1", "WindwardBound");
+        var windward = (WindwardBound)ZoneManager.current.zoneScript;
+        Assert.True(windward.spyGlass.questAvailableIndicator.activeSelf);
+        Assert.False(windward.music.isPlaying);
+        // At Glenda's spyglass the attack begins: the music fades in, the spyglass's marker goes, and the cannon fires.
+        Player.Type("action Player.Move 0 1", "wait 15", "release Player.Move");
+        CombatTests.Until(() => windward.music.isPlaying && windward.music.volume > 0.1f, "the attack's music");
+        Assert.False(windward.spyGlass.questAvailableIndicator.activeSelf);
+        WindwardBoundCannon cannon = Object.FindObjectOfType<WindwardBoundCannon>();
+        CombatTests.Until(() => cannon.shootEffect.activeSelf, "the cannon's shot");
+        // Aboard the pirates' ship the hero is held, and the camera looks on, while they talk it over.
+        Player.Type("action Player.Move 1 0");
+        Player.WaitFor("Who's that?");
+        Player.Type("release Player.Move");
+        Assert.True(Hero.current.inScriptedEvent);
+        Player.WaitFor("Better grab him!");
+        Assert.True(CameraScript.current.transform.position.x > 100f);
+        CombatTests.Until(() => !Hero.current.inScriptedEvent, "the hero let go");
+        // At the next login the attack is still on.
+        Player.Type("call UI.LogOff", "wait 5");
+        World.Enter(a);
+        Player.WaitFor("Townsman");
+        windward = (WindwardBound)ZoneManager.current.zoneScript;
+        Assert.True(windward.music.isPlaying);
+        Assert.False(windward.spyGlass.questAvailableIndicator.activeSelf);
+    }
+
+    [Fact]
+    public void BoardGlendaAtTheDocks()
+    {
+        string name = Arrive();
+        Player.Type("call UI.ToggleDeveloperMenu", "set DeveloperToolsUIScript.zoneTransportInput 9", "call DeveloperToolsUIScript.TransportToZone", "call UI.ToggleDeveloperMenu");
+        Player.WaitFor("scene: CapitalCityDocks");
+        Player.WaitFor("Townsman");
+        // Her gangplank's trigger goes to the server, which keeps it for the character.
+        Player.Type("action Player.Move 0 1", "wait 60", "release Player.Move");
+        CombatTests.Until(() => ((Dictionary<string, object>)Servers.Game.characters[Id(name)]["zoneTriggers"]).ContainsKey("9.1"), "trigger 9.1 kept");
+    }
+
     [Fact]
     public void Waypoints()
     {

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 public partial class GameServer
 {
-    /// <summary>What any offensive spell takes off an enemy; an enemy's claw takes this off a hero.</summary>
+    /// <summary>What any offensive spell takes off an enemy; an enemy's claw (or the cannon's blast) takes this off a hero.</summary>
     public const double SpellDamage = 25.0, ClawDamage = 10.0;
     const long Claw = 10001;
 
@@ -70,11 +70,12 @@ public partial class GameServer
     {
         Session foe = npc.foe;
         if (!npc.alive || foe == null || foe.character == null || foe.Zone != npc.zone || (DateTime.UtcNow - npc.lastStrike).TotalSeconds < 2) return;
-        double dx, dy;
-        lock (foe.character) { dx = (double)foe.character["x"] - npc.x; dy = (double)foe.character["y"] - npc.y; }
-        if (Math.Sqrt(dx * dx + dy * dy) > 3 || !foe.Alive) return;
+        if (foe.From(npc.x, npc.y) > 3 || !foe.Alive) return;
         npc.lastStrike = DateTime.UtcNow;
-        Tell(npc.zone, new Dictionary<string, object> { ["sc"] = new Dictionary<string, object> { ["st"] = "n", ["sid"] = npc.id, ["spt"] = Claw, ["tt"] = "p", ["tid"] = foe.Id, ["d"] = 1.0, ["ar"] = 1.0 } });
+        double x, y;
+        lock (foe.character) { x = (double)foe.character["x"]; y = (double)foe.character["y"]; }
+        // A blast lands where the foe stands.
+        Tell(npc.zone, new Dictionary<string, object> { ["sc"] = new Dictionary<string, object> { ["st"] = "n", ["sid"] = npc.id, ["spt"] = npc.attack, ["tt"] = "p", ["tid"] = foe.Id, ["x"] = x, ["y"] = y, ["d"] = 1.0, ["ar"] = 1.0 } });
         double dodge, block;
         lock (foe.character) { dodge = (double)foe.character["dodgeChance"]; block = (double)foe.character["blockChance"]; }
         string avoided = Random.Shared.NextDouble() < dodge ? "Dodged" : Random.Shared.NextDouble() < block ? "Blocked" : null;
@@ -84,7 +85,7 @@ public partial class GameServer
             return;
         }
         lock (foe.character) foe.character["hp"] = Math.Max(0.0, (double)foe.character["hp"] - ClawDamage);
-        Tell(npc.zone, new Dictionary<string, object> { ["sh"] = new Dictionary<string, object> { ["spt"] = Claw, ["tt"] = "p", ["tid"] = foe.Id, ["a"] = ClawDamage } });
+        Tell(npc.zone, new Dictionary<string, object> { ["sh"] = new Dictionary<string, object> { ["spt"] = npc.attack, ["tt"] = "p", ["tid"] = foe.Id, ["a"] = ClawDamage } });
         if (foe.Alive) return;
         npc.foe = null;
         foe.Update(new Dictionary<string, object> { ["m"] = new Dictionary<string, object> { ["t"] = 1L, ["m"] = "You were slain by " + npc.name } });

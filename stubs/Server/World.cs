@@ -138,6 +138,7 @@ public partial class GameServer
                 if (u.TryGetValue("y", out object y)) character["y"] = Convert.ToDouble(y);
                 if (u.TryGetValue("f", out object f)) character["f"] = Convert.ToInt64(f);
             }
+            Moved();
         }
 
         /// <summary>What other players see of this hero ("p").</summary>
@@ -210,7 +211,7 @@ public partial class GameServer
         List<Session> world = InWorld();
         Npc[] all;
         lock (npcs) all = npcs.ToArray();
-        foreach (Npc npc in all) { npc.Move(); Fight(npc); }
+        foreach (Npc npc in all) { npc.Move(); Aim(npc); Fight(npc); }
         foreach (Session s in world)
         {
             try
@@ -242,8 +243,9 @@ public partial class GameServer
         public int level = 1;
         /// <summary>The chance that a spell misses it.</summary>
         public double dodgeChance;
-        /// <summary>The hero it fights back, and when it last struck.</summary>
+        /// <summary>The hero it fights back, and when it last struck; its spell, a claw but for the cannon's blast.</summary>
         public Session foe;
+        public long attack = Claw;
         public DateTime lastStrike, diedAt;
 
         /// <summary>Enemies pace to and fro beside where they stand.</summary>
@@ -271,6 +273,7 @@ public partial class GameServer
         PopulateItems();
         PopulateQuests();
         PopulateTravel();
+        PopulateWindward();
         foreach (Npc n in npcs) { n.x = n.x0; n.y = n.y0; }
     }
 
