@@ -116,9 +116,11 @@ public class TravelTests
     {
         UserAccount a = Servers.NewAccount();
         string name = Arrive(a);
-        // The coast's trigger 2 opens the way on.
-        Servers.Game.ZoneTrigger(Id(name), 12, 2);
         Sail("Sail out to Smugglers' Cove Coast", "0 -1", "SmugglersCoveCoast");
+        // Where the bottle's writer waits, the way on opens.
+        Player.Type("action Player.Move 1 0", "wait 95", "release Player.Move");
+        CombatTests.Until(() => ((SmugglersCoveCoast)ZoneManager.current.zoneScript).windwardBoundEntrance.activeSelf, "the way on");
+        Player.Type("action Player.Move -1 0", "wait 95", "release Player.Move");
         Sail("Sail on to Windward Bound", "0 1", "WindwardBound");
         var windward = (WindwardBound)ZoneManager.current.zoneScript;
         Assert.True(windward.spyGlass.questAvailableIndicator.activeSelf);

@@ -10,8 +10,11 @@ public partial class GameServer
     /// <summary>The zone, its triggers (phase 2 begins the attack; 6 and 7 hold and release the hero while the pirates talk), and the cannon's spell.</summary>
     const long Windward = 5, Phase2 = 2, EnterPirateShip = 6, ExitPirateShip = 7, CannonBlast = 10003;
 
-    /// <summary>Where the example's scene holds Glenda's spyglass, and where the pirates' ship takes a hero aboard.</summary>
-    static readonly (double x, double y) SpyGlass = (0.0, 2.0), PirateDeck = (4.0, 2.0);
+    /// <summary>Where the pirates' ship takes a hero aboard.</summary>
+    static readonly (double x, double y) PirateDeck = (4.0, 2.0);
+
+    /// <summary>Spots that name a zone trigger, once, when a hero comes to them: on the coast, where the bottle's writer waits (the way on to Windward Bound opens); in Windward Bound, Glenda's spyglass as the example's scene holds it (the attack begins).</summary>
+    static readonly (long zone, double x, double y, long trigger)[] Spots = { (12, 10.0, 2.0, 2), (Windward, 0.0, 2.0, Phase2) };
 
     /// <summary>The pirates' cannon, on their second ship beside Glenda: it stands still, and nothing harms it.</summary>
     void PopulateWindward() => npcs.Add(new Npc { id = 2501, zone = Windward, type = 28, name = "Pirate Cannon", x0 = -2.0, y0 = 3.0, attack = CannonBlast });
@@ -32,11 +35,12 @@ public partial class GameServer
 
         public double From(double x, double y) { lock (character) return Math.Sqrt(Math.Pow((double)character["x"] - x, 2) + Math.Pow((double)character["y"] - y, 2)); }
 
-        /// <summary>What Windward Bound does as the hero moves: the spyglass begins the attack, once; each step onto the pirates' deck has them talk it over.</summary>
+        /// <summary>What the hero's moves set off once it is in the world ("su"): the spots' triggers, and each step onto the pirates' deck has them talk it over.</summary>
         void Moved()
         {
+            if (!updating) return;
+            foreach (var spot in Spots.Where(p => p.zone == Zone && From(p.x, p.y) < 1.5)) game.ZoneTrigger(Id, spot.zone, spot.trigger);
             bool deck = Zone == Windward && From(PirateDeck.x, PirateDeck.y) < 1;
-            if (Zone == Windward && From(SpyGlass.x, SpyGlass.y) < 1) game.ZoneTrigger(Id, Windward, Phase2);
             if (deck && !onDeck) Parley();
             onDeck = deck;
         }

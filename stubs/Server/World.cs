@@ -77,7 +77,7 @@ public partial class GameServer
                 case "su":
                     // The hero's state came with gc: "s" tells only what changes from here on.
                     Changes("s", HeroState());
-                    updating = true; Arrived(); break;
+                    updating = true; Arrived(); Moved(); break;
                 case "zl": break;
                 case "respawn":
                     // Every respawn point of the stand-in is the start of the home zone.
