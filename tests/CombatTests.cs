@@ -77,7 +77,7 @@ public class CombatTests
     /// <summary>Runs frames at about real pace until that holds (cooldowns count real time).</summary>
     internal static void Until(Func<bool> condition, string what)
     {
-        for (int i = 0; i < 3000 && !condition(); i++) { Host.Frame(); Thread.Sleep(10); }
+        Player.Until(condition, 3000);
         Assert.True(condition(), what + "\n" + Player.Sees);
     }
 

@@ -16,7 +16,7 @@ public class ItemsTests
     /// <summary>Runs frames at about real pace until the player no longer sees that text.</summary>
     static void Gone(string text)
     {
-        for (int i = 0; i < 1500 && Player.Sees.Contains(text); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        Player.Until(() => !Player.Sees.Contains(text), 1500);
         Assert.DoesNotContain(text, Player.Sees);
     }
 

@@ -43,10 +43,16 @@ public static class Player
         Type($"action Player.PrimaryFingerPosition {UnityEngine.Screen.width / 2 + d.x * pixels} {UnityEngine.Screen.height / 2 + d.y * pixels}", "action Player.TouchSelect", "wait 1");
     }
 
-    /// <summary>Runs frames at about real pace until the player sees that text (network replies take real time).</summary>
+    /// <summary>Runs frames at about real pace, up to that many, until that holds (network replies and cooldowns take real time).</summary>
+    public static void Until(Func<bool> done, int frames)
+    {
+        for (int i = 0; i < frames && !done(); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+    }
+
+    /// <summary>Runs frames until the player sees that text.</summary>
     public static string WaitFor(string text)
     {
-        for (int i = 0; i < 1500 && !Sees.Contains(text); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        Until(() => Sees.Contains(text), 1500);
         Assert.True(Sees.Contains(text), "not seen: " + text + "\n" + Sees);
         return Sees;
     }

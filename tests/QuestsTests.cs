@@ -14,7 +14,7 @@ public class QuestsTests
     /// <summary>Runs frames at about real pace until the condition holds.</summary>
     static void WaitUntil(System.Func<bool> done, int frames = 1000)
     {
-        for (int i = 0; i < frames && !done(); i++) { Player.Type("wait 1"); Thread.Sleep(10); }
+        Player.Until(done, frames);
         Assert.True(done(), Player.Sees);
     }
 

@@ -33,7 +33,7 @@ public class SkillsTests
     /// <summary>Runs frames at about real pace until the condition holds.</summary>
     static void Until(Func<bool> done)
     {
-        for (int i = 0; i < 1500 && !done(); i++) { Host.Frame(); System.Threading.Thread.Sleep(10); }
+        Player.Until(done, 1500);
         Assert.True(done());
     }
 
