@@ -35,14 +35,13 @@ public class TravelTests
         string name = Arrive();
         Player.Type("action Player.Move 0 -1");
         Player.WaitFor("Sail out to Smugglers' Cove Coast");
-        // Walking on past the dock closes the prompt.
-        Player.Type("wait 60", "release Player.Move");
+        // The prompt stops the hero at the dock; its cancel closes it.
+        Vector3 dock = Hero.current.transform.position;
+        Player.Type("wait 20", "call UI.CancelTransport", "wait 20");
+        Assert.Equal(dock, Hero.current.transform.position);
         Assert.DoesNotContain("Sail out to Smugglers' Cove Coast", Player.Sees);
-        Player.Type("action Player.Move 0 1");
-        Player.WaitFor("Sail out to Smugglers' Cove Coast");
-        Player.Type("call TransportUIScript.Transport", "release Player.Move");
-        Player.WaitFor("scene: SmugglersCoveCoast");
-        Player.WaitFor("Townsman");
+        Player.Type("action Player.Move 0 1", "wait 30", "release Player.Move");
+        Sail("Sail out to Smugglers' Cove Coast", "0 -1", "SmugglersCoveCoast");
         Assert.Equal(new Vector3(0.5f, 1f, 0f), Hero.current.transform.position);
         Assert.Equal(12, Hero.current.zoneId);
         Assert.Equal(12L, Servers.Game.ZoneOf(Id(name)));
@@ -56,9 +55,13 @@ public class TravelTests
         // The quick trip home asks for level 5.
         Player.Type("action Player.Move 0 1");
         Player.WaitFor("Take the quick trip home to Adari Home");
-        Player.Type("call TransportUIScript.Transport", "release Player.Move");
+        Vector3 stopped = Hero.current.transform.position;
+        Player.Type("release Player.Move", "call TransportUIScript.Transport");
         Assert.StartsWith("scene: SmugglersCove\n", Player.WaitFor("You are not able to use this transport"));
         Assert.Equal(GameServer.StartZone, Servers.Game.ZoneOf(Id(name)));
+        // After the refusal the hero stands where the prompt stopped it.
+        Player.Type("wait 20");
+        Assert.Equal(stopped, Hero.current.transform.position);
         // The secure channel still answers: the way to the coast is open.
         Player.Type("action Player.Move 0 -1");
         Player.WaitFor("Sail out to Smugglers' Cove Coast");

@@ -16,7 +16,7 @@ namespace UnityEngine.InputSystem
 
         public InputAction(string name) { this.name = name; }
         public void Enable() { enabled = true; if (phase == InputActionPhase.Disabled) phase = InputActionPhase.Waiting; }
-        public void Disable() { enabled = false; phase = InputActionPhase.Disabled; }
+        public void Disable() { if (phase == InputActionPhase.Started || phase == InputActionPhase.Performed) Cancel(); enabled = false; phase = InputActionPhase.Disabled; }
         public T ReadValue<T>() where T : struct => value is T t ? t : default;
 
         /// <summary>The host's side: a control bound to this action was actuated with this value.</summary>
