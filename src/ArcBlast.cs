@@ -75,7 +75,7 @@ public class ArcBlast : Spell {
         spellEffectScript.duration = 0;
         spellEffectScript.target = target;
         
-        float scale = aoeRange / aoeRange;
+        float scale = aoeRange / _baseAoERange;
         scale--;
         spellEffectScript.transform.localScale += new Vector3(scale, scale, 0);
 
