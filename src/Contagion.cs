@@ -88,8 +88,8 @@ public class Contagion : Spell
         effect.spell = this;
         effect.heros = heros;
         effect.source = this.source;
-        // aoeRange / aoeRange is 1, so the scale change is 0.
-        float change = (this.aoeRange / this.aoeRange) - 1;
+        // Scale grows with the Alchemy range tier, relative to the lowest tier.
+        float change = (this.aoeRange / SpellInfoAoERange(0)) - 1;
         obj.transform.localScale += new Vector3(change, change, 0);
     }
 
