@@ -1062,6 +1062,8 @@ public class CreateCharacterUIScript : MonoBehaviour {
         catch (System.Exception e)
         {
             Debug.Log("CreateCharacterUIScript->Check Read/Write Exception: " + e);
+            errorText.color = Color.red;
+            errorText.text = "Character could not be created. Please try again.";
         }
     }
 
