@@ -101,10 +101,10 @@ public class Dive : Spell {
     }
 
     /// <summary>
-    /// The floor applies to the multiplier, not the product. For example, 17 points gives
-    /// floor(1.4) * 10 = 10, while CalculateRange gives 14.
+    /// The floor applies to the product. For example, 17 points gives
+    /// floor(1.4 * 10) = 14, matching CalculateRange.
     /// </summary>
     public static float SpellInfoRange(int skillPoints) {
-        return Mathf.Floor(1 + ((skillPoints - _skillPointsNeeded) * _percentRangeIncreasePerSkill)) * _baseRange;
+        return Mathf.Floor((1 + ((skillPoints - _skillPointsNeeded) * _percentRangeIncreasePerSkill)) * _baseRange);
     }
 }
