@@ -90,8 +90,8 @@ public class DrowningBlade : Spell {
     }
 
     /// <summary>
-    /// This adds onto the existing damage field, so repeated calls accumulate. The primary sword
-    /// adds its full damage, not the 80% _primaryWeight the preview uses.
+    /// This adds onto the existing damage field, so repeated calls accumulate. The lead sword
+    /// adds 80% (_primaryWeight) of its damage, as the preview does.
     /// </summary>
     public override float CalculateDamage() {
         bool has1hSword = false;
@@ -100,23 +100,23 @@ public class DrowningBlade : Spell {
         
         if(pw != null) {
             if(pw.IsSword() || pw.IsBroadSword()) {
-                damage += pw.damage;
+                damage += pw.damage * _primaryWeight;
                 has1hSword = true;
             }
         } 
         if(sw != null) {
             if(sw.IsSword() || sw.IsBroadSword()) {
                 // The secondary gets 40% only when the primary is also a sword. Otherwise it
-                // counts as the lead weapon at full damage.
+                // counts as the lead weapon at 80%.
                 if(has1hSword) {
                     damage += (sw.damage * _secondaryWeight);
                 } else {
-                    damage += sw.damage;
+                    damage += sw.damage * _primaryWeight;
                 }
             }
         }
 
-        // For example, a 100-damage primary plus a 50-damage secondary gives 120 before the Sword
+        // For example, a 100-damage primary plus a 50-damage secondary gives 100 before the Sword
         // scaling and floor.
         damage = damage * (1 + (Hero.current.spSword * _dmgHealPerSP));
         damage = Mathf.Floor(damage);
