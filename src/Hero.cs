@@ -3122,7 +3122,7 @@ public class Hero : Inhabitant
             case 243:
             return theDrIsInRemaining;
             case 244:
-            return theDrIsInRemaining;
+            return badToTheBoneRemaining;
             default:
             return 0f;
         }
