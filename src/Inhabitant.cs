@@ -473,7 +473,7 @@ public class Inhabitant : MonoBehaviour
         angle *= (180 / Mathf.PI);
         // Atan only returns -90..90, so the quadrant is rebuilt from the signs of dY and dX to
         // give 0..360. For example dX = -1, dY = 1 gives Atan = -45, plus 180 = 135.
-        if (dY > 0 && dX < 0)
+        if (dY >= 0 && dX < 0)
         {
             angle += 180;
         }
@@ -481,7 +481,7 @@ public class Inhabitant : MonoBehaviour
         {
             angle += 180;
         }
-        else if (dY < 0 && dX > 0)
+        else if (dY < 0 && dX >= 0)
         {
             // Fourth quadrant: Atan is negative here, so adding 360 lifts it into 270..360, e.g.
             // -45 becomes 315.
@@ -644,7 +644,7 @@ public class Inhabitant : MonoBehaviour
         this.alive = aliveStatus;
         // For enemies, diedAt is only stamped the first time. markedDead is never cleared here, so
         // later status messages leave the first timestamp in place, whatever the alive value.
-        if (isEnemy && !markedDead)
+        if (isEnemy && !aliveStatus && !markedDead)
         {
             markedDead = true;
             diedAt = DateTime.UtcNow;
