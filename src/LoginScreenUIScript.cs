@@ -287,13 +287,18 @@ public class LoginScreenUIScript : MonoBehaviour
         var www = new WWW("https://global.accounts.example/api/account/login/", body, headers2);
         yield return www;
 
-        // An empty reply is only logged; deserialising it then yields null and GlobalProcess fails
-        // reading dict.
+        // An empty reply is logged; a reply that does not deserialise to an object is reported to
+        // the player and ends the attempt.
         if (www.text.Length < 1)
         {
             Debug.Log(".Net Global server did not respond properly: response null.");
         }
         Dictionary<string, object> dict = Json.Deserialize(www.text) as Dictionary<string, object>;
+        if (dict == null)
+        {
+            this.messageText.text = "Login failed: no valid response from server.";
+            yield break;
+        }
 
         GlobalProcess(dict);
     }
