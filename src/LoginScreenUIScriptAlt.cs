@@ -83,8 +83,12 @@ public class ServersScreenUIScript : MonoBehaviour {
     IEnumerator ProcessServers(string s) {
         serversDict = Json.Deserialize(s) as IDictionary<string, object>;
         yield return null;
-        // A null result from Deserialize, as with a body that is not a JSON object, throws here
+        // A null result from Deserialize, as with a body that is not a JSON object, ends processing
         // before the error check.
+        if (serversDict == null) {
+            Debug.Log("ServersScreenUIScript received an unreadable server list from global server");
+            yield break;
+        }
         if (serversDict.ContainsKey("error")) {
             Debug.Log("ServersScreenUIScript received error from global server: " + serversDict["error"]);
             SceneManager.LoadScene("Login");
