@@ -179,18 +179,26 @@ public class Party : MonoBehaviour
             switch (memberID)
             {
                 case 0:
+                    member0ID = 0;
+                    member0 = null;
                     memberPanel0.SetActive(false);
                     preview0Prefab.SetActive(false);
                     break;
                 case 1:
+                    member1ID = 0;
+                    member1 = null;
                     memberPanel1.SetActive(false);
                     preview1Prefab.SetActive(false);
                     break;
                 case 2:
+                    member2ID = 0;
+                    member2 = null;
                     memberPanel2.SetActive(false);
                     preview2Prefab.SetActive(false);
                     break;
                 case 3:
+                    member3ID = 0;
+                    member3 = null;
                     memberPanel3.SetActive(false);
                     preview3Prefab.SetActive(false);
                     break;
