@@ -282,6 +282,7 @@ public class Player : Inhabitant
             eyesAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = eyesOrder + order;
             hairFrontAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = hairFrontOrder + order;
             hairBackAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = hairBackOrder + order;
+            headAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = headOrder + order;
             chestAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = chestOrder + order;
             handsAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = handsOrder + order;
             legsAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = legsOrder + order;
@@ -294,6 +295,7 @@ public class Player : Inhabitant
             eyesAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = eyesOrder - order;
             hairFrontAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = hairFrontOrder - order;
             hairBackAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = hairBackOrder - order;
+            headAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = headOrder - order;
             chestAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = chestOrder - order;
             handsAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = handsOrder - order;
             legsAnimator.gameObject.GetComponent<SpriteRenderer>().sortingOrder = legsOrder - order;
