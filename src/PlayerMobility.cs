@@ -136,7 +136,7 @@ public class PlayerMobility : MonoBehaviour
             tileDegrees = tileDegrees * 57.29577791868205;
 
             // Q1
-            if (deltaY > 0 && deltaX < 0)
+            if (deltaY >= 0 && deltaX < 0)
                 tileDegrees += 180;
 
             // Q2
@@ -144,7 +144,7 @@ public class PlayerMobility : MonoBehaviour
                 tileDegrees += 180;
 
             // Q4
-            if (deltaY < 0 && deltaX > 0)
+            if (deltaY < 0 && deltaX >= 0)
                 tileDegrees += 360;
 
             // Modifer for slope outside of zone, by wrapping at y axis, causing a plus 180 on atan function
