@@ -94,20 +94,19 @@ public class PoisonedBlade : Spell {
         
         if (primary != null) {
             if (primary.IsSword() || primary.IsBroadSword()) {
-                // The first matching sword counts at full damage, not at the primary weight used
-                // in the info panel.
-                damage += primary.damage;
+                // The first matching sword counts at the primary weight, as in the info panel.
+                damage += primary.damage * _primaryWeight;
                 weaponEquipped = true;
             }
         }
         if (secondary != null) {
             if (secondary.IsSword() || secondary.IsBroadSword()) {
                 // A secondary sword is weighted only when a primary sword was already counted.
-                // Otherwise it counts in full.
+                // Otherwise it counts at the primary weight.
                 if (weaponEquipped) {
                     damage += secondary.damage * _secondaryWeight;
                 } else {
-                    damage += secondary.damage;
+                    damage += secondary.damage * _primaryWeight;
                 }
             }
         }
@@ -140,8 +139,7 @@ public class PoisonedBlade : Spell {
     }
 
     /// <summary>
-    /// Info-panel figure. Unlike CalculateDamage, it starts from zero and applies the primary
-    /// weight to the first sword.
+    /// Info-panel figure. Unlike CalculateDamage, it starts from zero.
     /// </summary>
     public static float SpellInfoDamage(int skillPoints) {
         bool weaponEquipped = false;

@@ -105,6 +105,23 @@ public class SkillsTests
     }
 
     [Fact]
+    public void SwordSpellInfoCountsTheLeadSwordAtItsWeight()
+    {
+        Enter(r =>
+        {
+            var bags = (Dictionary<string, object>)r["fullInventory"];
+            string slot = bags.First(i => (string)((Dictionary<string, object>)i.Value)["name"] == "Cutlass").Key;
+            bags["6"] = bags[slot];
+            bags.Remove(slot);
+        });
+        Player.Type("call UI.ToggleSpellAssignmentPanel");
+        Click(Slot(1));
+        // Poisoned Blade deals 80% of the Cutlass's 12.
+        Player.Type("set SpellChooseUIScript.allToggle true", "call SpellChooseUIScript.ShowSpellInfo 203");
+        Assert.Contains("spellChoserPanel/damageText: 9\n", Player.Sees);
+    }
+
+    [Fact]
     public void CharacterAndStats()
     {
         Enter();
