@@ -72,9 +72,9 @@ public class RaidersShot : Spell {
         spellEffect.heros = heros;
         spellEffect.source = source;
         spellEffect.target = target;
-        // The local effect switches to the sword hit within 2 m. Target is dereferenced here
-        // without a null check, while Cast still calls this when target is null.
-        spellEffect.inSwordRange = Distance.CheckWithin(source.GetComponent<Inhabitant>(), target.GetComponent<Inhabitant>(), 2f);
+        // The local effect switches to the sword hit within 2 m. With no target, it stays
+        // out of sword range.
+        spellEffect.inSwordRange = target != null && Distance.CheckWithin(source.GetComponent<Inhabitant>(), target.GetComponent<Inhabitant>(), 2f);
         Debug.Log("RaidersShot.CastOnClient: inSwordRange: " + spellEffect.inSwordRange.ToString());
     }
 
