@@ -9,6 +9,7 @@ using UnityEngine;
 public class SSLReader
 {
     private SslStream sslStream;
+    private string pending = "";
 
     public SSLReader(SslStream sslStream)
     {
@@ -17,16 +18,17 @@ public class SSLReader
 
     /// <summary>
     /// Reads until the "&lt;EOF&gt;" marker appears or the stream reports zero bytes, then returns
-    /// the text before the last marker.
+    /// the text before the first marker. Text after that marker is kept for the next call.
     /// </summary>
     public string ReadLine()
     {
         try
         {
             var buffer = new byte[2048];
-            StringBuilder messageData = new StringBuilder();
+            StringBuilder messageData = new StringBuilder(pending);
+            pending = "";
             int bytes = -1;
-            do
+            while (messageData.ToString().IndexOf("<EOF>") == -1 && bytes != 0)
             {
                 // Read the client's request.
                 bytes = sslStream.Read(buffer, 0, buffer.Length);
@@ -35,7 +37,7 @@ public class SSLReader
                 char[] chars = new char[decoder.GetCharCount(buffer, 0, bytes)];
                 decoder.GetChars(buffer, 0, bytes, chars, 0);
                 messageData.Append(chars);
-            } while (messageData.ToString().IndexOf("<EOF>") == -1 && bytes != 0);
+            }
 
             string newString = messageData.ToString();
             if (newString == "" || newString == null)
@@ -44,7 +46,9 @@ public class SSLReader
             }
 
             // Trim away the <EOF> tag
-            newString = newString.Substring(0, newString.LastIndexOf("<EOF>"));
+            int end = newString.IndexOf("<EOF>");
+            pending = end == -1 ? "" : newString.Substring(end + "<EOF>".Length);
+            newString = newString.Substring(0, end);
 
             return newString;
         }
