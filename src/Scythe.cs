@@ -111,11 +111,11 @@ public class Scythe : Spell
         Item primaryWeapon = Hero.current.primaryWeapon;
         Item secondaryWeapon = Hero.current.secondaryWeapon;
 
-        // Full primary weight and a 0.4 secondary weight are used here. A sword in the secondary
-        // slot alone counts at full damage.
+        // The 0.8 primary weight and a 0.4 secondary weight are used here. A sword in the secondary
+        // slot alone counts at the primary weight.
         if (primaryWeapon != null) {
             if (primaryWeapon.IsSword () || primaryWeapon.IsBroadSword ()) {
-                damage += primaryWeapon.damage;
+                damage += (primaryWeapon.damage * _primaryWeight);
                 primarySword = true;
             }
         } 
@@ -125,7 +125,7 @@ public class Scythe : Spell
                 if (primarySword) {
                     damage += (secondaryWeapon.damage * _secondaryWeight);
                 } else {
-                    damage += secondaryWeapon.damage;
+                    damage += (secondaryWeapon.damage * _primaryWeight);
                 }
             }
         }
@@ -136,7 +136,7 @@ public class Scythe : Spell
     }
 
     /// <summary>
-    /// The tooltip applies the 0.8 primary weight, which CalculateDamage does not. Example: a 50
+    /// The tooltip applies the 0.8 primary weight, as CalculateDamage does. Example: a 50
     /// sword plus a 30 sword with no skill points gives 40 + 12 = 52.
     /// </summary>
     public static float SpellInfoDamage (int skillPoints)
