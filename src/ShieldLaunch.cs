@@ -113,9 +113,9 @@ public class ShieldLaunch : Spell
         // Only one ranged weapon counts: the primary if it is a bow or gun, otherwise the
         // secondary.
         if (primaryWeapon != null && primaryWeapon.IsBowOrGun ()) {
-            damage += (primaryWeapon.damage);
+            damage += (primaryWeapon.damage * _primaryWeight);
         } else if (secondaryWeapon != null && secondaryWeapon.IsBowOrGun ()) {
-            damage += (secondaryWeapon.damage);
+            damage += (secondaryWeapon.damage * _primaryWeight);
         }
 
         damage *= 1f + Hero.current.spMarksmanship * _dmgHealPerSP;
