@@ -7,7 +7,8 @@ public class ShieldSmashEffect : SpellEffect
 {
     void Start()
     {
-        PlayCastSound(target.transform.position);
+        if (target != null)
+            PlayCastSound(target.transform.position);
         Destroy(gameObject);
     }
 }
