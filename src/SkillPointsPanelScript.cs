@@ -1036,9 +1036,11 @@ public class SkillPointsPanelScript : MonoBehaviour
 
 		switch (skillPoints) {
 			case 10:
+				Clear();
 				ShowInfo(56);
 				break;
 			case 20:
+				Clear();
 				ShowInfo(57);
 				break;
 		}
