@@ -97,7 +97,7 @@ public class SlashAndBurn : Spell {
         Item secondary = Hero.current.secondaryWeapon;
         if (primary != null) {
             if (primary.IsSword() || primary.IsBroadSword()) {
-                damage += primary.damage;
+                damage += primary.damage * _primaryWeight;
                 boolPrimary = true;
             }
         }
@@ -106,12 +106,12 @@ public class SlashAndBurn : Spell {
                 if (boolPrimary) {
                     damage += secondary.damage * _secondaryWeight;
                 } else {
-                    damage += secondary.damage;
+                    damage += secondary.damage * _primaryWeight;
                 }
             }
         }
-        // Sword points scale the sum, e.g. 10 sword damage at weight 1 with s sword points gives
-        // floor(10 * (1 + s * _dmgHealPerSP)).
+        // Sword points scale the sum, e.g. 10 sword damage at weight 0.8 with s sword points gives
+        // floor(8 * (1 + s * _dmgHealPerSP)).
         damage *= 1 + Hero.current.spSword * _dmgHealPerSP;
         damage = Mathf.Floor(damage);
         return damage;
