@@ -85,8 +85,8 @@ public class SlashOfLight : Spell {
     }
 
     /// <summary>
-    /// Accumulates into the inherited damage field; the primary sword counts in full here and a
-    /// lone secondary also counts in full.
+    /// Accumulates into the inherited damage field; the primary sword counts at the primary weight
+    /// and a lone secondary also counts at the primary weight.
     /// </summary>
     public override float CalculateDamage () {
         bool boolPrimary = false;
@@ -94,7 +94,7 @@ public class SlashOfLight : Spell {
         Item secondary = Hero.current.secondaryWeapon;
         if (primary != null) {
             if (primary.IsSword() || primary.IsBroadSword()) {
-                damage += primary.damage;
+                damage += primary.damage * _primaryWeight;
                 boolPrimary = true;
             }
         }
@@ -103,7 +103,7 @@ public class SlashOfLight : Spell {
                 if (boolPrimary) {
                     damage += secondary.damage * _secondaryWeight;
                 } else {
-                    damage += secondary.damage;
+                    damage += secondary.damage * _primaryWeight;
                 }
             }
         }
