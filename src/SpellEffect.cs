@@ -121,7 +121,7 @@ public class SpellEffect : MonoBehaviour {
             // A hit counts when the effect is within one step's travel on both axes, which is a
             // square test, not a radius. With speed 10 and a 0.02 s step that is 0.2 units on each
             // axis.
-            if ((deltaX <= (Time.deltaTime * speed)) && (deltaY <= (Time.deltaTime * speed))) {
+            if ((deltaX <= (Time.deltaTime * speed)) && (deltaY <= (Time.deltaTime * speed)) && hit == false) {
                 hit = true;
                 if (hitSound != null) {
                     AudioSource.PlayClipAtPoint(hitSound, transform.position);
