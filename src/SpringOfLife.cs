@@ -74,8 +74,8 @@ public class SpringOfLife: Spell
         CastOnClient(true);
 	}
     public override float CalculateDoT() {
-        // Scales from Fire points even though the spell needs Water and Healing.
-        dot *= 1 + (Hero.current.spFire * _dmgHealPerSP);
+        // Scales from Healing points, one of the stats the spell needs.
+        dot *= 1 + (Hero.current.spHealing * _dmgHealPerSP);
         dot = Mathf.Floor(dot);
         return dot;
     }
