@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class SteamBlastEffect : SpellEffect {
     public bool isFirst = false;
+    private int copiesMade = 0;
 
 	/// <summary>
 	/// The animator is sped up fivefold. Only the first projectile plays the cast sound, so the
@@ -39,6 +40,10 @@ public class SteamBlastEffect : SpellEffect {
 			second.source = source;
 			second.target = target;
             second.speed = speed;
+			copiesMade++;
+			if (copiesMade >= 2) {
+				isFirst = false;
+			}
 		}
 	}
 }

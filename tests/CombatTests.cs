@@ -126,6 +126,26 @@ public class CombatTests
     }
 
     [Fact]
+    public void SteamBlastSendsThreeProjectiles()
+    {
+        UserAccount a = Servers.NewAccount();
+        var record = Character(a);
+        record["sb1SpellId"] = 235L;
+        record["spFire"] = 5L;
+        record["spWater"] = 5L;
+        GameServer.Npc pirate = Pirate;
+        try
+        {
+            Enter(a);
+            Player.Type("call SelectScript.SelectNearestEnemy", "action Player.CastSpell1", "release Player.CastSpell1");
+            var seen = new HashSet<SteamBlastEffect>();
+            Player.Until(() => { seen.UnionWith(Object.FindObjectsOfType<SteamBlastEffect>()); return false; }, 40);
+            Assert.Equal(3, seen.Count);
+        }
+        finally { Heal(pirate); }
+    }
+
+    [Fact]
     public void CastRefused()
     {
         UserAccount a = Servers.NewAccount();
