@@ -40,7 +40,7 @@ public class Treasure
         }
         set
         {
-            digComplete = value;
+            if (value && depthDug < depth) depthDug = depth;
         }
     }
 
@@ -56,7 +56,7 @@ public class Treasure
         }
         set
         {
-            mapComplete = value;
+            if (value && mapPiecesAcquired < mapPieces) mapPiecesAcquired = mapPieces;
         }
     }
 
