@@ -130,6 +130,7 @@ public class TreasureUIScript : MonoBehaviour
         {
             // Destroy is deferred to the end of the frame, so Reset's Setup runs while the old
             // children are still under the content.
+            child.gameObject.SetActive(false);
             Destroy(child.gameObject);
         }
     }
