@@ -4,10 +4,13 @@ using UnityEngine.InputSystem;
 /// The project's input actions, in the shape the Input System generates them: one class per action map,
 /// each action a property, and Enable/Disable per map.
 /// </summary>
-public class Controls
+public class Controls : System.IDisposable
 {
     public UIActions UI { get; } = new UIActions(new InputActionMap("UI"));
     public PlayerActions Player { get; } = new PlayerActions(new InputActionMap("Player"));
+    public void Disable() { UI.Disable(); Player.Disable(); }
+    // The generated class destroys its asset here, which disables its actions; there is no asset to destroy.
+    public void Dispose() => Disable();
 
     public class UIActions
     {

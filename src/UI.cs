@@ -176,6 +176,12 @@ public class UI : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        controls.Disable();
+        controls.Dispose();
+    }
+
     // Start is called before the first frame update
     void Start()
     {
@@ -811,7 +817,7 @@ public class UI : MonoBehaviour
         chestAnimator.runtimeAnimatorController = Hero.current.chestAnimator.runtimeAnimatorController;
         hairFrontAnimator.runtimeAnimatorController = Hero.current.hairFrontAnimator.runtimeAnimatorController;
         hairBackAnimator.runtimeAnimatorController = Hero.current.hairBackAnimator.runtimeAnimatorController;
-        chestAnimator.runtimeAnimatorController = Hero.current.chestAnimator.runtimeAnimatorController;
+        headAnimator.runtimeAnimatorController = Hero.current.headAnimator.runtimeAnimatorController;
         handsAnimator.runtimeAnimatorController = Hero.current.handsAnimator.runtimeAnimatorController;
         legsAnimator.runtimeAnimatorController = Hero.current.legsAnimator.runtimeAnimatorController;
         feetAnimator.runtimeAnimatorController = Hero.current.feetAnimator.runtimeAnimatorController;
@@ -940,10 +946,10 @@ public class UI : MonoBehaviour
 	{
         Debug.Log("UI Cancel");
 
-        // When the cancel action's text contains "buttonEast" and no window is open, the press is
+        // When the control that triggered cancel is "buttonEast" and no window is open, the press is
         // ignored. This keeps the gamepad east button from opening the main menu, while Escape can
         // still open it.
-        if (context.action.ToString().Contains("buttonEast") && !AnyWindowOpen())
+        if (context.control != null && context.control.name == "buttonEast" && !AnyWindowOpen())
         {
             return;
         }
@@ -999,11 +1005,10 @@ public class UI : MonoBehaviour
             TogglePlayersPanel();
             somethingOpen = true;
         }
-        // When instanceManager is active, this toggles currentInstancePanel rather than
-        // instanceManager.
+        // When instanceManager is active, this closes instanceManager.
         if (instanceManager.activeInHierarchy)
         {
-            ToggleCurrentInstancePanel();
+            CancelInstanceManager();
             somethingOpen = true;
         }
         if (optionsPanel.activeInHierarchy)

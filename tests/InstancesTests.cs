@@ -26,6 +26,12 @@ public class InstancesTests
         Player.Type("release Player.Move");
         Player.WaitFor("session3/description: Session 3)");
         Assert.DoesNotContain("Difficulty:", Player.Sees);
+        // Cancel closes the manager; a step out and back opens it again.
+        Player.Type("action UI.Cancel", "release UI.Cancel", "wait 1");
+        Assert.DoesNotContain("Instance Manger", Player.Sees);
+        Player.Type("action Player.Move 1 0", "wait 20", "action Player.Move -1 0");
+        Player.WaitFor("Instance Manger: Sand Dungeon");
+        Player.Type("release Player.Move");
 
         // A new co-op session in the second slot takes the hero into a copy of the Sand Dungeon, with its goal and its enemy.
         Player.Type("call session2/InstanceManagerSessionUIScript.StartNew", "call InstanceDifficultyUIScript.Coop");

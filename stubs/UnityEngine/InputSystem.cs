@@ -50,8 +50,15 @@ namespace UnityEngine.InputSystem
             public bool started => at == InputActionPhase.Started;
             public bool performed => at == InputActionPhase.Performed;
             public bool canceled => at == InputActionPhase.Canceled;
+            /// <summary>The host performs actions itself, not through a device's control, so there is none.</summary>
+            public InputControl control => null;
             public T ReadValue<T>() where T : struct => source.ReadValue<T>();
         }
+    }
+
+    public class InputControl
+    {
+        public string name { get; }
     }
 
     public class InputActionMap
