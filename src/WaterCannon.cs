@@ -133,8 +133,8 @@ public class WaterCannon : Spell
             }
         }
 
-        // Apply marksanship and fire boosts
-        float spellMod = ((Hero.current.spMarksmanship * _dmgHealPerSP) + (Hero.current.spFire * _dmgHealPerSP)) / 2; // projected damage
+        // Apply marksanship and water boosts
+        float spellMod = ((Hero.current.spMarksmanship * _dmgHealPerSP) + (Hero.current.spWater * _dmgHealPerSP)) / 2; // projected damage
         damage *= 1 + spellMod; // 1 + n -> spellmod +n %
         // Fractions are dropped. For example, 15 * 1.2 = 18.
         damage = Mathf.Floor(damage);
