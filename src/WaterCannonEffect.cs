@@ -4,6 +4,7 @@ using UnityEngine.UI;
 
 public class WaterCannonEffect : SpellEffect {
 	public bool isFirst = false;
+	private int copiesMade = 0;
 
 	void Start () {
 		startTime = Time.time;
@@ -36,6 +37,10 @@ public class WaterCannonEffect : SpellEffect {
 			second.source = source;
 			second.target = target;
             second.speed = speed;
+			copiesMade++;
+			if (copiesMade >= 2) {
+				isFirst = false;
+			}
 		}
 	}
 }
