@@ -18,11 +18,11 @@ public class Angle {
         
         // Atan covers only -90 to 90, so the quadrant is restored from the signs, e.g. dx -1, dy 1
         // gives -45 + 180 = 135.
-        if (dy > 0 && dx < 0) {
+        if (dy >= 0 && dx < 0) {
             angleDegrees += 180;
         } else if (dy < 0 && dx < 0) {
             angleDegrees += 180;
-        } else if (dy < 0 && dx > 0) {
+        } else if (dy < 0 && dx >= 0) {
             angleDegrees += 360;
         }        
 

@@ -3148,7 +3148,7 @@ public class Hero : Inhabitant
             float angle = Mathf.Atan(opposite / adjacent);
             // Converts radians to degrees (180/π).
             angle *= 57.29578f;
-            if (deltaY > 0f && deltaX < 0f)
+            if (deltaY >= 0f && deltaX < 0f)
             {
                 angle += 180f;
             }
@@ -3156,7 +3156,7 @@ public class Hero : Inhabitant
             {
                 angle += 180f;
             }
-            else if (deltaY < 0f && deltaX > 0f)
+            else if (deltaY < 0f && deltaX >= 0f)
             {
                 angle += 360f;
             }

@@ -295,11 +295,11 @@ public class SpellEffect : MonoBehaviour {
         float angle = Mathf.Atan(deltaV / deltaH);
         angle = angle * Mathf.Rad2Deg;
 
-        if (deltaV > 0 && deltaH < 0) {
+        if (deltaV >= 0 && deltaH < 0) {
             angle = angle + 180;
         } else if (deltaV < 0 && deltaH < 0) {
             angle = angle + 180;
-        } else if (deltaV < 0 && deltaH > 0) {
+        } else if (deltaV < 0 && deltaH >= 0) {
             angle = angle + 360;
         }
 
