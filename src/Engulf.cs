@@ -101,7 +101,7 @@ public class Engulf : Spell {
 		fp.duration = 0;
 		fp.target = target;
 
-		float f = aoeRange / aoeRange;
+		float f = aoeRange / _baseAoERange;
 		f -= 1;
 
 		Debug.Log("Engulf->CastOnClient: InstantAtCaster size scaled by " + ((1 + f) * 100).ToString () + "%");

@@ -83,9 +83,8 @@ public class StreamOfLife: Spell
         se.source = source;
         se.target = target;
 
-        // Always 1 / 1, so the offset is 0 and the prefab is not resized; the real area comes from
-        // CalculateAoERange.
-        float sizeScale = aoeRange / aoeRange;
+        // The prefab is sized for the base area and grows with the area from CalculateAoERange.
+        float sizeScale = aoeRange / _baseAoERange;
         sizeScale--;
 
         Debug.Log("StreamOfLife->CastOnClient: AoE size scaled by " + ((1f + sizeScale) * _baseHot) + "%");
