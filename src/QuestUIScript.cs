@@ -174,7 +174,10 @@ public class QuestUIScript : MonoBehaviour
         activeQuest = null;
         dropQuestButton.interactable = false;
         foreach (Transform child in questScrollContent.transform)
+        {
+            child.gameObject.SetActive(false);
             Destroy(child.gameObject);
+        }
         foreach (Transform child in goalScrollContent.transform)
             Destroy(child.gameObject);
     }
