@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>Issue 8: the hero's items, the merchant's store and the banker's bank, clicked as the player clicks them.</summary>
+/// <summary>The hero's items, the merchant's store and the banker's bank, clicked as the player clicks them.</summary>
 public class ItemsTests
 {
     /// <summary>The row that lists that item in an open panel (in that one, if named).</summary>
