@@ -74,8 +74,8 @@ public class DeveloperToolsUIScript : MonoBehaviour
 
     private void SetVersion()
     {
-        versionText.text = "   Version " + 0.ToString() + "." +
-            2.ToString() + " Build " + 210.ToString();
+        versionText.text = "   Version " + Game._clientMajor.ToString() + "." +
+            Game._clientMinor.ToString() + " Build " + Game._clientBuild.ToString();
 
         // Shows only the part of the server host name before the first dot; a name with no dot is
         // shown whole.

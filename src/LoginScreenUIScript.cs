@@ -168,7 +168,7 @@ public class LoginScreenUIScript : MonoBehaviour
 
     void SetVersion()
     {
-        this.versionText.text = "Copyright Jane Doe / Northwind Games Version " + 0.ToString() + "." + 2.ToString() + " Build " + 210.ToString();
+        this.versionText.text = "Copyright Jane Doe / Northwind Games Version " + Game._clientMajor.ToString() + "." + Game._clientMinor.ToString() + " Build " + Game._clientBuild.ToString();
     }
 
     public void Login()
@@ -277,7 +277,7 @@ public class LoginScreenUIScript : MonoBehaviour
         data.Add("storedPassword", Account.storedPassword);
         data.Add("returnStored", Account.returnStored);
         // Sent as a 32-bit integer.
-        data.Add("gameID", (Int32)1);
+        data.Add("gameID", Game._gameID);
         string json = Json.Serialize(data);
         Dictionary<string, string> headers2 = new Dictionary<string, string>();
         headers2["Content-Type"] = "application/json";

@@ -173,11 +173,10 @@ public class SocketLogin
         dict.Add("username", Account.username);
         dict.Add("password", Account.password);
         dict.Add("storedPassword", Account.storedPassword);
-        // These three numbers are the client version reported to the server; change them together
-        // with each release.
-        dict.Add("clientMajor", 0);
-        dict.Add("clientMinor", 2);
-        dict.Add("clientBuild", 210);
+        // The client version reported to the server.
+        dict.Add("clientMajor", Game._clientMajor);
+        dict.Add("clientMinor", Game._clientMinor);
+        dict.Add("clientBuild", Game._clientBuild);
 
         string responseStr = CommandComm.WriteAndRead(Json.Serialize(dict));
 
