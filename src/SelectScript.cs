@@ -51,7 +51,7 @@ public class SelectScript : MonoBehaviour
         // Time.unscaledTime keeps the 0.2 second delay working while time scale is zero. MainMenu
         // below shares _lastMainMenuToggleTime, so both bindings firing on one press toggle the
         // menu once.
-        if (Time.unscaledTime - _lastMainMenuToggleTime < 0.2f) return;
+        if (Time.unscaledTime - _lastMainMenuToggleTime < _mainMenuDebounceSeconds) return;
         _lastMainMenuToggleTime = Time.unscaledTime;
         // The main menu itself is excluded so the same button can close it again.
         if (!UI.current.AnyWindowOpenExceptMainMenu()) {
@@ -171,7 +171,7 @@ public class SelectScript : MonoBehaviour
 
     private void ScrollThroughEnemiesStartingNear() {
         // Anti-spam
-        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < 0.2f) {
+        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < _minTimeBetweenScrolls) {
             return;
         }
         lastScrollTime = DateTime.UtcNow;
@@ -224,7 +224,7 @@ public class SelectScript : MonoBehaviour
 
     private void ScrollThroughEnemiesStartingFar() {
         // Anti-spam
-        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < 0.2f) {
+        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < _minTimeBetweenScrolls) {
             return;
         }
         lastScrollTime = DateTime.UtcNow;
@@ -272,7 +272,7 @@ public class SelectScript : MonoBehaviour
 
     private void ScrollThroughFriendliesStartingNear() {
         // Anti-spam
-        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < 0.2f) {
+        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < _minTimeBetweenScrolls) {
             return;
         }
         lastScrollTime = DateTime.UtcNow;
@@ -322,7 +322,7 @@ public class SelectScript : MonoBehaviour
 
     private void ScrollThroughFriendliesStartingFar() {
         // Anti-spam
-        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < 0.2f) {
+        if ((DateTime.UtcNow - lastScrollTime).TotalSeconds < _minTimeBetweenScrolls) {
             return;
         }
         lastScrollTime = DateTime.UtcNow;
@@ -442,7 +442,7 @@ public class SelectScript : MonoBehaviour
 
     public void MainMenu(UnityEngine.InputSystem.InputAction.CallbackContext context) {
         if (context.performed) {
-            if (Time.unscaledTime - _lastMainMenuToggleTime < 0.2f) return;
+            if (Time.unscaledTime - _lastMainMenuToggleTime < _mainMenuDebounceSeconds) return;
             _lastMainMenuToggleTime = Time.unscaledTime;
             if (!UI.current.AnyWindowOpenExceptMainMenu()) {
                 UI.current.ToggleMainMenu();
