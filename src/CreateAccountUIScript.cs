@@ -237,9 +237,7 @@ public class CreateAccountUIScript : MonoBehaviour {
                 readyToSend = false;
                 errorText.text += "Invalid email address entered. ";
             }
-            // Repeats _minPasswordLength as a literal, so a change to that constant must also be
-            // made here.
-            if(passwordInput.text.Length < 6) {
+            if(passwordInput.text.Length < _minPasswordLength) {
                 readyToSend = false;
                 errorText.text += "Password must be at least 6 characters long. ";
             }

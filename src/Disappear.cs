@@ -58,8 +58,7 @@ public class Disappear : Spell
             return true;
         }
 
-        // The 20 here is a literal that duplicates _skillPointsNeeded. Change both together.
-        if (hero.spStealth < 20) {
+        if (hero.spStealth < _skillPointsNeeded) {
             UI.current.Alert("You need at least 20 points in Stealth to cast Disappear");
             return false;
         }

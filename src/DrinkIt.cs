@@ -36,9 +36,7 @@ public class DrinkIt : Spell
 
     public override bool CanCast (Hero hero)
     {
-        // The literal 5s duplicate _alchemyPointsNeeded and _charismaPointsNeeded. Change them
-        // together.
-        if (hero.spAlchemy < 5 || hero.spCharisma < 5) {
+        if (hero.spAlchemy < _alchemyPointsNeeded || hero.spCharisma < _charismaPointsNeeded) {
             UI.current.Alert("You need at least 5 points in Alchemy and Charisma to cast " + name);
             return false;
         }

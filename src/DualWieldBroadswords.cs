@@ -13,7 +13,7 @@ public class DualWieldBroadswords : Spell {
 
     public DualWieldBroadswords() {
         name = "Dual Wield Broadswords";
-        spellTypeID = 4;
+        spellTypeID = _spellTypeID;
         isPhysical = true;
         description = _description;
         // Eligibility depends on having 15 Combat points. The class lists only Combat.

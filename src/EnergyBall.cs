@@ -61,7 +61,7 @@ public class EnergyBall : Spell {
 
 	//Cast Spell on target so long as target isn't already dead 
 	public override bool CanCast (Hero hero) {
-		if (hero.spLightning < 1) {
+		if (hero.spLightning < _skillPointsNeeded) {
 			UI.current.Alert("You need at least 1 point in Lightning to cast Energy Ball");
 			return false;
 		}

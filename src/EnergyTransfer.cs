@@ -37,16 +37,13 @@ public class EnergyTransfer : Spell {
 		damages					= false;						
 		heals 					= false;						
 		description				= _description;
-		// This is the literal 20, not _skillPointsNeeded, so changing the constant alone leaves
-		// this field unchanged.
-		skillPointsNeeded		= 20;
+		skillPointsNeeded		= _skillPointsNeeded;
 		//Skill Effect Variables
 		spellClasses 			= new int[] {7};
 	}
 
 	public override bool CanCast (Hero hero) {
-		// The threshold is hard-coded to match _skillPointsNeeded. Keep the two equal.
-		if (hero.spLightning < 20) {
+		if (hero.spLightning < _skillPointsNeeded) {
 			UI.current.Alert("You need at least 20 points in Lightning to cast Energy Transfer");
 			return false;
 		}

@@ -56,7 +56,7 @@ public class Engulf : Spell {
 
 	//Cast Spell on target enemy within range so long as target isn't already dead 
 	public override bool CanCast (Hero hero) {
-		if (hero.spFire < 5) {
+		if (hero.spFire < _skillPointsNeeded) {
 			UI.current.Alert("You need at least 5 points in Fire to cast Engulf");
 			return false;
 		}

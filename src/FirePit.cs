@@ -115,9 +115,8 @@ public class FirePit : Spell {
 	}
 
 	public static float SpellInfoDuration(int skillPoints) {
-		// The literal 5 equals _baseSpellDuration, so keep the two in step. With 13 points the
-		// result is 6.
-		return Mathf.Floor(((1 + (_percentSpellDurationIncreasePerSkill) * (skillPoints - _firePointsNeeded)) * 5));
+		// With 13 points the result is 6.
+		return Mathf.Floor(((1 + (_percentSpellDurationIncreasePerSkill) * (skillPoints - _firePointsNeeded)) * _baseSpellDuration));
 	}
 
 

@@ -51,8 +51,7 @@ public class FireStorm : Spell {
 
 	//Cast Spell needed so long as target isn't already dead 
 	public override bool CanCast (Hero hero) {
-		// The literal 10 matches the private _skillPointsNeeded.
-		if(hero.spFire < 10) {
+		if(hero.spFire < _skillPointsNeeded) {
 			UI.current.Alert("You need at least 10 points in Fire to cast Fire Storm");
 			return false;
 		}
@@ -111,9 +110,8 @@ public class FireStorm : Spell {
 	}
 
 	public static float SpellInfoDuration(int skillPoints) {
-		// The literals 10 and 3 mirror _skillPointsNeeded and _baseSpellDuration. With 20 points
-		// the result is 6.
-		return Mathf.Floor((1 + ((_percentSpellDurationIncreasePerSkill) * (skillPoints - 10))) * 3);
+		// With 20 points the result is 6.
+		return Mathf.Floor((1 + ((_percentSpellDurationIncreasePerSkill) * (skillPoints - _skillPointsNeeded))) * _baseSpellDuration);
 	}
 
 	public override void CastOnClient (bool heros) {

@@ -49,7 +49,7 @@ public class Fireball : Spell {
 
 	//Cast Spell on target so long as target isn't already dead 
 	public override bool CanCast (Hero hero) {
-		if(hero.spFire < 1) { 
+		if(hero.spFire < _skillPointsNeeded) { 
 			UI.current.Alert("You need at least 1 point in Fire to cast Fireball");
 			return false;
 		}

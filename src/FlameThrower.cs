@@ -53,9 +53,7 @@ public class FlameThrower : Spell
     #region Casting methods
     public override bool CanCast( Hero hero )
     {
-        // The literal 5s here match _firePointsNeeded and _marksmanshipPointsNeeded, so changing
-        // those constants alone does not change this check.
-        if (hero.spMarksmanship < 5 || hero.spFire < 5 ) {
+        if (hero.spMarksmanship < _marksmanshipPointsNeeded || hero.spFire < _firePointsNeeded ) {
             UI.current.Alert( "You need at least 5 points in Marksmanship and Fire to cast " + this.name );
             return false;
         }

@@ -41,8 +41,7 @@ public class Gush : Spell
     #region Casting methods
     public override bool CanCast( Hero hero )
     {
-        // The literal 1 matches _skillPointsNeeded.
-        if (hero.spWater < 1 ) {
+        if (hero.spWater < _skillPointsNeeded ) {
             UI.current.Alert( "You need at least 1 point in Water to cast Gush" );
             return false;
         }

@@ -50,9 +50,8 @@ public class Hobble : Spell
     #region Casting methods
     public override bool CanCast( Hero hero )
     {
-        // The literal 5 matches _skillPointsNeeded, and the message uses a different name for
-        // Marksmanship.
-        if (hero.spMarksmanship < 5 ) {
+        // The message uses a different name for Marksmanship.
+        if (hero.spMarksmanship < _skillPointsNeeded ) {
             UI.current.Alert( "You need at least 5 points in Bows & Guns to cast " + this.name );
             return false;
         }

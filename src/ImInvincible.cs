@@ -36,9 +36,7 @@ public class ImInvincible : Spell {
 	}
 
 	public override bool CanCast (Hero hero) {
-        // Checks the literal 5 here and does not read _shieldPointsNeeded or
-        // _charismaPointsNeeded, so changing those constants does not change this check.
-        if (hero.spShield < 5 || hero.spCharisma < 5)
+        if (hero.spShield < _shieldPointsNeeded || hero.spCharisma < _charismaPointsNeeded)
         {
             UI.current.Alert("You need at least 5 points in Shields and Charisma to cast " + name);
 			return false;

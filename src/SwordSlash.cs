@@ -43,7 +43,7 @@ public class SwordSlash : Spell {
 
 	#region Spell Parent Overrides
 		public override bool CanCast(Hero hero) {
-			if (hero.spSword < 1) {
+			if (hero.spSword < _skillPointsNeeded) {
 				UI.current.Alert("You need at least 1 point in Swords to cast Sword Slash");
 				return false;
 			} else if (!SpellWeaponEquippedAny(spellWeapons)) {

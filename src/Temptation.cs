@@ -18,19 +18,19 @@ public class Temptation : Spell {
 
 	#region Unity Methods
 		public Temptation() {
-			range 			= 8;
+			range 			= _baseRange;
 			name 			= "Temptation";
 			playerToEnemy 	= true;
 			spellTypeID 	= _spellTypeID;
 			cooldownID		= _spellTypeID;
-			cooldownMax 	= 5;
+			cooldownMax 	= _cooldownMax;
 			isMagic 		= true;
 			isPhysical 		= false;
 			isWeaponSkill 	= false;
 			damages 		= true;
 			heals 			= false;
 			description 	= _description;
-			skillPointsNeeded = 10;
+			skillPointsNeeded = _skillPointsNeeded;
 			doTDuration = _baseDuration;
 			spellClasses = new int[]{8};
 		}
@@ -41,7 +41,7 @@ public class Temptation : Spell {
 		/// Range is checked against the current selection, while Cast uses the target field.
 		/// </summary>
 		public override bool CanCast(Hero hero) {
-			if (hero.spDarkMagic < 10) {
+			if (hero.spDarkMagic < _skillPointsNeeded) {
 				UI.current.Alert("You need at least 10 points in Dark Magic to cast Temptation");
 				return false;
 			} else if (!CommonChecks()) {
@@ -87,8 +87,7 @@ public class Temptation : Spell {
 		}
 
 		public static float SpellInfoDamage(int skillPoints) {
-			// Uses a literal 5 that matches the base hit damage constant; keep the two in step.
-			return Mathf.Floor((1 + _dmgHealPerSP * skillPoints) * 5f);
+			return Mathf.Floor((1 + _dmgHealPerSP * skillPoints) * _baseHitDmg);
 		}
 	#endregion
 }

@@ -53,7 +53,7 @@ public class ThrowVial : Spell {
 
 	#region Spell Parent Overrides
 		public override bool CanCast(Hero hero) {
-			if (hero.spAlchemy < 1) {
+			if (hero.spAlchemy < _skillPointsNeeded) {
 				UI.current.Alert("You need at least 1 point in Alchemy to cast Throw Vial");
 				return false;
 			} else if (!CommonChecks()) {

@@ -26,14 +26,14 @@ public class Treachery : Spell {
 			playerToEnemy 	= true;
 			spellTypeID 	= _spellTypeID;
 			cooldownID		= _spellTypeID;
-			cooldownMax 	= 3;
+			cooldownMax 	= _cooldownMax;
 			isMagic 		= true;
 			isPhysical 		= false;
 			isWeaponSkill 	= false;
 			damages 		= true;
 			heals 			= false;
 			description 	= _description;
-			skillPointsNeeded = 5;
+			skillPointsNeeded = _skillPointsNeeded;
 			doTDuration = _baseDuration;
 			spellClasses = new int[]{8};
 		}
@@ -41,7 +41,7 @@ public class Treachery : Spell {
 
 	#region Spell Parent Overrides
 		public override bool CanCast(Hero hero) {
-			if (hero.spDarkMagic < 5) {
+			if (hero.spDarkMagic < _skillPointsNeeded) {
 				UI.current.Alert("You need at least 5 points in Dark Magic to cast Treachery");
 				return false;
 			} else if (!CommonChecks()) {

@@ -23,7 +23,7 @@ public class Tsunami : Spell {
 
 	#region Unity Methods
 		public Tsunami() {
-			range 			= 5;
+			range 			= _baseRange;
 			name 			= "Tsunami";
 			playerToEnemy 	= true;
 			spellTypeID 	= _spellTypeID;
@@ -35,7 +35,7 @@ public class Tsunami : Spell {
 			damages 		= true;
 			heals 			= false;
 			description 	= _description;
-			skillPointsNeeded = 15;
+			skillPointsNeeded = _skillPointsNeeded;
 			doTDuration = _baseDuration;
 			aoeWithoutTarget = true;
 			spellClasses = new int[]{6};
@@ -44,7 +44,7 @@ public class Tsunami : Spell {
 
 	#region Spell Parent Overrides
 		public override bool CanCast(Hero hero) {
-			if (hero.spWater < 15) {
+			if (hero.spWater < _skillPointsNeeded) {
 				UI.current.Alert("You need at least 15 points in Water to cast Tsunami");
 				return false;
 			} else if (!CommonChecks()) {
@@ -92,7 +92,7 @@ public class Tsunami : Spell {
 		public static float SpellInfoSlowDuration(int skillPoints) {
 			// Slow starts at 5 s at the 15-point minimum and gains 20% per extra point: 20 points
 			// give floor(5 × 2) = 10 s.
-			return Mathf.Floor(5 * (1 + (skillPoints - 15) * _durationPerSP));
+			return Mathf.Floor(5 * (1 + (skillPoints - _skillPointsNeeded) * _durationPerSP));
 		}
 	#endregion
 }

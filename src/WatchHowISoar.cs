@@ -40,7 +40,7 @@ public class WatchHowISoar : Spell
     public override bool CanCast(Hero hero)
     {
         // Does hero have the appropriate skill points
-        if (hero.spCharisma < 10)
+        if (hero.spCharisma < _skillPointsNeeded)
         {
             UI.current.Alert("You need at least 10 points in Charisma to cast Watch How I Soar!");
             return false;

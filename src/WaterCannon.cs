@@ -42,7 +42,7 @@ public class WaterCannon : Spell
     public override bool CanCast(Hero hero)
     {
         // Does hero have the appropriate skill points
-        if (hero.spMarksmanship < 5 || hero.spWater < 5)
+        if (hero.spMarksmanship < _marksmanshipPointsNeeded || hero.spWater < _waterPointsNeeded)
         {
             UI.current.Alert("You need at least 5 points in Marksmanship and Water to cast " + name);
             return false;

@@ -44,7 +44,7 @@ public class Whirl : Spell
     public override bool CanCast(Hero hero)
     {
         // Does hero have the appropriate skill points
-        if (hero.spSword < 10)
+        if (hero.spSword < _skillPointsNeeded)
         {
             UI.current.Alert("You need at least 10 points in Swords to cast Whirl");
             return false;
