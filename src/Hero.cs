@@ -4082,7 +4082,7 @@ public class Hero : Inhabitant
     public void StartGlobalCooldown()
     {
         // Half a second of global cooldown, which GlobalSpellTick counts down.
-        globalCooldown = 0.5f;
+        globalCooldown = _globalCooldownMax;
     }
 
     /// <summary>

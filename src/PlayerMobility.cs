@@ -223,7 +223,7 @@ public class PlayerMobility : MonoBehaviour
         float stealthModifier = 1f;
         if (Hero.current.stealthed == true)
         {
-            stealthModifier = .5f;
+            stealthModifier = Hero._stealthSpeedModifer;
         }
             
         transform.Translate(speed * movementVector.normalized * Time.deltaTime * speedModifier * hobbleModifier * stealthModifier);

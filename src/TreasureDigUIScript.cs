@@ -125,7 +125,7 @@ public class TreasureDigUIScript : MonoBehaviour
 
         // The cooldown restarts even when the write throws, so the player waits 2 seconds before
         // the next try.
-        Hero.current.treasureDigCooldown = 2f;
+        Hero.current.treasureDigCooldown = Hero._treasureDigCooldownMax;
     }
 
     public void UpdateDepth()
