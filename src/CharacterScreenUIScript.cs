@@ -280,12 +280,12 @@ public class CharacterScreenUIScript : MonoBehaviour
 		bag3ButtonImage.sprite = emptySprite;
 		bag4ButtonImage.sprite = emptySprite;
 
-		List<Item> test = Hero.current.GetInventoryCopy();
+		List<Item> inventory = Hero.current.GetInventoryCopy();
 
-		foreach (Item foo in test) {
+		foreach (Item item in inventory) {
 			// Only items whose slot lies between 1 and 1000 are treated as equipped and drawn.
-			if (foo.slot > 0 && foo.slot < 1001) {
-				PopulateItem(foo);
+			if (item.slot > 0 && item.slot < 1001) {
+				PopulateItem(item);
 			}
 		}
 
@@ -293,9 +293,9 @@ public class CharacterScreenUIScript : MonoBehaviour
 		// slot.
 		if (itemInfoSlot != 0) {
 
-			Item foo = Hero.current.GetItemBySlot(itemInfoSlot);
-			if (foo != null) {
-				ShowInfo(foo);
+			Item item = Hero.current.GetItemBySlot(itemInfoSlot);
+			if (item != null) {
+				ShowInfo(item);
 			} else {
 				ClearItemInfo();
 			}
