@@ -561,8 +561,8 @@ public class Communicator : MonoBehaviour {
         ZoneManager.current.ZoneTriggerFromDict((triggerDict));
     }
 
-    private void ProcessQuestCompletion(int questGoalID) {
-        Hero.current.UpdateCompletedQuest(questGoalID);
+    private void ProcessQuestCompletion(int questID) {
+        Hero.current.UpdateCompletedQuest(questID);
     }
 
     private void ProcessQuestGoalCompletion(int questGoalID) {
