@@ -53,10 +53,10 @@ public class Compass : MonoBehaviour
     public const float _unityNorthEastDegrees = 315.0f;
 
     /// <summary>
-    /// Despite the name, true only when direction2 equals direction1 or is one step either side, a
-    /// 90-degree span; order is symmetric.
+    /// True when direction2 equals direction1 or is one step either side, a 90-degree span; order
+    /// is symmetric.
     /// </summary>
-    public static bool Within180Degrees(int direction1, int direction2)
+    public static bool Within90Degrees(int direction1, int direction2)
     {
         switch (direction1)
         {

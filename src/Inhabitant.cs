@@ -428,7 +428,7 @@ public class Inhabitant : MonoBehaviour
     /// </summary>
     protected bool IsWalkingBackwards()
     {
-        if (Compass.Within180Degrees(this.facing, this.movingDirection)) return false;
+        if (Compass.Within90Degrees(this.facing, this.movingDirection)) return false;
         else return true;
     }
 
@@ -523,7 +523,7 @@ public class Inhabitant : MonoBehaviour
             facingAngle = 7;
         }
 
-        // exact needs the same sector. Otherwise any facing that Compass.Within180Degrees accepts
+        // exact needs the same sector. Otherwise any facing that Compass.Within90Degrees accepts
         // against that sector counts as facing.
         if (exact)
         {
@@ -536,7 +536,7 @@ public class Inhabitant : MonoBehaviour
         }
         else
         {
-            if (Compass.Within180Degrees(this.facing, facingAngle))
+            if (Compass.Within90Degrees(this.facing, facingAngle))
             {
                 return true;
             }
