@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RoguePirate : NPC {
 
-    public const int _sayComeBackHereYou = 1;
+    public const int _sayThatTreasureBeMine = 1;
     public const int _sayDeathSound = 2;
     public const int _sayWindwardWhosThat = 3;
     public const int _sayWindwardIDunno = 4;
@@ -32,9 +32,7 @@ public class RoguePirate : NPC {
     /// </summary>
     public override void SpeakPhrase(int phraseID) {
         switch(phraseID) {
-            // The constant name differs from what is said: this ID shows "That treasure be mine!"
-            // and plays thatTreasureBeMine.
-            case _sayComeBackHereYou:
+            case _sayThatTreasureBeMine:
                 Speak("That treasure be mine!");
                 audioSource.PlayOneShot(thatTreasureBeMine);
                 break;
