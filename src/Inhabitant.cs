@@ -642,8 +642,8 @@ public class Inhabitant : MonoBehaviour
         }
 
         this.alive = aliveStatus;
-        // For enemies, diedAt is only stamped the first time. markedDead is never cleared here, so
-        // later status messages leave the first timestamp in place, whatever the alive value.
+        // For enemies, diedAt is stamped the first time they are reported dead. markedDead is never
+        // cleared here, so later status messages leave the first timestamp in place.
         if (isEnemy && !aliveStatus && !markedDead)
         {
             markedDead = true;

@@ -169,7 +169,7 @@ public class Party : MonoBehaviour
 
 
     /// <summary>
-    /// A slot holding the hero is hidden without storing the ID; a player not found among
+    /// A slot holding the hero is emptied and hidden; a player not found among
     /// ActivePlayers keeps the ID but hides the panels until UpdateExistingMember retries.
     /// </summary>
     public void UpdateMember(int memberID, long inhabitantID)
