@@ -50,6 +50,8 @@ public class CombatTests
         // From an enemy, the friendly scroll starts at the nearest friendly: the other player, then the townsman beyond.
         Scroll("call SelectScript.ScrollThroughNPCs -1");
         Assert.StartsWith("Canvas/targetPanel/targetName: " + other.name, Target);
+        // The hero turns to a target straight east of it.
+        Assert.Equal(Compass._east, Hero.current.facing);
         Scroll("call SelectScript.ScrollThroughNPCs -1");
         Assert.StartsWith("Canvas/targetPanel/targetName: Townsman", Target);
         Scroll("call SelectScript.ScrollThroughNPCs 1");
