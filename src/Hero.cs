@@ -420,6 +420,7 @@ public class Hero : Inhabitant
     public int jemani;
     public int federal;
     public int thomani;
+    public int lii;
 
     public bool sendUpdates = false;
 
@@ -4854,8 +4855,8 @@ public class Hero : Inhabitant
                         break;
                     case "lii": 
                         int newLii = (int)(long)entry.Value;
-                        UI.current.SlideInAlert(18, "Gained Influence", "Li'i +" + (newLii - thomani));
-                        thomani = newLii;
+                        UI.current.SlideInAlert(18, "Gained Influence", "Li'i +" + (newLii - lii));
+                        lii = newLii;
                         break;
                     case "inCombat": 
                         inCombat = (bool)entry.Value;
